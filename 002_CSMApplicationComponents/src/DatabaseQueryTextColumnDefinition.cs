@@ -1,0 +1,9 @@
+namespace CSM.Application.Components
+{
+    /// <summary>
+    /// Represents text column definition
+    /// </summary>
+    public class DatabaseQueryTextColumnDefinition : DatabaseQueryColumnDefinition
+    {
+    }
+}

@@ -1,0 +1,85 @@
+using ManagedReports.Charts;
+using System;
+using System.Collections.Generic;
+
+namespace ManagedReports.Counters
+{
+    public enum ReportType
+    {
+        Analytics,
+        Statistics,
+        Custom
+    }
+
+    public enum OutputFileType
+    {
+        PDF,
+        CSV
+    }
+
+    public enum ValueMeaning
+    {
+        Percentage,
+        ConvertedValue,
+        RawValue
+    }
+
+    public enum GroupingMode
+    {
+        ByDevice,
+        ByMetric
+    }
+
+    public class ReportConfiguration
+    {
+        /// <summary>
+        /// A new configuration includes all seven weekdays, so no day is filtered out by default.
+        /// </summary>
+        public ReportConfiguration()
+        {
+            Days = new HashSet<DayOfWeek>()
+            {
+                DayOfWeek.Sunday,
+                DayOfWeek.Monday,
+                DayOfWeek.Tuesday,
+                DayOfWeek.Wednesday,
+                DayOfWeek.Thursday,
+                DayOfWeek.Friday,
+                DayOfWeek.Saturday
+            };
+        }
+
+        /// <summary>
+        /// Days and TimeInterval are copied fresh, so changing them on the copy leaves the source
+        /// untouched. OutputFileType is not carried over and stays at PDF, the enum's first value.
+        /// </summary>
+        public ReportConfiguration( ReportConfiguration configuration )
+        {
+            ReportType = configuration.ReportType;
+            ValueMeaning = configuration.ValueMeaning;
+            Sum = configuration.Sum;
+            GroupingMode = configuration.GroupingMode;
+            MeasureUnit = configuration.MeasureUnit;
+            Days = new HashSet<DayOfWeek>( configuration.Days );
+            TimeInterval = configuration.TimeInterval != null ? new Tuple<TimeSpan, TimeSpan>( configuration.TimeInterval.Item1, configuration.TimeInterval.Item2 ) : null;
+            ShowLabels = configuration.ShowLabels;
+            CustomTitle = configuration.CustomTitle;
+            CustomFilterDescriptions = configuration.CustomFilterDescriptions;
+        }
+
+        public ReportType  ReportType  { get; set; }
+        public OutputFileType  OutputFileType  { get; set; }
+        public ValueMeaning  ValueMeaning  { get; set; }
+        public bool Sum { get; set; }
+        public GroupingMode  GroupingMode  { get; set; }
+        public MeasureUnit  MeasureUnit  { get; set; }
+        public HashSet<DayOfWeek>  Days  { get; set; }
+        /// <summary>
+        /// When null, no time-of-day range is set.
+        /// </summary>
+        public Tuple<TimeSpan, TimeSpan>  TimeInterval  { get; set; }
+        public bool ShowLabels { get; set; }
+        public string  CustomTitle  { get; set; }
+        public string  CustomFilterDescriptions  { get; set; }
+    }
+}

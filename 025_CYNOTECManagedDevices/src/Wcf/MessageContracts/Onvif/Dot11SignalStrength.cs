@@ -1,0 +1,21 @@
+namespace Wcf.MessageContracts.Onvif {
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.6.1055.0")]
+    public enum Dot11SignalStrength {
+        
+        None,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("Very Bad")]
+        VeryBad,
+        
+        Bad,
+        
+        Good,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("Very Good")]
+        VeryGood,
+        
+        Extended,
+    }
+}

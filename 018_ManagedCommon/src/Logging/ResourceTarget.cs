@@ -37,7 +37,7 @@ namespace Managed.Common.Logging
         {
             // Releases a single use; the entries are cleared only once all StartLog calls are
             // released. The entry stays in the dictionary.
-            _logs.GetValueOrDefault(id)?.Release(true);
+            DictionaryExtensions.GetValueOrDefault(_logs, id)?.Release(true);
         }
 
         public void StartLog(int id)
@@ -55,7 +55,7 @@ namespace Managed.Common.Logging
             entries = null;
             timeStamp = 0;
 
-            ResourceLog log = _logs.GetValueOrDefault(id);
+            ResourceLog log = DictionaryExtensions.GetValueOrDefault(_logs, id);
             if (log == null)
                 return false;
 
@@ -88,7 +88,7 @@ namespace Managed.Common.Logging
                     return;
 
                 // Events for ids with no started log are dropped.
-                ResourceLog log = _logs.GetValueOrDefault(id);
+                ResourceLog log = DictionaryExtensions.GetValueOrDefault(_logs, id);
                 if (log == null)
                     return;
 

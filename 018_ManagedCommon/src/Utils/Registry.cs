@@ -261,7 +261,7 @@ namespace Managed.Common.Utils
                     registryHive = RegistryHive.CurrentUser;
                     break;
                 case "HKEY_DYN_DATA":
-                    registryHive = RegistryHive.DynData;
+                    registryHive = (RegistryHive)unchecked((int)0x80000006); // DynData, absent from .NET Core
                     break;
                 case "HKEY_PERFORMANCE_DATA":
                     registryHive = RegistryHive.PerformanceData;

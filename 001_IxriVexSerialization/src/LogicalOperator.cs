@@ -1,0 +1,8 @@
+namespace IxriVex.Serialization
+{
+    public enum LogicalOperator
+    {
+        And = 0,
+        Or = 1
+    }
+}

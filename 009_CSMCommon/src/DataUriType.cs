@@ -1,0 +1,10 @@
+namespace CSM.Common
+{
+    public enum DataUriType
+    {
+        Unknown,
+        ImagePngBase64,
+        ImageJpegBase64,
+        IdentifierGarvanexIconText
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Globalization;
+using System.Reflection;
+
+namespace CSM.Common.Extensions
+{
+    public static class DictionaryExtensions
+    {
+        /// <summary>The value of key, or null when the dictionary has none.</summary>
+        public static TValue TryGetOrNull<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
+            where TValue : class
+        {
+            return dictionary.TryGetValue(key, out var value) ? value : null;
+        }
+
+        /// <summary>The value of key; a new TValue is added first when the dictionary has none.</summary>
+        public static TValue GetOrCreate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
+            where TValue : new()
+        {
+            if (!dictionary.TryGetValue(key, out var value))
+            {
+                value = new TValue();
+                dictionary.Add(key, value);
+            }
+
+            return value;
+        }
+
+        public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue)
+        {
+            return dictionary.TryGetValue(key, out var value) ? value : defaultValue;
+        }
+    }
+
+    public static class ListExtensions
+    {
+        public static int BinarySearch<T>(this IList<T> list, T item, IComparer<T> comparer)
+        {
+            return BinarySearch(list, item, comparer, list.Count - 1);
+        }
+
+        /// <summary>
+        /// Searches the sorted items 0..lastIndex. Returns the index of an equal item, or the
+        /// complement of the index where item would be inserted.
+        /// </summary>
+        public static int BinarySearch<T>(this IList<T> list, T item, IComparer<T> comparer, int lastIndex)
+        {
+            var low = 0;
+            var high = lastIndex;
+            while (low <= high)
+            {
+                var middle = low + (high - low) / 2;
+                var result = comparer.Compare(list[middle], item);
+                if (result == 0)
+                    return middle;
+                if (result < 0)
+                    low = middle + 1;
+                else
+                    high = middle - 1;
+            }
+
+            return ~low;
+        }
+    }
+
+    public static class ObjectExtensions
+    {
+        /// <summary>False for null, else the value converted to bool.</summary>
+        public static bool ToBoolean(this object value)
+        {
+            return value != null && Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+        }
+
+        public static string ElementsToString<T>(this IEnumerable<T> elements)
+        {
+            return string.Join(", ", elements);
+        }
+    }
+
+    public static class EnumExtensions
+    {
+        /// <summary>The [Display] name of the value, or its name when it has none.</summary>
+        public static string GetDisplayName(this Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            var display = field?.GetCustomAttribute<DisplayAttribute>();
+            return display?.GetName() ?? value.ToString();
+        }
+
+        public static string GetDayName(this DayOfWeek day)
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(day);
+        }
+    }
+
+    public static class DateTimeExtensions
+    {
+        public static string ToShortDateTimeString(this DateTime time)
+        {
+            return time.ToShortDateString() + " " + time.ToShortTimeString();
+        }
+
+        public static TimeSpan Divide(this TimeSpan time, double divisor)
+        {
+            return TimeSpan.FromTicks((long)(time.Ticks / divisor));
+        }
+
+        public static double Divide(this TimeSpan time, TimeSpan divisor)
+        {
+            return (double)time.Ticks / divisor.Ticks;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CSM.Common
+{
+    public interface IRaisePropertyChanged
+    {
+        void RaisePropertyChanged(string propertyName);
+    }
+}

@@ -56,5 +56,22 @@ namespace ActiveGuard.Serialization
 
         [DisplayAttribute(Name = nameof(Properties.Resources.AlarmType_ContainerDetection),
             ResourceType = typeof(Properties.Resources))] ContainerDetection = 12,
+
+        /// <summary>
+        /// The names the service uses for the same kinds; same numbers, so stored settings and
+        /// messages read the same under either name.
+        /// </summary>
+        Face = RegisteredFaceDetection,
+        People = RegisteredPeopleDetection,
+        Vehicle = RegisteredVehicleDetection,
+        I_PROServerSystemError = SystemError,
+        AIServerExceedReceivingDataLimit = ReceivingDataLimitExceeded,
+        AIServerReachMaxDiskSpace = MaxUsageOfImageStorageDriveReached,
+        AdvancedLpr = RegisteredLprDetection,
+        Lpr = LicensePlateDetection,
+        Ocr = RegisteredCodeDetection,
+        Container = RegisteredContainerDetection,
+        UnregisteredOcr = CodeDetection,
+        UnregisteredContainer = ContainerDetection,
     }
 }

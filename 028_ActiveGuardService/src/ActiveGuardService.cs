@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using System.Threading;
 
-using ManagedUtilities;
 
 using Managed.Common;
 using Managed.Common.Logging;
@@ -13,7 +12,6 @@ using Managed.Common.Serialization;
 
 using Newtonsoft.Json;
 
-using ManagedUtilities.Diagnostics;
 
 using ActiveGuard.Serialization;
 

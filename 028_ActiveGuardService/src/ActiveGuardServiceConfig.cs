@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Xml.Serialization;
 using ActiveGuard.Serialization;
-using Managed.Common.Xml.Serialization;
 using NLog;
 
 namespace ActiveGuard.Service

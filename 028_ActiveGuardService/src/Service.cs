@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Xml.Serialization;
-using Managed.Common.Xml.Serialization;
 using NLog;
 
 namespace ActiveGuard.Service

@@ -11,11 +11,11 @@ namespace Tests.ActiveGuardSerialization
         [Fact]
         public void AlarmTypeDisplayNamesComeFromTheResources()
         {
-            string Name(AlarmType type) => typeof(AlarmType).GetField(type.ToString()).GetCustomAttribute<DisplayAttribute>().GetName();
+            string Name(string field) => typeof(AlarmType).GetField(field).GetCustomAttribute<DisplayAttribute>().GetName();
 
-            Assert.Equal("Registered face detection", Name(AlarmType.RegisteredFaceDetection));
-            Assert.Equal("Licence plate detection", Name(AlarmType.LicensePlateDetection));
-            Assert.Equal("Maximum usage of image storage drive reached", Name(AlarmType.MaxUsageOfImageStorageDriveReached));
+            Assert.Equal("Registered face detection", Name(nameof(AlarmType.RegisteredFaceDetection)));
+            Assert.Equal("Licence plate detection", Name(nameof(AlarmType.LicensePlateDetection)));
+            Assert.Equal("Maximum usage of image storage drive reached", Name(nameof(AlarmType.MaxUsageOfImageStorageDriveReached)));
         }
 
         [Fact]

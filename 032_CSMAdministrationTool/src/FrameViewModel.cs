@@ -5,7 +5,6 @@ using CSM.Controls;
 using CSM.Controls.MVVM;
 using CSM.Shared;
 using CSM.Shared.DataContracts;
-using CSM.Shared.Generic;
 using CSM.Shared.Helpers;
 using Ralsavel.Diagnostics;
 using Microsoft.TeamFoundation.MVVM;

@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace CSM.Shared.Helpers
+{
+    /// <summary>
+    /// The product's name, maker, version and folder, as the shared client assembly carries them,
+    /// and the $(Name) placeholders of user-visible strings that stand for them.
+    /// </summary>
+    public static class ProductInformation
+    {
+        private static readonly Assembly Assembly = typeof(ProductInformation).Assembly;
+
+        public static string OemName => Assembly.GetCustomAttribute<AssemblyCompanyAttribute>()?.Company ?? string.Empty;
+
+        public static string ProductName => Assembly.GetCustomAttribute<AssemblyProductAttribute>()?.Product ?? string.Empty;
+
+        public static string ProductVersion => Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion
+                                               ?? Assembly.GetName().Version.ToString();
+
+        /// <summary>The folder the client is installed in (where its assemblies are).</summary>
+        public static string InstallationDirectory => Path.GetDirectoryName(Assembly.Location);
+
+        /// <summary>Replaces $(OemName), $(ProductName), $(ProductVersion) and $(InstallationDirectory).</summary>
+        public static string Replace(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return text;
+
+            return text.Replace("$(OemName)", OemName)
+                       .Replace("$(ProductName)", ProductName)
+                       .Replace("$(ProductVersion)", ProductVersion)
+                       .Replace("$(InstallationDirectory)", InstallationDirectory);
+        }
+    }
+}

@@ -36,25 +36,25 @@ namespace ControlPanel.Common.Controls
                 // Zero unit means the text takes no count: Format passes 0.
                 Unit = TimeSpan.Zero,
                 Duration = TimeSpan.FromMinutes(1),
-                TextFormat = Resources.NotificationUpdateTimeTextBlock_UpdatedJustNow
+                TextFormat = Garvanex.Resources.Resources.NotificationUpdateTimeTextBlock_UpdatedJustNow
             },
             new IntervalData
             {
                 Unit = TimeSpan.FromMinutes(1),
                 Duration = TimeSpan.FromHours(1),
-                TextFormat = Resources.NotificationUpdateTimeTextBlock_UpdatedMinutesAgo
+                TextFormat = Garvanex.Resources.Resources.NotificationUpdateTimeTextBlock_UpdatedMinutesAgo
             },
             new IntervalData
             {
                 Unit = TimeSpan.FromHours(1),
                 Duration = TimeSpan.FromDays(1),
-                TextFormat = Resources.NotificationUpdateTimeTextBlock_UpdatedHoursAgo
+                TextFormat = Garvanex.Resources.Resources.NotificationUpdateTimeTextBlock_UpdatedHoursAgo
             },
             new IntervalData
             {
                 Unit = TimeSpan.FromDays(1),
                 Duration = TimeSpan.MaxValue,
-                TextFormat = Resources.NotificationUpdateTimeTextBlock_UpdatedDaysAgo
+                TextFormat = Garvanex.Resources.Resources.NotificationUpdateTimeTextBlock_UpdatedDaysAgo
             },
         };
 

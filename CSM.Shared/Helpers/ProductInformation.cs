@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace CSM.Shared.Helpers
@@ -19,10 +20,13 @@ namespace CSM.Shared.Helpers
         public static string ProductVersion => Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion
                                                ?? Assembly.GetName().Version.ToString();
 
+        public static string ProductWebsiteLocation => Assembly.GetCustomAttributes<AssemblyMetadataAttribute>()
+            .FirstOrDefault(a => a.Key == nameof(ProductWebsiteLocation))?.Value ?? string.Empty;
+
         /// <summary>The folder the client is installed in (where its assemblies are).</summary>
         public static string InstallationDirectory => Path.GetDirectoryName(Assembly.Location);
 
-        /// <summary>Replaces $(OemName), $(ProductName), $(ProductVersion) and $(InstallationDirectory).</summary>
+        /// <summary>Replaces $(OemName), $(ProductName), $(ProductVersion), $(ProductWebsiteLocation) and $(InstallationDirectory).</summary>
         public static string Replace(string text)
         {
             if (string.IsNullOrEmpty(text))
@@ -31,6 +35,7 @@ namespace CSM.Shared.Helpers
             return text.Replace("$(OemName)", OemName)
                        .Replace("$(ProductName)", ProductName)
                        .Replace("$(ProductVersion)", ProductVersion)
+                       .Replace("$(ProductWebsiteLocation)", ProductWebsiteLocation)
                        .Replace("$(InstallationDirectory)", InstallationDirectory);
         }
     }

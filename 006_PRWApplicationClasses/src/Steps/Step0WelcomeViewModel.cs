@@ -1,6 +1,6 @@
 using System.Windows.Input;
 using Microsoft.TeamFoundation.MVVM;
-using PRW.Application.Helpers;
+using CSM.Shared.Helpers;
 using PRW.Controls;
 using PRW.Application.Dialogs;
 

@@ -8,7 +8,7 @@ using System.Windows.Input;
 
 using Microsoft.TeamFoundation.MVVM;
 
-using PRW.Application.Helpers;
+using CSM.Shared.Helpers;
 
 
 

@@ -4,7 +4,7 @@ using NLog;
 
 namespace MediaSharingService;
 
-public class ServerLogger : ILogger
+public class ServerLogger : MediaSharingServiceShared.Helpers.ILogger
 {
     private readonly Logger _logger = LogManager.GetCurrentClassLogger();
 

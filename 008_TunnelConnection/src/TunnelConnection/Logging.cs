@@ -94,7 +94,7 @@ namespace TunnelConnection
             var layout = "${longdate}\t${processid}\t${threadid}\t${level:uppercase=true}\t${stack}\t${scopeproperty:item=ResourceId}\t${scopenested:bottomFrames=-1:topFrames=-1:separator=|}\t${message}${onexception:$\r\n\t${exception:format=ToString,Data:maxInnerExceptionLevel=10:separator=\r\n\t:exceptionDataSeparator=\r\n\t}${stacktrace:format=DetailedFlat:topFrames=16:skipFrames=0:separator=\r\n\t}}";
 
             // The file rolls over at 16 MB (16777216 bytes) and keeps at most 10 archives.
-            var file = new FileTarget("logfile") { FileName = "${var:LogPath}", Layout = layout, MaxArchiveFiles = 10, EnableFileDelete = true, ArchiveAboveSize = 16777216, ArchiveNumbering = ArchiveNumberingMode.Rolling, KeepFileOpen = false };
+            var file = new FileTarget("logfile") { FileName = "${var:LogPath}", Layout = layout, MaxArchiveFiles = 10, EnableFileDelete = true, ArchiveAboveSize = 16777216, KeepFileOpen = false };
             // Grow buffers every message instead of dropping or blocking when the queue is full.
             var asyncFile = new AsyncTargetWrapper(file) { Name = "logfileAtw", OverflowAction = AsyncTargetWrapperOverflowAction.Grow };
             config.AddTarget(asyncFile);

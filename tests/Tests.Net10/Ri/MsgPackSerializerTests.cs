@@ -4,7 +4,7 @@ using MessagePack;
 using Ri.Serialization;
 using Xunit;
 
-namespace Tests.Ri
+namespace Tests.RiRpc
 {
     public class MsgPackSerializerTests
     {

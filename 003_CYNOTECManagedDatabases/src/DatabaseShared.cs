@@ -224,7 +224,17 @@ namespace CYNOTECManagedDatabases
         {
             while (true)
             {
-                var index = WaitHandle.WaitAny(new[] { _periodicTaskEvent, _cancellationTokenSource.Token.WaitHandle });
+                int index;
+
+                try
+                {
+                    index = WaitHandle.WaitAny(new[] { _periodicTaskEvent, _cancellationTokenSource.Token.WaitHandle });
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Terminate disposed the handles while this thread was not waiting on them.
+                    break;
+                }
 
                 // Index 1 is the cancellation handle.
                 if (index == 1)

@@ -10,7 +10,9 @@ namespace IxriVex.DatabaseEngine
 {
     public static class DatabaseFactory
     {
-        public static readonly long CurrentVersion = 40;
+        // New files are made in the format of the one engine in the build (V64); V39 and V40 files
+        // are reported as unsupported.
+        public static readonly long CurrentVersion = 64;
 
         public static IDatabase CreateDatabase(string path, long version)
         {

@@ -22,6 +22,16 @@ namespace IxriVex
         /// </summary>
         public static double ParseSize(string text)
         {
+            // DuckDB 1.x writes binary units, e.g. "388.0 KiB".
+            var binaryUnits = new[] { "KiB", "MiB", "GiB", "TiB", "PiB" };
+            for (var i = 0; i < binaryUnits.Length; i++)
+            {
+                if (text.EndsWith(binaryUnits[i]) && double.TryParse(text.Substring(0, text.Length - 3), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var resultBinary))
+                {
+                    return resultBinary * Math.Pow(1024, i + 1);
+                }
+            }
+
             // A suffix only counts if the rest parses as a number; otherwise the next suffix is
             // tried.
             if (text.EndsWith("KB") && double.TryParse(text.Substring(0, text.Length - 2), out var resultKilobyte))

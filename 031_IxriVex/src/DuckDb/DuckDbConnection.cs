@@ -173,11 +173,11 @@ namespace IxriVex.DuckDb
 
                 switch (fieldType[0])
                 {
-                    case DbType.Int32:
+                    case DatabaseEngine.Infrastructure.ValueType.Int32:
 
                         return resultSet.GetIntValue(0) ?? 0;
 
-                    case DbType.Int64:
+                    case DatabaseEngine.Infrastructure.ValueType.Int64:
 
                         // A count above int.MaxValue wraps under the unchecked cast. For example,
                         // 2147483648 becomes -2147483648.

@@ -9,7 +9,7 @@ namespace DuckDB
     /// Wraps one native bulk appender; disposing releases its handle, and the finalizer only marks
     /// the wrapper disposed.
     /// </summary>
-    internal unsafe class Appender : IAppender
+    internal unsafe partial class Appender : IAppender
     {
         private bool m_isDisposed;
 

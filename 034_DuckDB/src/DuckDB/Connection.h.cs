@@ -8,7 +8,7 @@ namespace DuckDB
     /// <summary>
     /// Wraps one native connection and tracks whether a transaction is open.
     /// </summary>
-    internal unsafe class Connection : IConnection
+    internal unsafe partial class Connection : IConnection
     {
         private bool m_isDisposed;
 

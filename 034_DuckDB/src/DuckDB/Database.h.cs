@@ -80,20 +80,20 @@ namespace DuckDB
     /// <summary>
     /// Wraps one native database; disposing releases the native handle.
     /// </summary>
-    internal unsafe class Database : IDatabase
+    internal unsafe partial class Database : IDatabase
     {
         private bool m_isDisposed;
 
         private readonly DatabaseHandle m_nativeDb;
 
         /// <summary>
-        /// Always reports the fixed storage version 40.
+        /// Always reports the fixed storage version 64, the format this engine writes.
         /// </summary>
         public virtual long StorageVersion
         {
             get
             {
-                return 40L;
+                return 64L;
             }
         }
 

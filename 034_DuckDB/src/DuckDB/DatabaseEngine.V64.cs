@@ -9,7 +9,7 @@ namespace DuckDB
     /// Wraps one native result set; disposing releases its handle, and the finalizer only marks the
     /// wrapper disposed.
     /// </summary>
-    internal unsafe class ResultSet : IResultSet
+    internal unsafe partial class ResultSet : IResultSet
     {
         private bool m_isDisposed;
 

@@ -9,7 +9,7 @@ namespace DuckDB
     /// Wraps one native prepared statement; disposing releases its handle, and the finalizer only
     /// marks the wrapper disposed.
     /// </summary>
-    internal unsafe class Statement : IStatement
+    internal unsafe partial class Statement : IStatement
     {
         private bool m_isDisposed;
 

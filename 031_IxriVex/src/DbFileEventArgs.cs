@@ -1,0 +1,14 @@
+using System;
+
+namespace IxriVex
+{
+    public class DbFileEventArgs : EventArgs
+    {
+        public DbFileEventArgs(DbFile dbFile)
+        {
+            DbFile = dbFile;
+        }
+
+        public DbFile DbFile { get; }
+    }
+}

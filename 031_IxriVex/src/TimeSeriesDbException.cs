@@ -1,0 +1,11 @@
+using System;
+
+namespace IxriVex
+{
+    public class TimeSeriesDbException : Exception
+    {
+        public TimeSeriesDbException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -4,6 +4,7 @@ using CentralServer.Audit;
 using Garvanex.Data.Formatters;
 using Garvanex.Infrastructure.Utililities;
 using Managed.Common;
+using Managed.Common.Serialization;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,0 +1,52 @@
+using System;
+using System.Threading;
+
+namespace SystemReports
+{
+    /// <summary>
+    /// Sets TimerEvent when the interval has passed: once, or every interval when periodic. Stop
+    /// also takes back a trigger that nobody has waited for yet.
+    /// </summary>
+    internal class IntervalTriggerTimer : IDisposable
+    {
+        private readonly AutoResetEvent _timerEvent = new AutoResetEvent(false);
+        private readonly Timer _timer;
+        private bool _isPeriodic;
+
+        public IntervalTriggerTimer()
+        {
+            _timer = new Timer(OnTimer);
+        }
+
+        public WaitHandle TimerEvent => _timerEvent;
+
+        public bool IsStarted { get; private set; }
+
+        public void Start(TimeSpan interval, bool periodic)
+        {
+            _isPeriodic = periodic;
+            IsStarted = true;
+            _timer.Change(interval, periodic ? interval : Timeout.InfiniteTimeSpan);
+        }
+
+        public void Stop()
+        {
+            _timer.Change(Timeout.Infinite, Timeout.Infinite);
+            IsStarted = false;
+            _timerEvent.Reset();
+        }
+
+        public void Dispose()
+        {
+            _timer.Dispose();
+            _timerEvent.Dispose();
+        }
+
+        private void OnTimer(object state)
+        {
+            if (!_isPeriodic)
+                IsStarted = false;
+            _timerEvent.Set();
+        }
+    }
+}

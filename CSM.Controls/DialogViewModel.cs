@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Input;
 using CSM.Controls.MVVM;
@@ -11,7 +12,7 @@ namespace CSM.Controls
     public abstract class DialogViewModel : ViewModel
     {
         private bool _canAccept = true;
-        private object _window;
+        private Action<bool> _closeWindow;
 
         protected DialogViewModel()
         {
@@ -43,14 +44,14 @@ namespace CSM.Controls
             };
             window.WindowStartupLocation = window.Owner != null ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen;
             window.SetBinding(Window.TitleProperty, nameof(Title));
-            _window = window;
+            _closeWindow = result => window.DialogResult = result;
             try
             {
                 window.ShowDialog();
             }
             finally
             {
-                _window = null;
+                _closeWindow = null;
             }
 
             return DialogResult;
@@ -71,8 +72,7 @@ namespace CSM.Controls
         private void Close(bool result)
         {
             DialogResult = result;
-            if (_window is Window window)
-                window.DialogResult = result;
+            _closeWindow?.Invoke(result);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace CSM.Application.Components
                            $"{TimeZone.ToLocal(ExactTimeInterval.LastTime).ToShortDateString()}";
                 // A count of one has its own text, since last days covers today only.
                 case TimeIntervalSelectionMode.LastDays when TimeUnitCount == 1:
-                    return Resources.STR_DateIntervalSelectionView_ZeroDays;
+                    return Properties.Resources.STR_DateIntervalSelectionView_ZeroDays;
                 default:
                     return string.Format(ModeStringFormats[Mode], TimeUnitCount);
             }

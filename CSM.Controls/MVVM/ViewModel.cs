@@ -9,6 +9,7 @@ namespace CSM.Controls.MVVM
         private string _title;
         private string _description;
         private string _icon;
+        private bool _isAvailable = true;
 
         public string Name
         {
@@ -32,6 +33,12 @@ namespace CSM.Controls.MVVM
         {
             get => _icon;
             set => SetProperty(ref _icon, value);
+        }
+
+        public bool IsAvailable
+        {
+            get => _isAvailable;
+            set => SetProperty(ref _isAvailable, value);
         }
     }
 }

@@ -95,7 +95,7 @@ namespace CSM.Application.Components.TimeSeriesDatabases
         private static Node Convert(DatabaseQueryDateRule rule)
         {
             var query = rule.TimeIntervalSelection.GetInterval();
-            if (rule.TimeIntervalSelection.Mode == DatabaseQueryTimeIntervalMode.Period)
+            if (rule.TimeIntervalSelection.Mode == TimeIntervalSelectionMode.Exact)
             {
                 return new GroupNode
                 {

@@ -32,6 +32,15 @@ namespace CSM.Common.Extensions
         {
             return dictionary.TryGetValue(key, out var value) ? value : defaultValue;
         }
+
+        /// <summary>The reverse lookup: values become keys. Of equal values, the last pair wins.</summary>
+        public static Dictionary<TValue, TKey> SwapKeyValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary)
+        {
+            var result = new Dictionary<TValue, TKey>();
+            foreach (var pair in dictionary)
+                result[pair.Value] = pair.Key;
+            return result;
+        }
     }
 
     public static class ListExtensions
@@ -89,6 +98,24 @@ namespace CSM.Common.Extensions
             return display?.GetName() ?? value.ToString();
         }
 
+        public static TAttribute GetAttribute<TAttribute>(this Enum value) where TAttribute : Attribute
+        {
+            return value.GetType().GetField(value.ToString())?.GetCustomAttribute<TAttribute>();
+        }
+
+        /// <summary>The enum value of the number when the enum defines it; else false and defaultValue.</summary>
+        public static bool TryCast<TEnum>(this int value, out TEnum result, TEnum defaultValue) where TEnum : struct, Enum
+        {
+            if (Enum.IsDefined(typeof(TEnum), value))
+            {
+                result = (TEnum)Enum.ToObject(typeof(TEnum), value);
+                return true;
+            }
+
+            result = defaultValue;
+            return false;
+        }
+
         public static string GetDayName(this DayOfWeek day)
         {
             return CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(day);
@@ -105,6 +132,11 @@ namespace CSM.Common.Extensions
         public static TimeSpan Divide(this TimeSpan time, double divisor)
         {
             return TimeSpan.FromTicks((long)(time.Ticks / divisor));
+        }
+
+        public static TimeSpan Multiply(this TimeSpan time, double factor)
+        {
+            return TimeSpan.FromTicks((long)(time.Ticks * factor));
         }
 
         public static double Divide(this TimeSpan time, TimeSpan divisor)

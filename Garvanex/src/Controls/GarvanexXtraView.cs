@@ -1,0 +1,83 @@
+using System;
+using System.ComponentModel;
+using DevExpress.XtraEditors;
+using Garvanex.Infrastructure.Bindings;
+
+namespace Garvanex.Controls.Controls
+{
+    /// <summary>
+    /// Base of the views: setting ViewModel unbinds the old one (ViewModelUnbinding), then binds the new one
+    /// (ViewModelBinding, BindViewModel, ViewModelBound). ControlBindings holds the view's bindings.
+    /// </summary>
+    public class GarvanexXtraView : XtraUserControl, IView, INotifyPropertyChanged
+    {
+        private object _viewModel;
+
+        public GarvanexXtraView()
+        {
+            ControlBindings = new ControlBindings();
+            PropertyChangedNotifier = new PropertyChangedNotifier(name => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name)));
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public event EventHandler ViewModelBinding;
+
+        public event EventHandler ViewModelUnbinding;
+
+        public event EventHandler ViewModelBound;
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public ControlBindings ControlBindings { get; private set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool IsBound { get; private set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public object ViewModel
+        {
+            get { return _viewModel; }
+            set
+            {
+                if (ReferenceEquals(_viewModel, value))
+                    return;
+                if (IsBound)
+                {
+                    UnbindViewModel();
+                    IsBound = false;
+                }
+                _viewModel = value;
+                if (value == null)
+                    return;
+                BindViewModel();
+                IsBound = true;
+                ViewModelBound?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public Type ViewModelType => _viewModel?.GetType();
+
+        protected PropertyChangedNotifier PropertyChangedNotifier { get; private set; }
+
+        protected virtual void BindViewModel()
+        {
+            ViewModelBinding?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected virtual void UnbindViewModel()
+        {
+            ViewModelUnbinding?.Invoke(this, EventArgs.Empty);
+            ControlBindings.Clear();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                ViewModel = null;
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
+using Garvanex.Data.Formatters;
+
+namespace Garvanex.Controls.Helpers
+{
+    /// <summary>
+    /// Check edits that act as one choice: each stands for a value, checking one unchecks the others and sets Value.
+    /// </summary>
+    public class CheckEditGroup<T> : IEnumerable<KeyValuePair<CheckEdit, T>>, INotifyPropertyChanged
+    {
+        private readonly List<KeyValuePair<CheckEdit, T>> _items = new List<KeyValuePair<CheckEdit, T>>();
+        private T _value;
+        private bool _updating;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public T Value
+        {
+            get { return _value; }
+            set
+            {
+                var changed = !EqualityComparer<T>.Default.Equals(_value, value);
+                _value = value;
+                UpdateChecks();
+                if (changed)
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
+            }
+        }
+
+        public void Add(CheckEdit checkEdit, T value)
+        {
+            _items.Add(new KeyValuePair<CheckEdit, T>(checkEdit, value));
+            checkEdit.CheckedChanged += CheckEdit_CheckedChanged;
+            UpdateChecks();
+        }
+
+        public IEnumerator<KeyValuePair<CheckEdit, T>> GetEnumerator()
+        {
+            return _items.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        private void CheckEdit_CheckedChanged(object sender, EventArgs e)
+        {
+            if (_updating)
+                return;
+            var item = _items.First(x => x.Key == sender);
+            if (item.Key.Checked)
+                Value = item.Value;
+            else
+                UpdateChecks();
+        }
+
+        private void UpdateChecks()
+        {
+            _updating = true;
+            try
+            {
+                foreach (var item in _items)
+                    item.Key.Checked = EqualityComparer<T>.Default.Equals(item.Value, _value);
+            }
+            finally
+            {
+                _updating = false;
+            }
+        }
+    }
+
+    public interface ILookupEntry
+    {
+        object Value { get; }
+
+        string DisplayText { get; }
+    }
+
+    /// <summary>One entry of a lookup list: the value it stands for and the text shown.</summary>
+    public class LookupEntry<T> : ILookupEntry
+    {
+        public LookupEntry(T value, string displayText)
+        {
+            Value = value;
+            DisplayText = displayText;
+        }
+
+        public T Value { get; private set; }
+
+        public string DisplayText { get; private set; }
+
+        object ILookupEntry.Value => Value;
+
+        public override string ToString()
+        {
+            return DisplayText;
+        }
+    }
+
+    public static class LookupHelpers
+    {
+        /// <summary>The product's lookup look: no header or footer.</summary>
+        public static void DefaultUi(RepositoryItemLookUpEdit properties)
+        {
+            properties.ShowHeader = false;
+            properties.ShowFooter = false;
+        }
+
+        /// <summary>Shows LookupEntry lists: DisplayText is shown, Value is the edit value.</summary>
+        public static void FormatForLookupEntry(this RepositoryItemLookUpEditBase properties)
+        {
+            properties.ValueMember = nameof(ILookupEntry.Value);
+            properties.DisplayMember = nameof(ILookupEntry.DisplayText);
+        }
+
+        public static List<LookupEntry<TValue>> ToLookupEntryList<T, TValue>(this IEnumerable<T> items, Func<T, TValue> value, Func<T, string> displayText)
+        {
+            return items.Select(x => new LookupEntry<TValue>(value(x), displayText(x))).ToList();
+        }
+
+        public static List<LookupEntry<T>> ToLookupEntryList<T>(this IEnumerable<T> items, IValueFormatter formatter)
+        {
+            return items.Select(x => new LookupEntry<T>(x, formatter.Format(x, null))).ToList();
+        }
+
+        public static class RepositoryItemLookUpEditManager
+        {
+            public class NotInListEventArgs : EventArgs
+            {
+                public NotInListEventArgs(object value, string displayText)
+                {
+                    Value = value;
+                    DisplayText = displayText;
+                }
+
+                public object Value { get; private set; }
+
+                public string DisplayText { get; set; }
+            }
+        }
+    }
+}

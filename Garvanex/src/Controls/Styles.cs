@@ -1,0 +1,44 @@
+using System.ComponentModel;
+
+namespace Garvanex.Controls.Helpers
+{
+    /// <summary>The role a control plays in the product's visual style.</summary>
+    public enum ControlStyleKind
+    {
+        DefaultControl,
+        Action, AlternateProgressBar, BackPanel, BasePanel, Basic, Bold, BoldHeader, BoldNormalLabel, BrowseButton,
+        Button, ButtonAction, Caption, CaptionLabel, ClearColoring, CollaborationDropdown, CommandButton, ControlElement,
+        DefaultLabel, DefinitionContent, DefinitionTitle, DialogFooterPanel, DialogTable, FooterButton,
+        FooterCompleteButton, GroupControl, GroupPanel, HowToButton, Italic, KCLMStyle, Label, LabelLarge, LabelSmall,
+        LabelStatus, LabelTitle, LabelTransparent, LargeSecondary, LineSolidControl, ListCaption, ListControlButton,
+        LookupEditTransparent, Normal, NormalHighlighted, PanelTransparent, Primary, PrimaryButton, Secondary,
+        SelectedLowLight, SimpleButton, Statusbar, StronglyEmphasized, TextLabel, TextTransparent, Title,
+        TitleCaptionLarge, Transparent, TransparentControl, TransparentPanel, View, Wizard, XtraFormUserControl,
+        subtitle, title
+    }
+
+    /// <summary>The style settings every Garvanex control carries.</summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class GarvanexControlProperties
+    {
+        public ControlStyleKind ControlStyle { get; set; }
+
+        public StyleControllers.Style UiStyleConrtollerStyle { get; set; }
+    }
+}
+
+namespace Garvanex.Controls.Helpers.StyleControllers
+{
+    /// <summary>The named styles of the product's style controllers.</summary>
+    public enum Style
+    {
+        NotSet,
+        BasicButton, BoldButtonsAndImages, BoldHeaderController, BoldTitle, Button, ButtonMedium, Caption, CaptionFont,
+        CheckEdit, Default, DefaultController, DefaultLabelController, DefaultSystemButton, Description, Dialog,
+        DialogButton, DialogHeader, Disabled, Editor, FooterCompleteButtonController, Heading, HowToButton, Input,
+        Invalid, Label, LabelMedium, LabelMediumBold, LabelSmall, LabelStyle, LargeCaption, LargeLookupsRight,
+        LookupEdit, LookupMedium, ManagerConfirmCancel, MemoStyle, Message, ModalDialogCaption, ModalDialogContent,
+        Normal, Paginator, PanelFont, RepositoryMemoEdit, Secondary, SecondaryButtonWithIcon, SecondaryLabel,
+        SelectedHighLight, SimpleButtonStyle, StaticText, TextEditStyle, TextMedium, Title, White, WizardIntro, wizard
+    }
+}

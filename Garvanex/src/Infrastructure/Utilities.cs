@@ -1,0 +1,137 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Threading.Tasks;
+using Garvanex.Controls;
+
+namespace Garvanex.Infrastructure.Utililities
+{
+    public static class Misc
+    {
+        /// <summary>
+        /// The Windows version the process runs on. Elsewhere there is none to tell, and PlatformNotSupportedException
+        /// says so.
+        /// </summary>
+        public static Version GetWindowsVersion()
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                throw new PlatformNotSupportedException("Not running on Windows: " + Environment.OSVersion);
+            return Environment.OSVersion.Version;
+        }
+    }
+
+    public static class ReflectionHelpers
+    {
+        /// <summary>The folder the assembly was loaded from.</summary>
+        public static string GetDirectoryName(Assembly assembly)
+        {
+            return Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath);
+        }
+    }
+
+    public static class StringExtensions
+    {
+        /// <summary>The text with its "[Tag]" placeholders expanded (UiGlobals.ToUi).</summary>
+        public static string ToUi(this string text)
+        {
+            return UiGlobals.ToUi(text);
+        }
+    }
+
+    public static class CollectionExtensions
+    {
+        /// <summary>Adds or overwrites every entry of the other dictionary.</summary>
+        public static void AddFrom<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IDictionary<TKey, TValue> other)
+        {
+            foreach (var pair in other)
+                dictionary[pair.Key] = pair.Value;
+        }
+
+        public static IDictionary<string, object> ToDictionary(this ResourceSet resourceSet)
+        {
+            var result = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            foreach (DictionaryEntry entry in resourceSet)
+                result[(string)entry.Key] = entry.Value;
+            return result;
+        }
+
+        /// <summary>Replaces the list's content with the items and raises one Reset.</summary>
+        public static void Reset<T>(this BindingList<T> list, IEnumerable<T> items)
+        {
+            var raise = list.RaiseListChangedEvents;
+            list.RaiseListChangedEvents = false;
+            try
+            {
+                list.Clear();
+                foreach (var item in items)
+                    list.Add(item);
+            }
+            finally
+            {
+                list.RaiseListChangedEvents = raise;
+            }
+            list.ResetBindings();
+        }
+
+        public static int IndexOfFirst<T>(this IList<T> list, Func<T, bool> predicate)
+        {
+            for (var i = 0; i < list.Count; i++)
+            {
+                if (predicate(list[i]))
+                    return i;
+            }
+            return -1;
+        }
+    }
+
+    public static class SynchronizationContextExtensions
+    {
+        public static void Post(this SynchronizationContext context, Action action)
+        {
+            context.Post(x => action(), null);
+        }
+
+        /// <summary>Runs the function on the context and completes with its result.</summary>
+        public static Task<T> PostAsync<T>(this SynchronizationContext context, Func<T> function)
+        {
+            var completion = new TaskCompletionSource<T>();
+            context.Post(x =>
+            {
+                try
+                {
+                    completion.SetResult(function());
+                }
+                catch (Exception exception)
+                {
+                    completion.SetException(exception);
+                }
+            }, null);
+            return completion.Task;
+        }
+    }
+}
+
+namespace Garvanex.Infrastructure.Localization
+{
+    /// <summary>The product's branding strings (product, monitor and manufacturer names) for "[Tag]" expansion.</summary>
+    public static class Oem
+    {
+        public static ResourceManager ResourceManager { get; } = new ResourceManager("Garvanex.Properties.Oem", typeof(Oem).Assembly);
+    }
+
+    public static class CultureInfoConfiguration
+    {
+        /// <summary>The culture the UI is to use: the user's UI culture.</summary>
+        public static CultureInfo GetPreferredCultureInfo()
+        {
+            return CultureInfo.CurrentUICulture;
+        }
+    }
+}

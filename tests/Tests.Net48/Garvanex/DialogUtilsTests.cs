@@ -1,0 +1,64 @@
+using System.Windows.Forms;
+using Garvanex.Controls.Controls;
+using Garvanex.Infrastructure.Bindings;
+using Xunit;
+
+namespace Tests.Net48.Garvanex
+{
+    [Collection("WinForms")]
+    public class DialogUtilsTests
+    {
+        private sealed class OkView : GarvanexXtraView, IDialogView
+        {
+            public OkView()
+            {
+                var ok = new Button { Name = "ok" };
+                Controls.Add(ok);
+                ViewModelBinding += (s, e) => ok.Click += (b, a) => ((DialogViewModel)ViewModel).Close(true);
+                AcceptButton = ok;
+            }
+
+            public IDialogViewModel DialogViewModel => ViewModel as IDialogViewModel;
+
+            public IButtonControl AcceptButton { get; }
+
+            public IButtonControl CancelButton => null;
+        }
+
+        [Fact]
+        public void AConfirmationReturnsTheButtonTheUserChose()
+        {
+            using (var answers = new UiAnswers(DialogResult.No, DialogResult.Yes))
+            {
+                Assert.Equal(DialogResult.No, (DialogResult)DialogUtils.ShowConfirmation("Delete?", "It is gone for good.", "Confirm"));
+                Assert.Equal(DialogResult.Yes, DialogUtils.ShowConfirmation("Delete?", "It is gone for good.", "Confirm").DialogResult);
+                Assert.Equal(2, answers.Shown);
+            }
+        }
+
+        [Fact]
+        public void ADialogViewReturnsTheResultItsViewModelClosedWith()
+        {
+            var viewModel = new DialogViewModel { Caption = "Pick" };
+            ClosedEventArgs closed = null;
+            viewModel.Closed += (s, e) => closed = e;
+            DialogUtils.DialogShowing += Click;
+            try
+            {
+                var result = DialogUtils.ShowDialogView(new OkView { ViewModel = viewModel });
+
+                Assert.True(result.IsSuccess);
+                Assert.Same(result, closed);
+            }
+            finally
+            {
+                DialogUtils.DialogShowing -= Click;
+            }
+        }
+
+        private static void Click(object sender, DialogShowingEventArgs e)
+        {
+            e.Form.Shown += (s, a) => ((Button)e.Form.Controls[0].Controls["ok"]).PerformClick();
+        }
+    }
+}

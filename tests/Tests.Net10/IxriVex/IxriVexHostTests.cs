@@ -131,6 +131,31 @@ namespace Tests.IxriVex
         }
 
         [Fact]
+        public void UnreadableFileIsReportedAndLeftOut()
+        {
+            using (var host = new RequestHandler(_folder, _config))
+            {
+                WriteRecords(host);
+            }
+            var broken = Directory.GetFiles(_folder, "20240501T100000_*.duckdb").Single();
+            File.WriteAllText(broken, "not a database");
+
+            using (var host = new RequestHandler(_folder, _config))
+            {
+                Assert.Equal(new[] { "XY999" }, Plates(Ask(host, $@"{{""RequestType"":""{Query}"",""MaxCount"":10}}")));
+
+                var errors = Ask(host, $@"{{""RequestType"":""{DebugStatusRequest.RequestTypeGuid}""}}")["Data"]["DatabaseErrors"];
+                Assert.Contains(Path.GetFileName(broken), (string)errors.Single()["ErrorText"]);
+                Assert.Equal(1, (int)Ask(host, $@"{{""RequestType"":""{WriteStatusRequest.RequestTypeGuid}""}}")["DatabaseStatus"]);
+
+                // A new write to that hour goes to a new file of the same interval.
+                Ask(host, @"{""DataChannel"":""cam1"",""TransactionId"":""t5"",""Record"":{""StartTime"":""2024-05-01T10:05:00Z"",""Plate"":""CD1""}}");
+                Assert.Equal(new[] { "CD1", "XY999" }, Plates(Ask(host, $@"{{""RequestType"":""{Query}"",""MaxCount"":10}}")));
+                Assert.Equal(2, Directory.GetFiles(_folder, "20240501T100000_*.duckdb").Length);
+            }
+        }
+
+        [Fact]
         public void MalformedWriteIsRefused()
         {
             using var host = new RequestHandler(_folder, _config);

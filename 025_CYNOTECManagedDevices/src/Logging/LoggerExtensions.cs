@@ -190,6 +190,13 @@ namespace Logging
             logger.Log(LogLevel.Trace, exception, messageGenerator);
         }
 
+        /// <summary>Traces entry into the calling method.</summary>
+        [TracingIgnoreStackFrame]
+        public static void LogTrace(this ILogger logger, [System.Runtime.CompilerServices.CallerMemberName] string caller = null)
+        {
+            logger.Log(LogLevel.Trace, null, caller, null);
+        }
+
         [TracingIgnoreStackFrame]
         public static void LogTrace(this ILogger logger, Exception exception)
         {

@@ -80,13 +80,13 @@ namespace CYNOTECManagedDevices.Onvif
 
         public VideoSourceConfiguration GetVideoSourceConfiguration(int channelId, Context context)
         {
-            IList<VideoSourceConfiguration> videoSourceConfigs = this.Client.GetVideoSourceConfigurations(context);
+            var videoSourceConfigs = this.Client.GetVideoSourceConfigurations(context);
             if (videoSourceConfigs == null || channelId >= videoSourceConfigs.Count)
             {
                 return null;
             }
 
-            VideoSourceConfiguration videoSourceConfig = videoSourceConfigs[channelId];
+            var videoSourceConfig = videoSourceConfigs[channelId];
             return this.Client.GetVideoSourceConfiguration(videoSourceConfig.token, context);
         }
 

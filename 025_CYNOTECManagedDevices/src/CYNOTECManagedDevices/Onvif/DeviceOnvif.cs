@@ -19,11 +19,14 @@ using CYNOTECManagedDevices.Onvif.Clients;
 using CYNOTECManagedDevices.Onvif.Events;
 using CYNOTECManagedDevices.Serialization;
 using CYNOTECManagedDevices.Serialization.Data;
-using CYNOTECManagedDevices.Wcf.DataContracts.Xsd;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Deviceio;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Media;
-using DeviceMessages = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Device;
+using Wcf.DataContracts.Xsd;
+using Wcf.MessageContracts.Onvif;
+using Wcf.MessageContracts.Onvif.Ver10.DeviceIO;
+using Wcf.MessageContracts.Onvif.Ver10.Media;
+using DeviceMessages = Wcf.MessageContracts.Onvif.Ver10.Device;
+using Message = CYNOTECManagedDevices.Serialization.Data.Message;
+using DigitalInput = CYNOTECManagedDevices.Serialization.Data.DigitalInput;
+using VideoEncoderConfiguration = CYNOTECManagedDevices.Serialization.Data.VideoEncoderConfiguration;
 
 namespace CYNOTECManagedDevices.Onvif
 {
@@ -140,7 +143,7 @@ namespace CYNOTECManagedDevices.Onvif
                 _device._eventHandler?.OnChannelError(channel, errorCode, description);
             }
 
-            public void Log(int channelId, Ri.Logging.LogLevel level, Exception exception, string message)
+            public void Log(int channelId, Logging.LogLevel level, Exception exception, string message)
             {
                 using (Logger.Default.BeginScope(_device.GetLogScope(channelId)))
                 {
@@ -159,7 +162,7 @@ namespace CYNOTECManagedDevices.Onvif
             {
                 Logger.Default.LogTrace();
                 context.RemoveFromCache(Device.Invoke());
-                context.UpdateCache(Device.Invoke(), DateTimeOffset.Now);
+                context.UpdateCache(Device.Invoke(), DateTimeOffset.Now, DateTimeOffset.MaxValue);
 
                 ResetProfiles(context);
             }
@@ -167,7 +170,7 @@ namespace CYNOTECManagedDevices.Onvif
             public static void ResetProfiles(Context context)
             {
                 context.RemoveFromCache(Profiles.Invoke());
-                context.UpdateCache(Profiles.Invoke(), DateTimeOffset.Now, dependentKeys: new[] { Device.Invoke() });
+                context.UpdateCache(Profiles.Invoke(), DateTimeOffset.Now, DateTimeOffset.MaxValue, new[] { Device.Invoke() });
             }
         }
 
@@ -254,7 +257,7 @@ namespace CYNOTECManagedDevices.Onvif
                         foreach (PluginConfiguration plugin in pluginsConfiguration.Plugins)
                         {
                             string pluginPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                            string path = pluginPath + "\\Plugins\\" + plugin.Name + "\\" + plugin.Name + ".dll";
+                            string path = Path.Combine(pluginPath, "Plugins", plugin.Name, plugin.Name + ".dll");
                             Logger.Default.LogInformation(() => "Load device plugin: " + path);
                             IOnvifDevicePlugin p = PluginLoader.Load<IOnvifPluginFactory>(path).CreateDevicePlugin(callback);
                             p.SetModel(model);
@@ -1417,7 +1420,7 @@ namespace CYNOTECManagedDevices.Onvif
 
         public void SaveToDeviceLog(int channelId, int level, string text)
         {
-            Ri.Logging.LogLevel logLevel = Enum.IsDefined(typeof(Ri.Logging.LogLevel), level) ? (Ri.Logging.LogLevel)level : Ri.Logging.LogLevel.Error;
+            Logging.LogLevel logLevel = Enum.IsDefined(typeof(Logging.LogLevel), level) ? (Logging.LogLevel)level : Logging.LogLevel.Error;
             using (Logger.Default.BeginScope(GetLogScope(channelId: channelId)))
             {
                 Logger.Default.Log(logLevel, text);
@@ -1714,7 +1717,7 @@ namespace CYNOTECManagedDevices.Onvif
         private static Delay GetDelayForWorkItem()
         {
             static TimeSpan CalculateNextInterval(TimeSpan span) => span <= TimeSpan.Zero ? TimeSpan.FromMilliseconds(250) : TimeSpan.FromTicks(Math.Min(span.Ticks * 2, TimeSpan.MaxValue.Ticks));
-            return new Delay(initialDelay: TimeSpan.Zero, maximumInterval: TimeSpan.FromSeconds(20), CalculateNextInterval);
+            return new Delay(minInterval: TimeSpan.Zero, maxInterval: TimeSpan.FromSeconds(20), CalculateNextInterval);
         }
 
         private Dictionary<string, object> GetLogScope(int channelId = -1)
@@ -1866,7 +1869,7 @@ namespace CYNOTECManagedDevices.Onvif
 
         private void LogCurrentChannels(Dictionary<int, DeviceChannel> channels)
         {
-            if (!Logger.Default.IsEnabled(Ri.Logging.LogLevel.Trace)) return;
+            if (!Logger.Default.IsEnabled(Logging.LogLevel.Trace)) return;
             var ids = string.Join(",", channels.Select(x => x.Value.Id));
             Logger.Default.LogTrace("Channels:[" + ids + "]");
         }
@@ -2324,7 +2327,7 @@ namespace CYNOTECManagedDevices.Onvif
 
         private static void LogChannelState(ChannelState channelState)
         {
-            if (!Logger.Default.IsEnabled(Ri.Logging.LogLevel.Trace)) return;
+            if (!Logger.Default.IsEnabled(Logging.LogLevel.Trace)) return;
             ChannelStateResult result = channelState.Result.CloneBySerialization();
             if (result.Transport != null)
             {

@@ -9,6 +9,7 @@ using ClientCredentialType = System.ServiceModel.HttpClientCredentialType;
 using WebException = System.Net.WebException;
 using IOException = System.IO.IOException;
 using VideoEncoding = Wcf.MessageContracts.Onvif.VideoEncoding;
+using Message = Wcf.MessageContracts.Onvif.Message;
 using Data = CYNOTECManagedDevices.Serialization.Data;
 using CYNOTECManagedDevices.Serialization;
 using CYNOTECManagedDevices.Serialization.Data;
@@ -71,7 +72,7 @@ namespace CYNOTECManagedDevices.Onvif
         /// True for failures that come from the network or transport rather than from the caller's
         /// logic, such as timeouts, socket or I/O errors, and cancellation.
         /// </summary>
-        public static bool IsCommunicationException(Exception ex)
+        public static bool IsCommunicationException(this Exception ex)
         {
             // Unwraps AggregateException and TargetInvocationException layers so the check runs on
             // the exception that was really thrown. The loop stops at a wrapper with no inner

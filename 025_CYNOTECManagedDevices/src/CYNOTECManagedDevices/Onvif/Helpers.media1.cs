@@ -211,7 +211,7 @@ namespace CYNOTECManagedDevices.Onvif
         /// Sorts by width only and ignores height. Null or empty input gives null, and a single
         /// entry is always returned.
         /// </summary>
-        public static Data.Resolution? SelectClosestResolution(Data.Resolution resolution, IEnumerable<Data.Resolution> resolutions)
+        public static Data.Resolution? SelectClosestResolution(this Data.Resolution resolution, IEnumerable<Data.Resolution> resolutions)
         {
             if (resolutions == null)
             {

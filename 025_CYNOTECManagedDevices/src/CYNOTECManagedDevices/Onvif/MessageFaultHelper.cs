@@ -159,7 +159,7 @@ namespace CYNOTECManagedDevices.Onvif
                 return null;
 
             string reason = fault.SelectSingleNode("//*[" + LowerCase("local-name()") + "='faultstring']")?.Value?.Trim();
-            return MessageFault.CreateFault(new FaultCode(receiverFaultCode, ns), reason ?? "");
+            return OnvifMessageFault.Create(new FaultCode(receiverFaultCode, ns), new FaultReason(reason ?? ""));
         }
 
         static MessageFault Parse12(XPathNavigator fault)
@@ -186,7 +186,7 @@ namespace CYNOTECManagedDevices.Onvif
             // reason.
             string reason = fault.SelectSingleNode("//*[" + LowerCase("local-name()") + "='reason']/*[" + LowerCase("local-name()") + "='text']")?.Value?.Trim();
             FaultCode ofc = senderFaultCode != null ? new FaultCode(senderFaultCode, OnvifErrorNamespaceUri) : null;
-            return MessageFault.CreateFault(new FaultCode(receiverFaultCode, ns, ofc), reason ?? "");
+            return OnvifMessageFault.Create(new FaultCode(receiverFaultCode, ns, ofc), new FaultReason(reason ?? ""));
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace CYNOTECManagedDevices.Onvif
     /// </summary>
     public class OnvifFaultException : FaultException
     {
-        public OnvifFaultException(MessageFault fault) : base(fault)
+        public OnvifFaultException(MessageFault fault) : base(fault.Reason, fault.Code, null)
         {
 
         }

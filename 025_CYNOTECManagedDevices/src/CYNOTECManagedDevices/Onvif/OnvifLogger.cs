@@ -11,6 +11,7 @@ using NLog.LayoutRenderers;
 using NLog.Layouts;
 using NLog.Targets;
 using NLog.Targets.Wrappers;
+using LogLevel = NLog.LogLevel;
 using CYNOTECManagedDevices.Serialization.Data;
 
 namespace CYNOTECManagedDevices.Onvif

@@ -13,7 +13,8 @@ namespace CYNOTECManagedDevices.Onvif
 			None,
 			Boolean,
 			Integer,
-			NonNegativeInteger
+			NonNegativeInteger,
+			complexType
 		}
 
 		public static readonly XmlDataTypeConverter Default = new XmlDataTypeConverter();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CYNOTECManagedDevices.Onvif;
 using CYNOTECManagedDevices.Serialization;
 using CYNOTECManagedDevices.Serialization.Data;
+using Helpers = CYNOTECManagedDevices.Onvif.Helpers;
 
 namespace CYNOTECManagedDevices.RtspDevice
 {

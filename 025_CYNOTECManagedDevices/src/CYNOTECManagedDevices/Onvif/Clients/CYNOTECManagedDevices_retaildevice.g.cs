@@ -241,7 +241,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             return service != null;
         }
 
-        public T CreateClient<T>(Wcf.MessageContracts.Onvif.Capabilities9 capabilities, Wcf.MessageContracts.Onvif.Service[] services, CYNOTECManagedDevices.Onvif.Clients.NetworkConfig networkConfig, CYNOTECManagedDevices.Onvif.Clients.ClientConfig clientConfig) where T : CYNOTECManagedDevices.Onvif.Clients.IClient
+        public T CreateClient<T>(Wcf.MessageContracts.Onvif.Capabilities9 capabilities, Wcf.MessageContracts.Onvif.Service[] services, CYNOTECManagedDevices.Onvif.NetworkConfig networkConfig, CYNOTECManagedDevices.Onvif.Clients.ClientConfig clientConfig) where T : CYNOTECManagedDevices.Onvif.Clients.IClient
         {
             Logging.LoggerExtensions.LogDebug(Logger.Default, "CreateClient: " + typeof(T).Name);
             if (capabilities == null && services == null)
@@ -301,7 +301,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             return uri.PathAndQuery;
         }
 
-        public T CreateClient<T>(string address, CYNOTECManagedDevices.Onvif.Clients.NetworkConfig networkConfig, CYNOTECManagedDevices.Onvif.Clients.ClientConfig clientConfig) where T : CYNOTECManagedDevices.Onvif.Clients.IClient
+        public T CreateClient<T>(string address, CYNOTECManagedDevices.Onvif.NetworkConfig networkConfig, CYNOTECManagedDevices.Onvif.Clients.ClientConfig clientConfig) where T : CYNOTECManagedDevices.Onvif.Clients.IClient
         {
             ServiceInfo serviceInfo;
             if (!_knownServices.TryGetValue(typeof(T), out serviceInfo))
@@ -358,7 +358,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 
         public bool AddDependency(string key) => _usedKeys.Add(key);
 
-        public T GetOrCreate<T>(string key, System.Func<CYNOTECManagedDevices.Onvif.Clients.ICacheableValue<T>> create, params string[] dependencies)
+        public T GetOrCreate<T>(string key, System.Func<CYNOTECManagedDevices.Onvif.ICacheableValue<T>> create, params string[] dependencies)
         {
             _usedKeys.Add(key);
             return CacheHelpers.GetOrCreate<T>(_cache, key, create, dependencies);

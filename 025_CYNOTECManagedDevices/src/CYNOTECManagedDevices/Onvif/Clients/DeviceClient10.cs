@@ -1,8 +1,8 @@
 using System;
 using System.ServiceModel.Channels;
 using System.Threading;
-using WcfMessageContract = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif;
-using WcfMessage = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Device;
+using WcfMessageContract = Wcf.MessageContracts.Onvif;
+using WcfMessage = Wcf.MessageContracts.Onvif.Ver10.Device;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {

@@ -1,16 +1,16 @@
 using System;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO;
-using DigitalInput = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.DigitalInput;
-using GetAudioOutputsRequest = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetAudioOutputsRequest;
-using GetAudioSourcesRequest = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetAudioSourcesRequest;
-using GetDigitalInputsRequest = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetDigitalInputsRequest;
-using GetRelayOutputsRequest = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetRelayOutputsRequest;
-using GetVideoSourcesRequest = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetVideoSourcesRequest;
-using SetRelayOutputSettingsRequest = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputSettingsRequest;
-using SetRelayOutputSettingsResponse = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputSettingsResponse;
-using SetRelayOutputStateRequest = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputStateRequest;
-using SetRelayOutputStateResponse = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputStateResponse;
+using Wcf.MessageContracts.Onvif;
+using Wcf.MessageContracts.Onvif.Ver10.DeviceIO;
+using DigitalInput = Wcf.MessageContracts.Onvif.DigitalInput;
+using GetAudioOutputsRequest = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetAudioOutputsRequest;
+using GetAudioSourcesRequest = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetAudioSourcesRequest;
+using GetDigitalInputsRequest = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetDigitalInputsRequest;
+using GetRelayOutputsRequest = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetRelayOutputsRequest;
+using GetVideoSourcesRequest = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetVideoSourcesRequest;
+using SetRelayOutputSettingsRequest = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputSettingsRequest;
+using SetRelayOutputSettingsResponse = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputSettingsResponse;
+using SetRelayOutputStateRequest = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputStateRequest;
+using SetRelayOutputStateResponse = Wcf.MessageContracts.Onvif.Ver10.DeviceIO.SetRelayOutputStateResponse;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {
@@ -44,7 +44,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
         /// Cached per context; a second call with the same context returns the stored capabilities
         /// without contacting the camera.
         /// </summary>
-        public CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Capabilities GetServiceCapabilities(
+        public Wcf.MessageContracts.Onvif.Capabilities GetServiceCapabilities(
             Context context)
         {
             if (context == null) throw new ArgumentNullException(nameof(context));
@@ -52,7 +52,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             return context.GetOrCreate(
                 CacheId.GetCapabilities(),
                 () =>
-                    Execute<CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Capabilities>(
+                    Execute<Wcf.MessageContracts.Onvif.Capabilities>(
                         channel => channel.GetServiceCapabilities(new GetServiceCapabilitiesRequest(), context.CancellationToken)
                             .Capabilities), DeviceOnvif.CacheId.Device()
             );
@@ -116,7 +116,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
                 CacheId.GetRelayOutputOptions(),
                 () =>
                     Execute(
-                        channel => channel.GetRelayOutputOptions(new CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetRelayOutputOptionsRequest(), context.CancellationToken)
+                        channel => channel.GetRelayOutputOptions(new Wcf.MessageContracts.Onvif.Ver10.DeviceIO.GetRelayOutputOptionsRequest(), context.CancellationToken)
                             .RelayOutputOptions), DeviceOnvif.CacheId.Device()
             );
         }

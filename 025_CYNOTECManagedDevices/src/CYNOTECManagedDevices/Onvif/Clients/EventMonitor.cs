@@ -7,8 +7,8 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
 using System.Xml;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Events;
+using Wcf.MessageContracts.Onvif;
+using Wcf.MessageContracts.Onvif.Ver10.Events;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {

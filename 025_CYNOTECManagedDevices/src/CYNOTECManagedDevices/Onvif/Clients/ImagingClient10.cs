@@ -1,11 +1,11 @@
 using System;
 using System.Threading;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Imaging;
-using ImagingOptions20 = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.ImagingOptions20;
-using ImagingSettings = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.ImagingSettings;
-using ImagingSettings20 = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.ImagingSettings20;
-using MoveOptions = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.MoveOptions;
+using Wcf.MessageContracts.Onvif;
+using Wcf.MessageContracts.Onvif.Ver10.Imaging;
+using ImagingOptions20 = Wcf.MessageContracts.Onvif.ImagingOptions20;
+using ImagingSettings = Wcf.MessageContracts.Onvif.ImagingSettings;
+using ImagingSettings20 = Wcf.MessageContracts.Onvif.ImagingSettings20;
+using MoveOptions = Wcf.MessageContracts.Onvif.MoveOptions;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {

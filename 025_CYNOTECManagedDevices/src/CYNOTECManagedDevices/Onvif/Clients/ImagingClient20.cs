@@ -1,9 +1,9 @@
 using System;
 using System.Threading;
 using CYNOTECManagedDevices.Onvif.Clients;
-using CYNOTECManagedDevices.Onvif.Wcf.MessageContracts.Onvif;
-using CYNOTECManagedDevices.Onvif.Wcf.MessageContracts.Onvif.Ver20.Imaging;
-using ImagingSettings = CYNOTECManagedDevices.Onvif.Wcf.MessageContracts.Onvif.ImagingSettings20;
+using Wcf.MessageContracts.Onvif;
+using Wcf.MessageContracts.Onvif.Ver20.Imaging;
+using ImagingSettings = Wcf.MessageContracts.Onvif.ImagingSettings20;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {

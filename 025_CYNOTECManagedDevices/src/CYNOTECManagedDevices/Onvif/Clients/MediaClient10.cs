@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using CYNOTECManagedDevices.Logging;
+using Logging;
 using CYNOTECManagedDevices.Serialization.Data;
 using CYNOTECManagedDevices.WsdlAccessors;
 using VideoProfile = CYNOTECManagedDevices.Serialization.Data.VideoProfile;

@@ -172,7 +172,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			}
 			// Work on a serialized copy so the cached profile object is not altered. Any extension
 			// elements are dropped so they are not echoed back to the device.
-			Wcf.AudioEncoder2Configuration config = Serialization.Helpers.CloneBySerialization(audioEncoder);
+			Wcf.AudioEncoder2Configuration config = Helpers.CloneBySerialization(audioEncoder);
 			config.Any = null;
 			// First attempt with G.711 mu-law, an 8 kHz sample rate and a bitrate of 64. If the
 			// device rejects it, its advertised option lists are tried instead.
@@ -236,7 +236,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			return context.GetOrCreate(CacheId.GetVideoAnalyticsConfigurations(), () => Execute((MediaServiceClient20 channel) => channel.GetAnalyticsConfigurations(new Wcf.Ver20.Media.GetAnalyticsConfigurationsRequest(null, null), context.CancellationToken).Configurations, false), new string[] { DeviceOnvif.CacheId.Device() });
 		}
 
-		public Serialization.VideoSourceConfiguration GetVideoSourceConfiguration(string videoSourceConfigurationToken, Context context)
+		public VideoSourceConfiguration GetVideoSourceConfiguration(string videoSourceConfigurationToken, Context context)
 		{
 			if (context == null)
 			{
@@ -245,31 +245,31 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			return context.GetOrCreate(CacheId.GetVideoSourceConfiguration(videoSourceConfigurationToken), () => Execute((MediaServiceClient20 channel) => GetVideoSourceConfigurationInternal(videoSourceConfigurationToken, context), false), new string[] { DeviceOnvif.CacheId.Device() });
 		}
 
-		public Serialization.DeviceConfiguration GetConfiguration(Context context)
+		public DeviceConfiguration GetConfiguration(Context context)
 		{
 			if (context == null)
 			{
 				throw new ArgumentNullException("context");
 			}
-			return context.GetOrCreate(CacheId.GetConfiguration(), new Func<Context, Serialization.DeviceConfiguration>(GetDeviceConfigurationInternal));
+			return context.GetOrCreate(CacheId.GetConfiguration(), new Func<Context, DeviceConfiguration>(GetDeviceConfigurationInternal));
 		}
 
-		private Serialization.DeviceConfiguration GetDeviceConfigurationInternal(Context context)
+		private DeviceConfiguration GetDeviceConfigurationInternal(Context context)
 		{
 			IList<Wcf.VideoSourceConfiguration> videoSourceConfigurations = GetVideoSourceConfigurations(context);
 			Wcf.MediaProfile[] profiles = GetProfiles(context);
-			Serialization.DeviceConfiguration deviceConfiguration = new Serialization.DeviceConfiguration
+			DeviceConfiguration deviceConfiguration = new DeviceConfiguration
 			{
 				MediaVersion = Version
 			};
-			Dictionary<string, Serialization.VideoSourceConfiguration> dictionary = new Dictionary<string, Serialization.VideoSourceConfiguration>();
+			Dictionary<string, VideoSourceConfiguration> dictionary = new Dictionary<string, VideoSourceConfiguration>();
 			foreach (Wcf.VideoSourceConfiguration videoSourceConfiguration in videoSourceConfigurations)
 			{
 				// Duplicate source configuration tokens keep only the first entry, so each profile
 				// is attached to a single source.
 				if (!dictionary.ContainsKey(videoSourceConfiguration.token))
 				{
-					Serialization.VideoSourceConfiguration value = new Serialization.VideoSourceConfiguration(videoSourceConfiguration.token, videoSourceConfiguration.SourceToken)
+					VideoSourceConfiguration value = new VideoSourceConfiguration(videoSourceConfiguration.token, videoSourceConfiguration.SourceToken)
 					{
 						Name = videoSourceConfiguration.Name
 					};
@@ -286,7 +286,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				// of the result.
 				if (text != null && dictionary.TryGetValue(text, out var value2))
 				{
-					Serialization.ProfileConfiguration profileConfiguration = new Serialization.ProfileConfiguration(mediaProfile.token)
+					ProfileConfiguration profileConfiguration = new ProfileConfiguration(mediaProfile.token)
 					{
 						Name = mediaProfile.Name,
 						VideoEncoderConfiguration = mediaProfile.Configurations?.VideoEncoder?.Get((Wcf.VideoEncoder2Configuration n) => CreateVideoEncoderConfiguration(n))
@@ -310,7 +310,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			return deviceConfiguration;
 		}
 
-		private Serialization.VideoSourceConfiguration GetVideoSourceConfigurationInternal(string videoSourceConfigurationToken, Context context)
+		private VideoSourceConfiguration GetVideoSourceConfigurationInternal(string videoSourceConfigurationToken, Context context)
 		{
 			if (context == null)
 			{
@@ -322,7 +322,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				// An unknown token is an error rather than an empty result.
 				throw new Exception("Video source not found");
 			}
-			Serialization.VideoSourceConfiguration videoSourceConfiguration = new Serialization.VideoSourceConfiguration(videoSource.token, videoSource.SourceToken)
+			VideoSourceConfiguration videoSourceConfiguration = new VideoSourceConfiguration(videoSource.token, videoSource.SourceToken)
 			{
 				Name = videoSource.Name
 			};
@@ -333,7 +333,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				// Profiles without a video source are skipped when the token is non-null.
 				if (mediaProfile != null && !(mediaProfile.Configurations?.VideoSource?.token != videoSourceConfigurationToken))
 				{
-					Serialization.ProfileConfiguration profileConfiguration = new Serialization.ProfileConfiguration(mediaProfile.token)
+					ProfileConfiguration profileConfiguration = new ProfileConfiguration(mediaProfile.token)
 					{
 						Name = mediaProfile.Name,
 						VideoEncoderConfiguration = (mediaProfile.Configurations?.VideoEncoder?.Get((Wcf.VideoEncoder2Configuration n) => CreateVideoEncoderConfiguration(n)))
@@ -429,7 +429,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			return GetProfiles(context);
 		}
 
-		public Serialization.ProfileConfiguration GetProfileConfiguration(string profileToken, Context context)
+		public ProfileConfiguration GetProfileConfiguration(string profileToken, Context context)
 		{
 			if (profileToken == null)
 			{
@@ -440,7 +440,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				throw new ArgumentNullException("context");
 			}
 			Wcf.MediaProfile profile = GetProfile(profileToken, context);
-			Serialization.ProfileConfiguration profileConfiguration = new Serialization.ProfileConfiguration(profile.token)
+			ProfileConfiguration profileConfiguration = new ProfileConfiguration(profile.token)
 			{
 				Name = profile.Name,
 				VideoEncoderConfiguration = profile.Configurations?.VideoEncoder?.Get((Wcf.VideoEncoder2Configuration n) => CreateVideoEncoderConfiguration(n))
@@ -738,7 +738,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			{
 				token = existingEncoder.token,
 				Name = existingEncoder.Name,
-				Encoding = ((!configuration.Encoding.HasValue) ? existingEncoder.Encoding : Serialization.Helpers.VideoEncodingToMedia2String(configuration.Encoding.Value))
+				Encoding = ((!configuration.Encoding.HasValue) ? existingEncoder.Encoding : Helpers.VideoEncodingToMedia2String(configuration.Encoding.Value))
 			};
 			// The outgoing configuration must name an encoding. Without one, no options entry
 			// could be matched below.
@@ -768,7 +768,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				}
 				encoder.Resolution = resolution2.Value.ToVideoResolution2();
 			}
-			string text = (configuration.Profile.HasValue ? Serialization.Helpers.VideoProfileToMedia2String(configuration.Profile.Value) : existingEncoder.Profile);
+			string text = (configuration.Profile.HasValue ? Helpers.VideoProfileToMedia2String(configuration.Profile.Value) : existingEncoder.Profile);
 			if (videoEncoder2ConfigurationOptions2?.ProfilesSupported?.Contains(text) ?? false)
 			{
 				encoder.Profile = text;
@@ -906,7 +906,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			}
 			// Multicast settings are carried over as a copy, so the outgoing request never shares
 			// an instance with the cached profile.
-			encoder.Multicast = ((existingEncoder.Multicast == null) ? null : Serialization.Helpers.CloneBySerialization(existingEncoder.Multicast));
+			encoder.Multicast = ((existingEncoder.Multicast == null) ? null : Helpers.CloneBySerialization(existingEncoder.Multicast));
 			return encoder;
 		}
 
@@ -914,8 +914,8 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 		{
 			return new Serialization.VideoEncoderConfiguration
 			{
-				Profile = Serialization.Helpers.VideoProfileFromMedia2String(videoEncoder.Profile),
-				Encoding = Serialization.Helpers.VideoEncodingFromMedia2String(videoEncoder.Encoding),
+				Profile = Helpers.VideoProfileFromMedia2String(videoEncoder.Profile),
+				Encoding = Helpers.VideoEncodingFromMedia2String(videoEncoder.Encoding),
 				Resolution = videoEncoder.Resolution?.ToResolution(),
 				Quality = videoEncoder.Quality,
 				GovLength = (videoEncoder.GovLengthSpecified ? new float?(videoEncoder.GovLength) : ((float?)null)),
@@ -938,7 +938,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 		/// </summary>
 		private Serialization.VideoEncoderConfigurationOptions CreateVideoEncoderConfigurationOptions(Wcf.VideoEncoder2ConfigurationOptions source)
 		{
-			Serialization.VideoEncoding? videoEncoding = Serialization.Helpers.VideoEncodingFromMedia2String(source.Encoding);
+			Serialization.VideoEncoding? videoEncoding = Helpers.VideoEncodingFromMedia2String(source.Encoding);
 			if (!videoEncoding.HasValue)
 			{
 				return null;
@@ -947,7 +947,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			{
 				Encoding = videoEncoding.Value,
 				Resolutions = source.ResolutionsAvailable?.Select((Wcf.VideoResolution2 x) => new Serialization.Resolution(x.Width, x.Height)).ToList(),
-				Profiles = source.ProfilesSupported?.Select(Serialization.Helpers.VideoProfileFromMedia2String).Where((Serialization.VideoProfile? x) => x.HasValue).Select((Serialization.VideoProfile? x) => x.Value)
+				Profiles = source.ProfilesSupported?.Select(Helpers.VideoProfileFromMedia2String).Where((Serialization.VideoProfile? x) => x.HasValue).Select((Serialization.VideoProfile? x) => x.Value)
 					.ToList(),
 				BitrateLimitRange = source?.BitrateRange?.ToRangeF(),
 				BitrateModes = ((!source.ConstantBitRateSupportedSpecified || !source.ConstantBitRateSupported) ? new List<Serialization.BitrateMode> { Serialization.BitrateMode.Vbr } : new List<Serialization.BitrateMode>

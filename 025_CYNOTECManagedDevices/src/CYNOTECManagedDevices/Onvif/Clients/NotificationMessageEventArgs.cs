@@ -1,4 +1,4 @@
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif;
+using Wcf.MessageContracts.Onvif;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {

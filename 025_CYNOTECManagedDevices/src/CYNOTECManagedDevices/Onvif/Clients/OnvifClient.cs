@@ -5,10 +5,12 @@ using System.Linq;
 using System.Threading;
 using System.Xml;
 using ManagedUtilities;
-using CYNOTECManagedDevices.Logging;
+using Logging;
 using CYNOTECManagedDevices.Onvif.Events;
 using CYNOTECManagedDevices.Serialization.Data;
 using Wcf.MessageContracts.Onvif;
+using AutoFocusMode = Wcf.MessageContracts.Onvif.AutoFocusMode;
+using DigitalInput = Wcf.MessageContracts.Onvif.DigitalInput;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {

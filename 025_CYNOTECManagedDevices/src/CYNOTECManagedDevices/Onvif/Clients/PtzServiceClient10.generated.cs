@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
-using System.ServiceModel.Diagnostics;
 using Wcf.MessageContracts.Onvif.Ver10.Ptz;
 #endregion
 namespace CYNOTECManagedDevices.Onvif.Clients

@@ -1,6 +1,6 @@
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Recording;
+using Wcf.MessageContracts.Onvif.Ver10.Recording;
 using System.Threading;
 
 namespace CYNOTECManagedDevices.Onvif.Clients

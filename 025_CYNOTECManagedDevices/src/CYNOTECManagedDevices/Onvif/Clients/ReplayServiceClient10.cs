@@ -1,6 +1,6 @@
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Replay = CYNOTECManagedDevices.Wcf.MessageContracts.Onvif.Ver10.Replay;
+using Replay = Wcf.MessageContracts.Onvif.Ver10.Replay;
 using System.Threading;
 
 namespace CYNOTECManagedDevices.Onvif.Clients

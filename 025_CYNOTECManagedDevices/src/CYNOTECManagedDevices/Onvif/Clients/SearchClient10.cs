@@ -31,7 +31,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
 
             return Execute(
                 c => c.FindEvents(findRecordingsRequest, context.CancellationToken).SearchToken,
-                forceReconnect: false
+                required: false
             );
         }
 
@@ -53,7 +53,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
 
             return Execute(
                 c => c.FindRecordings(findRecordingsRequest, context.CancellationToken).SearchToken,
-                forceReconnect: false
+                required: false
             );
         }
 
@@ -78,7 +78,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
                         new GetEventSearchResultsRequest(searchToken, 0, 20, XmlUtils.GetXmlDuration(TimeSpan.FromSeconds(10))),
                         context.CancellationToken
                     ).ResultList,
-                    forceReconnect: false
+                    required: false
                 ).Value;
 
                 // With no result list the loop stops and skips EndSearch.
@@ -108,7 +108,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
             // EndSearch gets no cancellation token so the session is released even after the
             // caller has cancelled.
             if (searchCompleted)
-                Execute(c => c.EndSearch(new EndSearchRequest(searchToken), CancellationToken.None), forceReconnect: false);
+                Execute(c => c.EndSearch(new EndSearchRequest(searchToken), CancellationToken.None), required: false);
 
             return results;
         }
@@ -129,7 +129,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
                         new GetRecordingSearchResultsRequest(searchToken, 0, 20, XmlUtils.GetXmlDuration(TimeSpan.FromSeconds(10))),
                         context.CancellationToken
                     ).ResultList,
-                    forceReconnect: false
+                    required: false
                 ).Value;
                 // A missing result list ends the loop; it stays null, so the flag below keeps its
                 // value and EndSearch is still sent.
@@ -162,7 +162,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
                 searchCompleted = resultList.SearchState != Wcf.MessageContracts.Onvif.SearchState.Completed;
 
             if (searchCompleted)
-                Execute(c => c.EndSearch(new EndSearchRequest(searchToken), CancellationToken.None), forceReconnect: false);
+                Execute(c => c.EndSearch(new EndSearchRequest(searchToken), CancellationToken.None), required: false);
 
             return recordings;
         }
@@ -174,7 +174,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
                         new GetRecordingSummaryRequest(),
                         context.CancellationToken
                     ).Summary,
-                forceReconnect: false
+                required: false
             );
         }
 
@@ -184,7 +184,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients {
                         new GetServiceCapabilitiesRequest(),
                         context.CancellationToken
                     ).Capabilities,
-                forceReconnect: false
+                required: false
             );
         }
     }

@@ -13,7 +13,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using HtmlAgilityPack;
-using CYNOTECManagedDevices.Logging;
+using Logging;
 
 namespace CYNOTECManagedDevices.Onvif.Clients
 {

@@ -5,8 +5,8 @@ namespace CYNOTECManagedDevices.Onvif.Events
     using CYNOTECManagedDevices.Infrastructure;
     using CYNOTECManagedDevices.Onvif.Clients;
     using CYNOTECManagedDevices.Serialization;
-    using CYNOTECManagedDevices.Wcf.MessageContracts.Onvif;
-    using CYNOTECManagedDevices.Logging;
+    using Wcf.MessageContracts.Onvif;
+    using Logging;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -14,6 +14,7 @@ namespace CYNOTECManagedDevices.Onvif.Events
     using System.Threading;
     using ManagedUtilities;
     using CYNOTECManagedDevices.Common;
+    using Helpers = CYNOTECManagedDevices.Onvif.Helpers;
 
     #endregion
 

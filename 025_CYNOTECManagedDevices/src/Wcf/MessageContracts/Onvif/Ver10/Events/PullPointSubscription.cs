@@ -280,8 +280,8 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Events {
         
         // CODEGEN: Parameter 'UnsubscribeResponse' requires additional schema information that cannot be captured using the parameter mode. The specific attribute is 'System.Xml.Serialization.XmlElementAttribute'.
         [System.ServiceModel.OperationContractAttribute(Action="http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/UnsubscribeRequest", ReplyAction="*")]
-        [System.ServiceModel.FaultContractAttribute(typeof(Wcf.MessageContracts.Onvif.Ver10.Events.ResourceUnknownFaultType), Action="http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/UnsubscribeRequest", Name="ResourceUnknownFault", Namespace="http://docs.oasis-open.org/wsrf/r-2")]
-        [System.ServiceModel.FaultContractAttribute(typeof(Wcf.MessageContracts.Onvif.Ver10.Events.UnableToDestroySubscriptionFaultType), Action="http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/UnsubscribeRequest", Name="UnableToDestroySubscriptionFault", Namespace="http://docs.oasis-open.org/wsn/b-2")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Wcf.MessageContracts.Onvif.ResourceUnknownFaultType), Action="http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/UnsubscribeRequest", Name="ResourceUnknownFault", Namespace="http://docs.oasis-open.org/wsrf/r-2")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Wcf.MessageContracts.Onvif.UnableToDestroySubscriptionFaultType), Action="http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/UnsubscribeRequest", Name="UnableToDestroySubscriptionFault", Namespace="http://docs.oasis-open.org/wsn/b-2")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownType(typeof(VideoSourceMode))]
         [System.ServiceModel.ServiceKnownType(typeof(NotUnderstoodType))]
@@ -364,10 +364,10 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Events {
         [System.ServiceModel.ServiceKnownType(typeof(Capabilities1))]
         [System.ServiceModel.ServiceKnownType(typeof(ConfigurationEntity))]
         [System.ServiceModel.ServiceKnownType(typeof(DeviceEntity))]
-        Wcf.MessageContracts.Onvif.Ver10.Events.UnsubscribeResponse1 Unsubscribe(Wcf.MessageContracts.Onvif.Ver10.Events.UnsubscribeRequest request);
+        Wcf.MessageContracts.Onvif.UnsubscribeResponse1 Unsubscribe(Wcf.MessageContracts.Onvif.UnsubscribeRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/UnsubscribeRequest", ReplyAction="*")]
-        System.Threading.Tasks.Task<Wcf.MessageContracts.Onvif.Ver10.Events.UnsubscribeResponse1> UnsubscribeAsync(Wcf.MessageContracts.Onvif.Ver10.Events.UnsubscribeRequest request);
+        System.Threading.Tasks.Task<Wcf.MessageContracts.Onvif.UnsubscribeResponse1> UnsubscribeAsync(Wcf.MessageContracts.Onvif.UnsubscribeRequest request);
     }
 }
 #pragma warning restore 1591

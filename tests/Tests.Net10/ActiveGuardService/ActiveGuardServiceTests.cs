@@ -184,10 +184,18 @@ namespace Tests.ActiveGuardService
             Start();
             WaitFor(() => _host.Connected > 0);
 
-            var logText = _service.ExecuteRequest(JsonConvert.SerializeObject(new LogRequest()));
-            Assert.True(logText.IsCompressed);
-            var log = Assert.IsType<LogResponse>(JsonConvert.DeserializeObject<Response>(Helpers.Decompress(logText.Data)));
-            Assert.Contains(log.Entries, e => e.Contains($"ActiveGuard server connection: host = http://127.0.0.1:{_server.Port}, user = admin"));
+            LogResponse log = null;
+            WaitFor(() =>
+            {
+                // Other parts tested in this process replace NLog's process-wide configuration, so
+                // the service's own is put back and the configuration logged again.
+                ActiveGuard.Service.Logging.RefreshConfiguration();
+                _service.UpdateConfiguration(_config);
+                var logText = _service.ExecuteRequest(JsonConvert.SerializeObject(new LogRequest()));
+                Assert.True(logText.IsCompressed);
+                log = Assert.IsType<LogResponse>(JsonConvert.DeserializeObject<Response>(Helpers.Decompress(logText.Data)));
+                return log.Entries.Any(e => e.Contains($"ActiveGuard server connection: host = http://127.0.0.1:{_server.Port}, user = admin"));
+            });
 
             var newer = _service.ExecuteRequest(JsonConvert.SerializeObject(new LogRequest { TimeStamp = log.TimeStamp }));
             var newerLog = (LogResponse)JsonConvert.DeserializeObject<Response>(Helpers.Decompress(newer.Data));

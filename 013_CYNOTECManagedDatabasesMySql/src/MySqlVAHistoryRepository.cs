@@ -32,7 +32,7 @@ namespace CYNOTECManagedDatabases.MySql
             // The inner select picks the matching Ids, with any LIMIT. The outer join then brings
             // back every asset row for those records, so LIMIT counts records rather than the
             // asset rows per record.
-            string sqlFilled = "SELECT * FROM Records r left outer join RecordTags rt ON r.Id = rt.RecordId\r\nWHERE Id IN \r\n(SELECT Id FROM (" + sqlBasic + ") S)" + "\r\nORDER BY Time DESC, Id;";
+            string sqlFilled = "SELECT * FROM Records r left outer join VAHistoryAssets a ON r.Id = a.VAHistoryRecord_Id\r\nWHERE Id IN \r\n(SELECT Id FROM (" + sqlBasic + ") S)" + "\r\nORDER BY Time DESC, Id;";
             
             var historyMap = new Dictionary<long, VAHistoryRecord>();
             // Each record comes back once per joined asset row. historyMap merges those rows into
@@ -64,7 +64,7 @@ namespace CYNOTECManagedDatabases.MySql
         private string GetSelectBasic(VAHistoryQueryFilter filter)
         {
             var builder = new StringBuilder(
-                $@"SELECT * FROM Records r left outer join RecordTags rt ON r.Id = rt.RecordId");
+                $@"SELECT * FROM Records r left outer join VAHistoryAssets a ON r.Id = a.VAHistoryRecord_Id");
 
             bool useChannels = filter.Channels?.Length > 0;
             bool useTags = filter.Tags?.Length > 0;
@@ -77,6 +77,11 @@ namespace CYNOTECManagedDatabases.MySql
                 hasWhere = true;
                 return res;
             };
+
+            if (useTags)
+            {
+                builder.Append(GetWhere() + " Uid IN @Tags");
+            }
 
             if (useChannels)
             { 

@@ -34,21 +34,27 @@ LEFT OUTER JOIN RecordTags rt ON rt.RecordId = r.Id LEFT OUTER JOIN Tags t ON t.
 
             var records = new Dictionary<long, VAHistoryRecord>();
 
-            connection.Query<VAHistoryRecord, VAHistoryAsset, VAHistoryRecord>(sql, (record, asset) =>
+            // Rows are read untyped because the uids come back as text, which Dapper does not
+            // turn into Guid by itself; one row a tag is folded into one record.
+            foreach (IDictionary<string, object> row in connection.Query(sql, parameters, transaction))
             {
-                if (!records.TryGetValue(record.Id, out var entry))
+                var id = (long)row["Id"];
+
+                if (!records.TryGetValue(id, out var record))
                 {
-                    records.Add(record.Id, record);
-                    entry = record;
+                    records.Add(id, record = new VAHistoryRecord
+                    {
+                        Id = id, Value = row["Value"] as string, NormValue = row["NormValue"] as string, Attributes = row["Attributes"] as string,
+                        Time = (double)row["Time"], X = (double)row["X"], Y = (double)row["Y"], W = (double)row["W"], H = (double)row["H"],
+                        ChannelUid = Guid.Parse((string)row["ChannelUid"]), ChannelTitle = row["ChannelTitle"] as string, RecordType = Convert.ToInt32(row["RecordType"])
+                    });
                 }
 
-                if (asset != null)
+                if (row["Uid"] is string uid)
                 {
-                    entry.Assets.Add(asset);
+                    record.Assets.Add(new VAHistoryAsset { VAHistoryRecord_Id = id, Tag = row["Tag"] as string, Color = Convert.ToInt32(row["Color"]), Uid = Guid.Parse(uid) });
                 }
-
-                return entry;
-            }, parameters, transaction, splitOn: nameof(VAHistoryAsset.VAHistoryRecord_Id));
+            }
 
             return records.Values.ToList();
         }

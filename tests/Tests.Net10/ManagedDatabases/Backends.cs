@@ -14,18 +14,25 @@ namespace Tests.ManagedDatabases
     /// </summary>
     public static class Backends
     {
-        private static readonly string SqliteFolder = Path.Combine(Path.GetTempPath(), "ManagedDatabasesTests-" + Guid.NewGuid().ToString("N"));
+        private static readonly string RunId = Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        private static readonly string SqliteFolder = Path.Combine(Path.GetTempPath(), "ManagedDatabasesTests-" + RunId);
+
+        /// <summary>The databases of this run on each server, so runs side by side do not meet.</summary>
+        public static readonly string[] Databases = { "audit", "va" };
+
+        public static string DatabaseName(string database) => $"cynotec_{RunId}_{database}";
 
         public static string ConnectionString(DatabaseType type, string database)
         {
             switch (type)
             {
                 case DatabaseType.Postgres:
-                    return $"Host=127.0.0.1;Port=5432;Username=cynotec;Password=cynotec;Database=cynotec_{database};Pooling=false";
+                    return $"Host=127.0.0.1;Port=5432;Username=cynotec;Password=cynotec;Database={DatabaseName(database)};Pooling=false";
                 case DatabaseType.MySql:
-                    return $"Server=127.0.0.1;Port=3306;User ID=cynotec;Password=cynotec;Database=cynotec_{database};Pooling=false";
+                    return $"Server=127.0.0.1;Port=3306;User ID=cynotec;Password=cynotec;Database={DatabaseName(database)};Pooling=false";
                 case DatabaseType.SqlClient:
-                    return $"Server=127.0.0.1;Database=sqlserver_{database};User ID=cynotec;Password=cynotec";
+                    return $"Server=127.0.0.1;Database={DatabaseName("sqlserver_" + database)};User ID=cynotec;Password=cynotec";
                 default:
                     Directory.CreateDirectory(SqliteFolder);
                     return $"Data Source={Path.Combine(SqliteFolder, database + ".db")}";
@@ -55,6 +62,49 @@ namespace Tests.ManagedDatabases
                 yield return new object[] { type };
             }
         }
+    }
+
+    /// <summary>Creates this run's databases before the first test and drops them after the last.</summary>
+    public class RunDatabases : IDisposable
+    {
+        private const string Postgres = "Host=127.0.0.1;Port=5432;Username=cynotec;Password=cynotec;Database=postgres;Pooling=false";
+
+        private const string MySql = "Server=127.0.0.1;Port=3306;User ID=cynotec;Password=cynotec;Pooling=false";
+
+        private static readonly string[] PostgresDatabases = { "audit", "va", "sqlserver_audit", "sqlserver_va" };
+
+        public RunDatabases()
+        {
+            Run(new Npgsql.NpgsqlConnection(Postgres), PostgresDatabases, "CREATE DATABASE {0}");
+            Run(new MySqlConnector.MySqlConnection(MySql), Backends.Databases, "CREATE DATABASE {0}");
+        }
+
+        public void Dispose()
+        {
+            Run(new Npgsql.NpgsqlConnection(Postgres), PostgresDatabases, "DROP DATABASE IF EXISTS {0} WITH (FORCE)");
+            Run(new MySqlConnector.MySqlConnection(MySql), Backends.Databases, "DROP DATABASE IF EXISTS {0}");
+        }
+
+        private static void Run(System.Data.Common.DbConnection connection, string[] databases, string sql)
+        {
+            using (connection)
+            {
+                connection.Open();
+                foreach (var database in databases)
+                {
+                    using (var command = connection.CreateCommand())
+                    {
+                        command.CommandText = string.Format(sql, Backends.DatabaseName(database));
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
+        }
+    }
+
+    [CollectionDefinition("ManagedDatabases")]
+    public class ManagedDatabasesCollection : ICollectionFixture<RunDatabases>
+    {
     }
 
     /// <summary>Records the connection events the database reports to the server.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 
 namespace CSM.Common.Extensions
@@ -74,6 +75,48 @@ namespace CSM.Common.Extensions
         }
     }
 
+    public static class CollectionExtensions
+    {
+        /// <summary>Removes each of the items from the collection.</summary>
+        public static void RemoveRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items)
+                collection.Remove(item);
+        }
+    }
+
+    public static class BrushExtensions
+    {
+        /// <summary>
+        /// The colour of the gradient at offset (0 to 1): interpolated between the two stops around
+        /// it, or the nearest stop's colour outside them.
+        /// </summary>
+        public static System.Windows.Media.Color GetRelativeColor(this System.Windows.Media.GradientBrush brush, double offset)
+        {
+            var stops = brush.GradientStops.OrderBy(s => s.Offset).ToList();
+            if (stops.Count == 0)
+                return System.Windows.Media.Colors.Transparent;
+            if (offset <= stops[0].Offset)
+                return stops[0].Color;
+
+            for (var i = 1; i < stops.Count; ++i)
+            {
+                if (offset > stops[i].Offset)
+                    continue;
+
+                var before = stops[i - 1];
+                var after = stops[i];
+                var range = after.Offset - before.Offset;
+                var t = range <= 0 ? 1.0 : (offset - before.Offset) / range;
+                byte Mix(byte a, byte b) => (byte)Math.Round(a + (b - a) * t);
+                return System.Windows.Media.Color.FromArgb(Mix(before.Color.A, after.Color.A), Mix(before.Color.R, after.Color.R),
+                                                           Mix(before.Color.G, after.Color.G), Mix(before.Color.B, after.Color.B));
+            }
+
+            return stops[stops.Count - 1].Color;
+        }
+    }
+
     public static class ObjectExtensions
     {
         /// <summary>False for null, else the value converted to bool.</summary>
@@ -132,6 +175,20 @@ namespace CSM.Common.Extensions
         public static TimeSpan Divide(this TimeSpan time, double divisor)
         {
             return TimeSpan.FromTicks((long)(time.Ticks / divisor));
+        }
+
+        public static DateTime Min(this DateTime time, DateTime other)
+        {
+            return other < time ? other : time;
+        }
+
+        /// <summary>Midnight of the first day (in the current culture) of the week that holds time.</summary>
+        public static DateTime StartOfWeek(this DateTime time)
+        {
+            var days = (int)time.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
+            if (days < 0)
+                days += 7;
+            return time.Date.AddDays(-days);
         }
 
         public static TimeSpan Multiply(this TimeSpan time, double factor)

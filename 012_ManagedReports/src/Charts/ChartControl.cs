@@ -19,6 +19,8 @@ namespace ManagedReports.Charts
         Lines,
         Bars,
         StackedBars,
+        BarsMultiple,
+        BarsSummed,
         Pie
     }
 

@@ -1,33 +1,45 @@
 using ManagedReports.Charts;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using CYNOTECManagedReports.Properties;
 
 namespace ManagedReports.Counters
 {
     public enum ReportType
     {
-        Analytics,
-        Statistics,
-        Custom
+        Bars,
+        Lines,
+        Pie
     }
 
     public enum OutputFileType
     {
-        PDF,
-        CSV
+        Pdf,
+        Csv
     }
 
     public enum ValueMeaning
     {
-        Percentage,
-        ConvertedValue,
-        RawValue
+        [Display(ResourceType = typeof(Resources), Name = "STR_ValueMeaning_Absolute")]
+        Absolute,
+        [Display(ResourceType = typeof(Resources), Name = "STR_ValueMeaning_Relative")]
+        Relative,
+        [Display(ResourceType = typeof(Resources), Name = "STR_ValueMeaning_Average")]
+        Average,
+        [Display(ResourceType = typeof(Resources), Name = "STR_ValueMeaning_Minimum")]
+        Minimum,
+        [Display(ResourceType = typeof(Resources), Name = "STR_ValueMeaning_Maximum")]
+        Maximum
     }
 
     public enum GroupingMode
     {
-        ByDevice,
-        ByMetric
+        None,
+        [Display(ResourceType = typeof(Resources), Name = "STR_GroupingMode_ByTime")]
+        ByTime,
+        [Display(ResourceType = typeof(Resources), Name = "STR_GroupingMode_ByCounters")]
+        ByCounters
     }
 
     public class ReportConfiguration
@@ -51,7 +63,7 @@ namespace ManagedReports.Counters
 
         /// <summary>
         /// Days and TimeInterval are copied fresh, so changing them on the copy leaves the source
-        /// untouched. OutputFileType is not carried over and stays at PDF, the enum's first value.
+        /// untouched. OutputFileType is not carried over and stays at Pdf, the enum's first value.
         /// </summary>
         public ReportConfiguration( ReportConfiguration configuration )
         {

@@ -5,7 +5,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using CSM.Controls;
 using CSM.Shared.Helpers;
-using Ralsavel.Common;
 using ManagedReports.Snapshots;
 using CYNOTECManagedReports.Properties;
 

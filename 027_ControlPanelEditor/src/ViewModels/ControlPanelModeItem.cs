@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using Avalonia.Media;
 using ControlPanel.Common;
 using ControlPanel.Common.Items;
-using ControlPanel.Common.Tiles;
-using ControlPanel.Common.Tiles.Operations;
 using ControlPanel.Common.ViewItems;
 using ReactiveUI;
 using ControlPanelModeType = ControlPanel.Common.ControlPanelModeType;

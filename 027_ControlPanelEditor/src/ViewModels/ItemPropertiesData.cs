@@ -1,7 +1,6 @@
 using System;
 using ControlPanel.Common;
 using ControlPanel.Common.Items;
-using ControlPanel.Common.Tiles;
 using ControlPanel.Common.ViewItems;
 using ReactiveUI;
 

@@ -17,8 +17,8 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
-using ControlPanel.Common.Tiles;
 using ControlPanels.Managed;
+using ItemClass = ControlPanels.Managed.ItemValueClass;
 using ControlPanelModeType = ControlPanel.Common.ControlPanelModeType;
 
 
@@ -340,7 +340,7 @@ namespace ControlPanelEditor.ViewModels
 
         public void ToggleViewMode(object param)
         {
-            _mainViewModelCallback.CurrentMode = ControlPanelModeType.View;
+            _mainViewModelCallback.CurrentMode = ControlPanelModeType.Tiles;
         }
 
         public bool CanToggleViewMode(object param)

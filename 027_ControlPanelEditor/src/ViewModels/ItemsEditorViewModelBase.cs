@@ -1,4 +1,3 @@
-using ControlPanel.Common.Tiles;
 using ControlPanel.Common.ViewItems;
 using ControlPanel.Common.ViewModels;
 using ControlPanelEditorIntegration.Data;

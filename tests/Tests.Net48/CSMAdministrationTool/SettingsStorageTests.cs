@@ -26,8 +26,15 @@ namespace Tests.Net48.CSMAdministrationTool
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("RALSAVEL_PROGRAMDATA", _previous);
-            if (Directory.Exists(_directory))
-                Directory.Delete(_directory, true);
+            try
+            {
+                if (Directory.Exists(_directory))
+                    Directory.Delete(_directory, true);
+            }
+            catch (IOException)
+            {
+                // Other tests may write their trace log there meanwhile; the temporary folder stays.
+            }
         }
 
         // What FrameViewModel's Save and Export do with its pages.

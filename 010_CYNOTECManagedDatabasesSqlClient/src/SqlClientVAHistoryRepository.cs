@@ -35,8 +35,8 @@ ORDER BY Time DESC, Id;";
             var historyMap = new Dictionary<long, VAHistoryRecord>();
 
             // Each joined row yields one record and one asset. The dictionary folds the rows for
-            // one Id into a single record. A record with no assets adds whatever Dapper maps for
-            // the empty join side.
+            // one Id into a single record. A record with no assets gets a null asset, which is
+            // left out.
             connection.Query<VAHistoryRecord, VAHistoryAsset, VAHistoryRecord>(sqlString,
                 (record, asset) =>
                 {
@@ -46,7 +46,10 @@ ORDER BY Time DESC, Id;";
                         record1 = record;
                     }
 
-                    record1.Assets.Add(asset);
+                    if (asset != null)
+                    {
+                        record1.Assets.Add(asset);
+                    }
                     return record1;
                 }, dynamicFilter, transaction, splitOn: $"{nameof(VAHistoryAsset.VAHistoryRecord_Id)}");
 

@@ -1,4 +1,4 @@
-// Example host for 003 CYNOTECManagedDatabases: does the native server's part. It sends the admin
+// Example host for 003 CYNOTECManagedDatabases (SqlClient runs 010 through the SQL Server stand-in in stubs/SqlServer): does the native server's part. It sends the admin
 // commands, applies a configuration, writes and reads audit records through AuditDatabase, then
 // writes and queries VA history through the backend's VA factory.
 //   dotnet run --project examples/ManagedDatabasesExample -- <Postgres|MySql|Sqlite|SqlClient> "<audit connection string>" "<VA connection string>"

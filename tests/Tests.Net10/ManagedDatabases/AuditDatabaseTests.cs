@@ -16,7 +16,7 @@ namespace Tests.ManagedDatabases
     [Collection("ManagedDatabases")]
     public class AuditDatabaseTests
     {
-        public static IEnumerable<object[]> Types => Backends.All(DatabaseType.Postgres, DatabaseType.MySql, DatabaseType.Sqlite);
+        public static IEnumerable<object[]> Types => Backends.All(DatabaseType.Postgres, DatabaseType.MySql, DatabaseType.Sqlite, DatabaseType.SqlClient);
 
         private static AuditConfiguration Configuration(DatabaseType type) => new AuditConfiguration
         {

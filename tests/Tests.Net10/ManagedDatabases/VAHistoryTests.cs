@@ -18,7 +18,7 @@ namespace Tests.ManagedDatabases
     [Collection("ManagedDatabases")]
     public class VAHistoryTests
     {
-        public static IEnumerable<object[]> Types => Backends.All(DatabaseType.Postgres, DatabaseType.MySql, DatabaseType.Sqlite);
+        public static IEnumerable<object[]> Types => Backends.All(DatabaseType.Postgres, DatabaseType.MySql, DatabaseType.Sqlite, DatabaseType.SqlClient);
 
         private static readonly Guid ChannelA = Guid.NewGuid(), ChannelB = Guid.NewGuid(), TagX = Guid.NewGuid(), TagY = Guid.NewGuid();
 

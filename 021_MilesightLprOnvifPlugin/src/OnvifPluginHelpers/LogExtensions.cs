@@ -6,7 +6,7 @@ namespace OnvifPluginHelpers
 
   #region IOnvifPluginCallBack extension to print standard traces
 
-  internal static class LogExtensions
+  internal static partial class LogExtensions
   {
 
     #region Public methods

@@ -13,8 +13,8 @@ namespace CYNOTECManagedDevices.Onvif
     {
         static Device()
         {
+            // SSL 3 is left out: .NET refuses it (NotSupportedException), which made the whole class unusable.
             System.Net.ServicePointManager.SecurityProtocol =
-                System.Net.SecurityProtocolType.Ssl3 |
                 System.Net.SecurityProtocolType.Tls |
                 System.Net.SecurityProtocolType.Tls11 |
                 System.Net.SecurityProtocolType.Tls12;

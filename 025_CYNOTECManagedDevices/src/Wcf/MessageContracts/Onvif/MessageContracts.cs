@@ -246,7 +246,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
     [MessageContract(WrapperName = "GetCapabilities", WrapperNamespace = "http://www.onvif.org/ver10/device/wsdl", IsWrapped = true)]
     public partial class GetCapabilitiesRequest
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("Category")] public CapabilityCategory[] Category;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("Category", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public CapabilityCategory[] Category;
 
         public GetCapabilitiesRequest() { }
 
@@ -491,7 +491,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
     [MessageContract(WrapperName = "GetNetworkInterfacesResponse", WrapperNamespace = "http://www.onvif.org/ver10/device/wsdl", IsWrapped = true)]
     public partial class GetNetworkInterfacesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("NetworkInterfaces")] public NetworkInterface[] NetworkInterfaces;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("NetworkInterfaces", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public NetworkInterface[] NetworkInterfaces;
 
         public GetNetworkInterfacesResponse() { }
 
@@ -509,7 +509,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
     [MessageContract(WrapperName = "GetNetworkProtocolsResponse", WrapperNamespace = "http://www.onvif.org/ver10/device/wsdl", IsWrapped = true)]
     public partial class GetNetworkProtocolsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("NetworkProtocols")] public NetworkProtocol[] NetworkProtocols;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("NetworkProtocols", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public NetworkProtocol[] NetworkProtocols;
 
         public GetNetworkProtocolsResponse() { }
 
@@ -537,7 +537,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
     [MessageContract(WrapperName = "GetRelayOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/device/wsdl", IsWrapped = true)]
     public partial class GetRelayOutputsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("RelayOutputs")] public RelayOutput[] RelayOutputs;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("RelayOutputs", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public RelayOutput[] RelayOutputs;
 
         public GetRelayOutputsResponse() { }
 
@@ -611,7 +611,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
     [MessageContract(WrapperName = "GetServicesResponse", WrapperNamespace = "http://www.onvif.org/ver10/device/wsdl", IsWrapped = true)]
     public partial class GetServicesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("Service")] public Service[] Service;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("Service", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public Service[] Service;
 
         public GetServicesResponse() { }
 
@@ -707,7 +707,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
     [MessageContract(WrapperName = "GetUsersResponse", WrapperNamespace = "http://www.onvif.org/ver10/device/wsdl", IsWrapped = true)]
     public partial class GetUsersResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("User")] public User[] User;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("User", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public User[] User;
 
         public GetUsersResponse() { }
 
@@ -950,8 +950,8 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
     [MessageContract(WrapperName = "SetNetworkDefaultGateway", WrapperNamespace = "http://www.onvif.org/ver10/device/wsdl", IsWrapped = true)]
     public partial class SetNetworkDefaultGatewayRequest
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("IPv4Address")] public string[] IPv4Address;
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 1)] [XmlElement("IPv6Address")] public string[] IPv6Address;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 0)] [XmlElement("IPv4Address", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public string[] IPv4Address;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/device/wsdl", Order = 1)] [XmlElement("IPv6Address", Namespace = "http://www.onvif.org/ver10/device/wsdl")] public string[] IPv6Address;
 
         public SetNetworkDefaultGatewayRequest() { }
 
@@ -1177,35 +1177,35 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Device
 
 namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
 {
-    [MessageContract(WrapperName = "GetAudioOutputConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioOutputConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputConfigurationOptionsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioOutputConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioOutputConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputConfigurationOptionsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioOutputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioOutputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] [XmlElement("Token")] public string[] Token;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] [XmlElement("Token", Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl")] public string[] Token;
 
         public GetAudioOutputsResponse() { }
 
@@ -1215,35 +1215,35 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "GetAudioSourceConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioSourceConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioSourceConfigurationOptionsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioSourceConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioSourceConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioSourceConfigurationOptionsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioSourceConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioSourceConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioSources", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioSources", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioSourcesRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetAudioSourcesResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetAudioSourcesResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetAudioSourcesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] [XmlElement("Token")] public string[] Token;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] [XmlElement("Token", Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl")] public string[] Token;
 
         public GetAudioSourcesResponse() { }
 
@@ -1253,25 +1253,25 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "GetDigitalInputConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetDigitalInputConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetDigitalInputConfigurationOptionsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetDigitalInputConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetDigitalInputConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetDigitalInputConfigurationOptionsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetDigitalInputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetDigitalInputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetDigitalInputsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetDigitalInputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetDigitalInputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetDigitalInputsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] [XmlElement("DigitalInputs")] public DigitalInput[] DigitalInputs;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] [XmlElement("DigitalInputs", Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl")] public DigitalInput[] DigitalInputs;
 
         public GetDigitalInputsResponse() { }
 
@@ -1281,10 +1281,10 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "GetRelayOutputOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetRelayOutputOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetRelayOutputOptionsRequest
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] public string RelayOutputToken;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] public string RelayOutputToken;
 
         public GetRelayOutputOptionsRequest() { }
 
@@ -1294,10 +1294,10 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "GetRelayOutputOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetRelayOutputOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetRelayOutputOptionsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] [XmlElement("RelayOutputOptions")] public RelayOutputOptions[] RelayOutputOptions;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] [XmlElement("RelayOutputOptions", Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl")] public RelayOutputOptions[] RelayOutputOptions;
 
         public GetRelayOutputOptionsResponse() { }
 
@@ -1307,15 +1307,15 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "GetRelayOutputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetRelayOutputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetRelayOutputsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetRelayOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetRelayOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetRelayOutputsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] [XmlElement("RelayOutputs")] public RelayOutput[] RelayOutputs;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] [XmlElement("RelayOutputs", Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl")] public RelayOutput[] RelayOutputs;
 
         public GetRelayOutputsResponse() { }
 
@@ -1325,45 +1325,45 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "GetSerialPortConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetSerialPortConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetSerialPortConfigurationOptionsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetSerialPortConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetSerialPortConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetSerialPortConfigurationOptionsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetSerialPortConfigurations", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetSerialPortConfigurations", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetSerialPortConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetSerialPortConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetSerialPortConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetSerialPortConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetSerialPorts", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetSerialPorts", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetSerialPortsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetSerialPortsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetSerialPortsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetSerialPortsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetServiceCapabilities", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetServiceCapabilities", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetServiceCapabilitiesRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetServiceCapabilitiesResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetServiceCapabilitiesResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetServiceCapabilitiesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] public Capabilities Capabilities;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] public Capabilities Capabilities;
 
         public GetServiceCapabilitiesResponse() { }
 
@@ -1373,65 +1373,65 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "GetVideoOutputConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoOutputConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoOutputConfigurationOptionsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoOutputConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoOutputConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoOutputConfigurationOptionsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoOutputConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoOutputConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoOutputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoOutputs", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoOutputsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoOutputsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoSourceConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoSourceConfigurationOptions", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoSourceConfigurationOptionsRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoSourceConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoSourceConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoSourceConfigurationOptionsResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoSourceConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoSourceConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoSources", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoSources", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoSourcesRequest
     {
     }
 
-    [MessageContract(WrapperName = "GetVideoSourcesResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "GetVideoSourcesResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class GetVideoSourcesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] [XmlElement("Token")] public string[] Token;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] [XmlElement("Token", Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl")] public string[] Token;
 
         public GetVideoSourcesResponse() { }
 
@@ -1441,50 +1441,50 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "SendReceiveSerialCommand", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SendReceiveSerialCommand", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SendReceiveSerialCommandRequest
     {
     }
 
-    [MessageContract(WrapperName = "SendReceiveSerialCommandResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SendReceiveSerialCommandResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SendReceiveSerialCommandResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetAudioOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetAudioOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetAudioOutputConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "SetAudioOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetAudioOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetAudioOutputConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetAudioSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetAudioSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetAudioSourceConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "SetAudioSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetAudioSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetAudioSourceConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetDigitalInputConfigurations", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetDigitalInputConfigurations", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetDigitalInputConfigurationsRequest
     {
     }
 
-    [MessageContract(WrapperName = "SetDigitalInputConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetDigitalInputConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetDigitalInputConfigurationsResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetRelayOutputSettings", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetRelayOutputSettings", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetRelayOutputSettingsRequest
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] public RelayOutput RelayOutput;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] public RelayOutput RelayOutput;
 
         public SetRelayOutputSettingsRequest() { }
 
@@ -1494,16 +1494,16 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "SetRelayOutputSettingsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetRelayOutputSettingsResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetRelayOutputSettingsResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetRelayOutputState", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetRelayOutputState", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetRelayOutputStateRequest
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 0)] public string RelayOutputToken;
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceio/wsdl", Order = 1)] public RelayLogicalState LogicalState;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 0)] public string RelayOutputToken;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/deviceIO/wsdl", Order = 1)] public RelayLogicalState LogicalState;
 
         public SetRelayOutputStateRequest() { }
 
@@ -1514,37 +1514,37 @@ namespace Wcf.MessageContracts.Onvif.Ver10.DeviceIO
         }
     }
 
-    [MessageContract(WrapperName = "SetRelayOutputStateResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetRelayOutputStateResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetRelayOutputStateResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetSerialPortConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetSerialPortConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetSerialPortConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "SetSerialPortConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetSerialPortConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetSerialPortConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetVideoOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetVideoOutputConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetVideoOutputConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "SetVideoOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetVideoOutputConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetVideoOutputConfigurationResponse
     {
     }
 
-    [MessageContract(WrapperName = "SetVideoSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetVideoSourceConfiguration", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetVideoSourceConfigurationRequest
     {
     }
 
-    [MessageContract(WrapperName = "SetVideoSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceio/wsdl", IsWrapped = true)]
+    [MessageContract(WrapperName = "SetVideoSourceConfigurationResponse", WrapperNamespace = "http://www.onvif.org/ver10/deviceIO/wsdl", IsWrapped = true)]
     public partial class SetVideoSourceConfigurationResponse
     {
     }
@@ -1593,12 +1593,12 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Events
     [MessageContract(WrapperName = "GetEventPropertiesResponse", WrapperNamespace = "http://www.onvif.org/ver10/events/wsdl", IsWrapped = true)]
     public partial class GetEventPropertiesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 0)] [XmlElement("TopicNamespaceLocation")] public string[] TopicNamespaceLocation;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 0)] [XmlElement("TopicNamespaceLocation", Namespace = "http://www.onvif.org/ver10/events/wsdl")] public string[] TopicNamespaceLocation;
         [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/b-2", Order = 1)] public bool FixedTopicSet;
         [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/t-1", Order = 2)] public TopicSetType TopicSet;
-        [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/b-2", Order = 3)] [XmlElement("TopicExpressionDialect")] public string[] TopicExpressionDialect;
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 4)] [XmlElement("MessageContentFilterDialect")] public string[] MessageContentFilterDialect;
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 5)] [XmlElement("MessageContentSchemaLocation")] public string[] MessageContentSchemaLocation;
+        [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/b-2", Order = 3)] [XmlElement("TopicExpressionDialect", Namespace = "http://docs.oasis-open.org/wsn/b-2")] public string[] TopicExpressionDialect;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 4)] [XmlElement("MessageContentFilterDialect", Namespace = "http://www.onvif.org/ver10/events/wsdl")] public string[] MessageContentFilterDialect;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 5)] [XmlElement("MessageContentSchemaLocation", Namespace = "http://www.onvif.org/ver10/events/wsdl")] public string[] MessageContentSchemaLocation;
 
         public GetEventPropertiesResponse() { }
 
@@ -1651,7 +1651,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Events
     {
         [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 0)] public System.DateTime CurrentTime;
         [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 1)] public System.DateTime TerminationTime;
-        [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/b-2", Order = 2)] [XmlElement("NotificationMessage")] public NotificationMessageHolderType[] NotificationMessage;
+        [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/b-2", Order = 2)] [XmlElement("NotificationMessage", Namespace = "http://docs.oasis-open.org/wsn/b-2")] public NotificationMessageHolderType[] NotificationMessage;
 
         public PullMessagesResponse() { }
 
@@ -2045,7 +2045,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetAudioDecoderConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetAudioDecoderConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioDecoderConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public AudioDecoderConfiguration[] Configurations;
 
         public GetAudioDecoderConfigurationsResponse() { }
 
@@ -2149,7 +2149,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetAudioOutputConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioOutputConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public AudioOutputConfiguration[] Configurations;
 
         public GetAudioOutputConfigurationsResponse() { }
 
@@ -2167,7 +2167,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetAudioOutputsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("AudioOutputs")] public AudioOutput[] AudioOutputs;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("AudioOutputs", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public AudioOutput[] AudioOutputs;
 
         public GetAudioOutputsResponse() { }
 
@@ -2215,7 +2215,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetAudioSourcesResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetAudioSourcesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("AudioSources")] public AudioSource[] AudioSources;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("AudioSources", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public AudioSource[] AudioSources;
 
         public GetAudioSourcesResponse() { }
 
@@ -2241,7 +2241,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetCompatibleAudioDecoderConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetCompatibleAudioDecoderConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioDecoderConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public AudioDecoderConfiguration[] Configurations;
 
         public GetCompatibleAudioDecoderConfigurationsResponse() { }
 
@@ -2267,7 +2267,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetCompatibleAudioEncoderConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetCompatibleAudioEncoderConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioEncoderConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public AudioEncoderConfiguration[] Configurations;
 
         public GetCompatibleAudioEncoderConfigurationsResponse() { }
 
@@ -2293,7 +2293,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetCompatibleAudioOutputConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetCompatibleAudioOutputConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioOutputConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public AudioOutputConfiguration[] Configurations;
 
         public GetCompatibleAudioOutputConfigurationsResponse() { }
 
@@ -2391,7 +2391,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetMetadataConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetMetadataConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public MetadataConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public MetadataConfiguration[] Configurations;
 
         public GetMetadataConfigurationsResponse() { }
 
@@ -2465,7 +2465,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetProfilesResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetProfilesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Profiles")] public Profile[] Profiles;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Profiles", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public Profile[] Profiles;
 
         public GetProfilesResponse() { }
 
@@ -2541,7 +2541,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetVideoAnalyticsConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetVideoAnalyticsConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public VideoAnalyticsConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public VideoAnalyticsConfiguration[] Configurations;
 
         public GetVideoAnalyticsConfigurationsResponse() { }
 
@@ -2627,7 +2627,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "GetVideoSourceConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetVideoSourceConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations")] public VideoSourceConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public VideoSourceConfiguration[] Configurations;
 
         public GetVideoSourceConfigurationsResponse() { }
 
@@ -2655,7 +2655,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Media
     [MessageContract(WrapperName = "wsdlGetVideoSourcesResponse", WrapperNamespace = "http://www.onvif.org/ver10/media/wsdl", IsWrapped = true)]
     public partial class GetVideoSourcesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("VideoSources")] public VideoSource[] VideoSources;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/media/wsdl", Order = 0)] [XmlElement("VideoSources", Namespace = "http://www.onvif.org/ver10/media/wsdl")] public VideoSource[] VideoSources;
 
         public GetVideoSourcesResponse() { }
 
@@ -3023,7 +3023,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Ptz
     [MessageContract(WrapperName = "GetConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver10/ptz/wsdl", IsWrapped = true)]
     public partial class GetConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/ptz/wsdl", Order = 0)] [XmlElement("PTZConfiguration")] public PTZConfiguration[] PTZConfiguration;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/ptz/wsdl", Order = 0)] [XmlElement("PTZConfiguration", Namespace = "http://www.onvif.org/ver10/ptz/wsdl")] public PTZConfiguration[] PTZConfiguration;
 
         public GetConfigurationsResponse() { }
 
@@ -3067,7 +3067,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Ptz
     [MessageContract(WrapperName = "GetNodesResponse", WrapperNamespace = "http://www.onvif.org/ver10/ptz/wsdl", IsWrapped = true)]
     public partial class GetNodesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/ptz/wsdl", Order = 0)] [XmlElement("PTZNode")] public PTZNode[] PTZNode;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/ptz/wsdl", Order = 0)] [XmlElement("PTZNode", Namespace = "http://www.onvif.org/ver10/ptz/wsdl")] public PTZNode[] PTZNode;
 
         public GetNodesResponse() { }
 
@@ -3093,7 +3093,7 @@ namespace Wcf.MessageContracts.Onvif.Ver10.Ptz
     [MessageContract(WrapperName = "GetPresetsResponse", WrapperNamespace = "http://www.onvif.org/ver10/ptz/wsdl", IsWrapped = true)]
     public partial class GetPresetsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/ptz/wsdl", Order = 0)] [XmlElement("Preset")] public PTZPreset[] Preset;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/ptz/wsdl", Order = 0)] [XmlElement("Preset", Namespace = "http://www.onvif.org/ver10/ptz/wsdl")] public PTZPreset[] Preset;
 
         public GetPresetsResponse() { }
 
@@ -3937,7 +3937,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Analytics
     [MessageContract(WrapperName = "GetRulesResponse", WrapperNamespace = "http://www.onvif.org/ver20/analytics/wsdl", IsWrapped = true)]
     public partial class GetRulesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/analytics/wsdl", Order = 0)] [XmlElement("Rule")] public Config[] Rule;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/analytics/wsdl", Order = 0)] [XmlElement("Rule", Namespace = "http://www.onvif.org/ver20/analytics/wsdl")] public Config[] Rule;
 
         public GetRulesResponse() { }
 
@@ -3983,7 +3983,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Analytics
     [MessageContract(WrapperName = "GetSupportedMetadataResponse", WrapperNamespace = "http://www.onvif.org/ver20/analytics/wsdl", IsWrapped = true)]
     public partial class GetSupportedMetadataResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/analytics/wsdl", Order = 0)] [XmlElement("AnalyticsModule")] public MetadataInfo[] AnalyticsModule;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/analytics/wsdl", Order = 0)] [XmlElement("AnalyticsModule", Namespace = "http://www.onvif.org/ver20/analytics/wsdl")] public MetadataInfo[] AnalyticsModule;
 
         public GetSupportedMetadataResponse() { }
 
@@ -4240,7 +4240,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     {
         [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] public string ProfileToken;
         [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 1)] public string Name;
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 2)] [XmlElement("Configuration")] public ConfigurationRef[] Configuration;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 2)] [XmlElement("Configuration", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public ConfigurationRef[] Configuration;
 
         public AddConfigurationRequest() { }
 
@@ -4335,7 +4335,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetAnalyticsConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetAnalyticsConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations")] public VideoAnalyticsConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public VideoAnalyticsConfiguration[] Configurations;
 
         public GetAnalyticsConfigurationsResponse() { }
 
@@ -4363,7 +4363,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetAudioDecoderConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetAudioDecoderConfigurationOptionsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Options")] public AudioEncoder2ConfigurationOptions[] Options;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Options", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public AudioEncoder2ConfigurationOptions[] Options;
 
         public GetAudioDecoderConfigurationOptionsResponse() { }
 
@@ -4391,7 +4391,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetAudioDecoderConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetAudioDecoderConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioDecoderConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public AudioDecoderConfiguration[] Configurations;
 
         public GetAudioDecoderConfigurationsResponse() { }
 
@@ -4419,7 +4419,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetAudioEncoderConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetAudioEncoderConfigurationOptionsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Options")] public AudioEncoder2ConfigurationOptions[] Options;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Options", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public AudioEncoder2ConfigurationOptions[] Options;
 
         public GetAudioEncoderConfigurationOptionsResponse() { }
 
@@ -4447,7 +4447,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetAudioEncoderConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetAudioEncoderConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioEncoder2Configuration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public AudioEncoder2Configuration[] Configurations;
 
         public GetAudioEncoderConfigurationsResponse() { }
 
@@ -4503,7 +4503,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetAudioOutputConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetAudioOutputConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations")] public AudioOutputConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public AudioOutputConfiguration[] Configurations;
 
         public GetAudioOutputConfigurationsResponse() { }
 
@@ -4581,7 +4581,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetMetadataConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetMetadataConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations")] public MetadataConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public MetadataConfiguration[] Configurations;
 
         public GetMetadataConfigurationsResponse() { }
 
@@ -4615,7 +4615,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     public partial class GetProfilesRequest
     {
         [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] public string Token;
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 1)] [XmlElement("Type")] public string[] Type;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 1)] [XmlElement("Type", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public string[] Type;
 
         public GetProfilesRequest() { }
 
@@ -4629,7 +4629,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetProfilesResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetProfilesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Profiles")] public MediaProfile[] Profiles;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Profiles", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public MediaProfile[] Profiles;
 
         public GetProfilesResponse() { }
 
@@ -4705,7 +4705,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetVideoEncoderConfigurationOptionsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetVideoEncoderConfigurationOptionsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Options")] public VideoEncoder2ConfigurationOptions[] Options;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Options", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public VideoEncoder2ConfigurationOptions[] Options;
 
         public GetVideoEncoderConfigurationOptionsResponse() { }
 
@@ -4733,7 +4733,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetVideoEncoderConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetVideoEncoderConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations")] public VideoEncoder2Configuration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public VideoEncoder2Configuration[] Configurations;
 
         public GetVideoEncoderConfigurationsResponse() { }
 
@@ -4781,7 +4781,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     [MessageContract(WrapperName = "GetVideoSourceConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/media/wsdl", IsWrapped = true)]
     public partial class GetVideoSourceConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations")] public VideoSourceConfiguration[] Configurations;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] [XmlElement("Configurations", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public VideoSourceConfiguration[] Configurations;
 
         public GetVideoSourceConfigurationsResponse() { }
 
@@ -4805,7 +4805,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Media
     public partial class RemoveConfigurationRequest
     {
         [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 0)] public string ProfileToken;
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 1)] [XmlElement("Configuration")] public ConfigurationRef[] Configuration;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/media/wsdl", Order = 1)] [XmlElement("Configuration", Namespace = "http://www.onvif.org/ver20/media/wsdl")] public ConfigurationRef[] Configuration;
 
         public RemoveConfigurationRequest() { }
 
@@ -5097,7 +5097,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Ptz
     [MessageContract(WrapperName = "GetConfigurationsResponse", WrapperNamespace = "http://www.onvif.org/ver20/ptz/wsdl", IsWrapped = true)]
     public partial class GetConfigurationsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", Order = 0)] [XmlElement("PTZConfiguration")] public PTZConfiguration[] PTZConfiguration;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", Order = 0)] [XmlElement("PTZConfiguration", Namespace = "http://www.onvif.org/ver20/ptz/wsdl")] public PTZConfiguration[] PTZConfiguration;
 
         public GetConfigurationsResponse() { }
 
@@ -5141,7 +5141,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Ptz
     [MessageContract(WrapperName = "GetNodesResponse", WrapperNamespace = "http://www.onvif.org/ver20/ptz/wsdl", IsWrapped = true)]
     public partial class GetNodesResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", Order = 0)] [XmlElement("PTZNode")] public PTZNode[] PTZNode;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", Order = 0)] [XmlElement("PTZNode", Namespace = "http://www.onvif.org/ver20/ptz/wsdl")] public PTZNode[] PTZNode;
 
         public GetNodesResponse() { }
 
@@ -5197,7 +5197,7 @@ namespace Wcf.MessageContracts.Onvif.Ver20.Ptz
     [MessageContract(WrapperName = "GetPresetsResponse", WrapperNamespace = "http://www.onvif.org/ver20/ptz/wsdl", IsWrapped = true)]
     public partial class GetPresetsResponse
     {
-        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", Order = 0)] [XmlElement("Preset")] public PTZPreset[] Preset;
+        [MessageBodyMember(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", Order = 0)] [XmlElement("Preset", Namespace = "http://www.onvif.org/ver20/ptz/wsdl")] public PTZPreset[] Preset;
 
         public GetPresetsResponse() { }
 

@@ -1385,8 +1385,7 @@ namespace Wcf.MessageContracts.Onvif
     [XmlType(Namespace = "http://docs.oasis-open.org/wsn/b-2")]
     public partial class TopicExpressionType
     {
-        [XmlAnyElement] public XmlElement[] Any { get; set; }
-        [XmlText] public string[] Text { get; set; }
+        [XmlText] [XmlAnyElement] public XmlNode[] Any { get; set; }
         [XmlAttribute] public string Dialect { get; set; }
     }
 

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using CYNOTECManagedDevices;
+using CYNOTECManagedDevices.Onvif;
+using CYNOTECManagedDevices.Serialization;
+using CYNOTECManagedDevices.Serialization.Data;
+using OnvifCamera;
+
+namespace OnvifDeviceHost
+{
+    /// <summary>
+    /// Does the recording server's part for one ONVIF camera: receives what the driver reports and
+    /// keeps the last transport configuration per channel.
+    /// </summary>
+    public class EventHandler : IDeviceEventHandler
+    {
+        public readonly ConcurrentQueue<(int Channel, DeviceEvents Events)> Events = new ConcurrentQueue<(int, DeviceEvents)>();
+        public readonly ConcurrentDictionary<int, ITransportConfiguration> Transports = new ConcurrentDictionary<int, ITransportConfiguration>();
+        public readonly AutoResetEvent Changed = new AutoResetEvent(false);
+        public bool Print { get; set; } = true;
+
+        public void OnDeviceEvent(int channelId, DeviceEvents deviceEvents)
+        {
+            Events.Enqueue((channelId, deviceEvents));
+            if (Print) Console.WriteLine($"event     channel {channelId}: {Serializer.Default.Serialize(deviceEvents)}");
+            Changed.Set();
+        }
+
+        public void OnChannelError(int channelId, int errorCode, string description)
+        {
+            if (Print) Console.WriteLine($"error     channel {channelId}: {errorCode} {description}");
+        }
+
+        public void OnTransportConfigurationUpdated(int channelId, ITransportConfiguration configuration)
+        {
+            Transports[channelId] = configuration;
+            if (Print) Console.WriteLine($"transport channel {channelId}: {Serializer.Default.Serialize(configuration)}");
+            Changed.Set();
+        }
+
+        public void OnChannelStateUpdated(int channelId, string state)
+        {
+        }
+
+        /// <summary>Waits until condition holds, at most timeout.</summary>
+        public bool WaitFor(Func<bool> condition, TimeSpan timeout)
+        {
+            var until = DateTime.UtcNow + timeout;
+            while (!condition())
+            {
+                var left = until - DateTime.UtcNow;
+                if (left <= TimeSpan.Zero) return false;
+                Changed.WaitOne(left < TimeSpan.FromMilliseconds(200) ? left : TimeSpan.FromMilliseconds(200));
+            }
+            return true;
+        }
+    }
+
+    public static class Program
+    {
+        /// <summary>
+        /// OnvifDeviceHost [host:port user password]: opens the ONVIF camera (by default a stand-in
+        /// camera started here on 127.0.0.1), runs the driver's jobs on channel 0 and prints what
+        /// comes back.
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            OnvifCameraDevice camera = null;
+            string host = "127.0.0.1", user = "admin", password = "admin";
+            int port;
+            if (args.Length >= 1)
+            {
+                var parts = args[0].Split(':');
+                host = parts[0];
+                port = int.Parse(parts[1]);
+                if (args.Length >= 3) { user = args[1]; password = args[2]; }
+            }
+            else
+            {
+                camera = new OnvifCameraDevice { Username = user, Password = password };
+                camera.Recordings.Add(new Recording { Token = "Rec_1", SourceToken = "VS_1", From = DateTime.UtcNow.AddHours(-2), Until = DateTime.UtcNow.AddHours(-1) });
+                camera.Start();
+                port = camera.Port;
+                Console.WriteLine($"stand-in camera on 127.0.0.1:{port}");
+            }
+
+            var handler = new EventHandler();
+            var device = new DeviceOnvif(new Model(), handler, 1, "Camera 1");
+            try
+            {
+                device.SetDeviceConfig("Camera 1", new NetworkConfig { Host = host, Port = port, User = user, Password = password }, new List<DigitalOutputConfig>(), null);
+                device.SetConfigData(0, "{}", true, null);
+                device.ActivateChannel(0, true);
+                if (!handler.WaitFor(() => handler.Transports.TryGetValue(0, out var t) && t is TransportConfigRtsp r && r.Path != null, TimeSpan.FromSeconds(30)))
+                {
+                    Console.WriteLine("the channel did not start");
+                    return 1;
+                }
+
+                Console.WriteLine("channels: " + device.GetConfigurationData(DeviceConfigurationFlags.ChannelCount).ChannelCount);
+                var data = device.GetConfigurationData(0, ConfigurationFlags.Configuration | ConfigurationFlags.DigitalOutput | ConfigurationFlags.MessageHandlers);
+                Console.WriteLine("relays: " + string.Join(", ", data.DigitalOutputs?.Select(o => o.Token + " " + o.Capabilities) ?? new string[0]));
+                var ptz = device.GetPtzCapabilityFlags(0);
+                Console.WriteLine("ptz: " + ptz);
+                device.SavePtzPreset(0, 0, "Door", PtzPresetSaveFlags.Save);
+                Console.WriteLine($"presets: {device.GetPtzPresetCount(0)}, first: {device.GetPtzPresetName(0, 0)}");
+                device.ExecuteDeviceCommand(0, "{\"DeviceCommand\":\"SetAbsolutePtz\",\"Request\":{\"Ptz\":{\"Pan\":0.5,\"Tilt\":0.25,\"Zoom\":0.1}}}");
+                if (camera != null) Console.WriteLine($"camera position: {camera.Position.Pan} {camera.Position.Tilt} {camera.Position.Zoom}");
+                device.SetDigitalOutputState("Relay_1", true);
+                if (camera != null) Console.WriteLine("relay 1 active: " + camera.Relays[0].Active);
+                Console.WriteLine("imaging: " + device.ExecuteDeviceCommand(0, "{\"DeviceCommand\":\"GetImagingConfiguration\"}"));
+                Console.WriteLine("network: " + device.ExecuteDeviceCommand(0, "{\"DeviceCommand\":\"GetNetworkSettings\"}"));
+                var edge = device.GetEdgeRecordingData(0, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow);
+                Console.WriteLine("edge recordings: " + Serializer.Default.Serialize(edge));
+                device.UpdateMonitoringStatus(0, true);
+                if (camera != null)
+                {
+                    Thread.Sleep(1000);
+                    camera.RaiseEvent("tns1:Device/Trigger/Relay", new Dictionary<string, string> { ["RelayToken"] = "Relay_2" }, new Dictionary<string, string> { ["LogicalState"] = "active" });
+                    handler.WaitFor(() => !handler.Events.IsEmpty, TimeSpan.FromSeconds(10));
+                    Console.WriteLine("requests: " + string.Join(" ", camera.Requests.Distinct()));
+                }
+
+                return 0;
+            }
+            finally
+            {
+                device.Terminate();
+                camera?.Dispose();
+            }
+        }
+    }
+}

@@ -83,4 +83,19 @@ namespace Tests.Net48.CSMCommon
             Assert.NotEqual(new TimeInterval(T10.AddHours(1), T10), interval);
         }
     }
+
+    public class SortedBindingCollectionTests
+    {
+        [Fact]
+        public void Items_StayInComparerOrder()
+        {
+            var items = new SortedBindingCollection<int>(System.Collections.Generic.Comparer<int>.Default) { 5, 1, 3 };
+
+            items.AddRange(new[] { 4, 2, 6, 0 });
+            items.Add(3);
+
+            Assert.Equal(new[] { 0, 1, 2, 3, 3, 4, 5, 6 }, items);
+            Assert.Throws<NotSupportedException>(() => items.Insert(0, 9));
+        }
+    }
 }

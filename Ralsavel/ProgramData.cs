@@ -16,7 +16,3 @@ namespace Ralsavel
         }
     }
 }
-
-namespace Ralsavel.Common
-{
-}

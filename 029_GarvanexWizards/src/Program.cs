@@ -9,7 +9,6 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Localization;
 using Garvanex.Infrastructure.Tools.Formatters;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Resources.Resources;
 using Garvanex.Wizards.Properties;
 using Garvanex.Wizards.Wizards.HardwareWizard;
 using Ralsavel.Diagnostics;

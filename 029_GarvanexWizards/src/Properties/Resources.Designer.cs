@@ -275,5 +275,59 @@ namespace Garvanex.Wizards.Properties {
                 return ResourceManager.GetString("Table_Test_Column", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The backup file exists already. Do you want to overwrite it?.
+        /// </summary>
+        public static string BackupViewModel_Overwrite_Header {
+            get {
+                return ResourceManager.GetString("BackupViewModel_Overwrite_Header", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirmation.
+        /// </summary>
+        public static string RestoreViewModel_Confirmation {
+            get {
+                return ResourceManager.GetString("RestoreViewModel_Confirmation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server configuration will be replaced.
+        /// </summary>
+        public static string RestoreViewModel_Warn_Header {
+            get {
+                return ResourceManager.GetString("RestoreViewModel_Warn_Header", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Restoring overwrites the current server configuration with the restore point. Do you want to continue?.
+        /// </summary>
+        public static string RestoreViewModel_Warn_Text {
+            get {
+                return ResourceManager.GetString("RestoreViewModel_Warn_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server is running.
+        /// </summary>
+        public static string ServerHelpers_ServerRunning_Header {
+            get {
+                return ResourceManager.GetString("ServerHelpers_ServerRunning_Header", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Stop the server before its configuration is restored..
+        /// </summary>
+        public static string ServerHelpers_ServerRunning_Text {
+            get {
+                return ResourceManager.GetString("ServerHelpers_ServerRunning_Text", resourceCulture);
+            }
+        }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure;
-using Garvanex.Infrastructure.Extensions;
 
 namespace Garvanex.Wizards.Wizards.HardwareWizard
 {

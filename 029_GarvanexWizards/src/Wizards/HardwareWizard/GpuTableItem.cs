@@ -1,5 +1,8 @@
 namespace Garvanex.Wizards.Wizards.HardwareWizard
 {
+    // Garvanex.Wizards.Infrastructure (044) would hide Garvanex.Infrastructure here.
+    using Infrastructure = global::Garvanex.Infrastructure;
+
     /// <summary>
     /// One graphics card's row: abilities, test requests, progress and status.
     /// </summary>

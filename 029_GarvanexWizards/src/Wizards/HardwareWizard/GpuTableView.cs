@@ -5,15 +5,11 @@ using System.ComponentModel;
 using System.Drawing;
 using Garvanex.Controls;
 using Garvanex.Controls.Grids;
-using Garvanex.Controls.Grids.Commands;
 using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Controls.Grids.Data;
 using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Tools.Formatters;
-using Garvanex.Types;
-using Garvanex.Types.Grid.Cameras;
-using Garvanex.Types.Grid.Servers;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
@@ -22,9 +18,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using Garvanex.Types.Wizards.HardwareWizard;
 using Garvanex.Views.Grids;
-using Garvanex.Wizards.CustomWizardPage;
 using Garvanex.Wizards.Properties;
 
 #endregion

@@ -6,13 +6,10 @@ using Garvanex.Drawing;
 using System.Drawing;
 using DevExpress.XtraEditors;
 using Garvanex.Controls.Layouts;
-using GarvanexResources;
-using Garvanex.Wizards.GpuRenderer;
 using Garvanex.Controls.Controls;
 using DevExpress.XtraGrid.Registrator;
 using DevExpress.Utils;
 using Garvanex.Wizards.Wizards.HardwareWizard;
-using Garvanex.Controls.Helpers.Layouts;
 
 namespace Garvanex.Wizards.Wizards.HardwareWizard
 {

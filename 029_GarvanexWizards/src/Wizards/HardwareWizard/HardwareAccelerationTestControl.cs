@@ -3,16 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Garvanex.Controls.HardwareAccelerationTestHelpers;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.CYNOTECAdmin;
-using Garvanex.CYNOTECCode;
-using Garvanex.CYNOTECCode.AdminDataContracts;
-using Garvanex.CYNOTECDecoderHelpers;
-using DecodersGpu;
 using DevExpress.XtraEditors;
 using DirectX.Performance;
-using ManagedUtilities;
 using Newtonsoft.Json;
 
 namespace Garvanex.Wizards.Wizards.HardwareWizard

@@ -3,10 +3,8 @@ namespace Garvanex.Wizards.Wizards.HardwareWizard
     using System;
     using Garvanex.Controls.Controls;
     using Garvanex.Controls.Layouts;
-    using Garvanex.Controls.Layouts.Base;
     using Garvanex.Controls.UserControls;
     using Garvanex.Infrastructure.Bindings.Commands;
-    using Garvanex.Infrastructure.ViewModels;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraEditors.DXErrorProvider;

@@ -84,7 +84,9 @@ namespace ControlPanelEditor.Tests
             int changes = 0;
             vm.DataChanged += (_, _) => changes++;
 
-            vm.CurrentMode = ControlPanelModeType.List;
+            // The tiles editor's view-mode button switches to the list.
+            Shown<TilesEditorViewModel>(vm, "CurrentEditorVM").ToggleViewMode(null);
+            Assert.Equal(ControlPanelModeType.List, vm.CurrentMode);
             var list = Shown<ItemsEditorViewModel>(vm, "CurrentEditorVM");
             // The first switch rebuilds the list from the tiles, row by row.
             Assert.Equal(new[] { "Temp", "Door" }, list.ViewItems.Select(v => v.Title));
@@ -109,6 +111,12 @@ namespace ControlPanelEditor.Tests
             Assert.Equal(ControlPanelModeType.List, saved.ViewMode);
             Assert.Equal(new[] { "light", "door" }, saved.ItemsViewSettings.ListViewItems.SelectMany(l => l.Items));
             Assert.True(changes >= 3);
+
+            // The list editor's view-mode button switches back to the tiles, which take the list's
+            // new entry.
+            list.ToggleViewMode(null);
+            Assert.Equal(ControlPanelModeType.Tiles, vm.CurrentMode);
+            Assert.Contains(Shown<TilesEditorViewModel>(vm, "CurrentEditorVM").ViewItems, t => t.Title == "light");
         }
 
         [Fact]

@@ -138,6 +138,24 @@ namespace ControlPanel.Tests
             window.Close();
         }
 
+        [Fact]
+        public void TilesLayout_FitsCellsToTheViewAndCentresTheGrid()
+        {
+            var items = new ObservableCollection<ControlPanelItemBase> { new ControlPanelTextItem(0, 0, "t") };
+            var tile = new TileViewItem(ViewItemType.Default, "t", items, string.Empty, null, 1, 0, 2, 1, 1, 1, 0, 0);
+            var tiles = new TilesViewModel { GridWidth = 4, GridHeight = 3 };
+            tiles.ViewItems = new ObservableCollection<ViewItemBase> { tile };
+            tiles.Width = 800;
+            tiles.Height = 300;
+
+            // Square cells of the smaller fit (300 / 3 = 100), the grid centred: (800 - 400) / 2.
+            Assert.Equal((100, 100, 200, 0), (tile.CellWidth, tile.CellHeight, tile.OffsetX, tile.OffsetY));
+            Assert.Equal((300, 0, 202, 102), (tile.PixelX, tile.PixelY, tile.PixelTileWidth, tile.PixelTileHeight));
+
+            tiles.ShouldKeepAspectRatio = false;
+            Assert.Equal((200, 100, 0), (tile.CellWidth, tile.CellHeight, tile.OffsetX));
+        }
+
         [AvaloniaFact]
         public void NotificationUpdateTime_TellsHowLongAgoInWholeUnits()
         {

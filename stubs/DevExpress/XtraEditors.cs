@@ -369,12 +369,39 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class DateEdit : DateTimePicker
+    /// <summary>A date picker; EditValue is its DateTime.</summary>
+    public class DateEdit : DateTimePicker, IEditValue
     {
+        public DateEdit()
+        {
+            Properties = new RepositoryItemTextEdit();
+            Format = DateTimePickerFormat.Short;
+        }
+
+        public RepositoryItemTextEdit Properties { get; private set; }
+
         public object EditValue
         {
             get { return Value; }
-            set { Value = value is DateTime d ? d : DateTime.Now; }
+            set { Value = value is DateTime d && d >= MinDate && d <= MaxDate ? d : DateTime.Now; }
+        }
+
+        public event EventHandler EditValueChanged;
+
+        protected override void OnValueChanged(EventArgs eventargs)
+        {
+            base.OnValueChanged(eventargs);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>A time picker.</summary>
+    public class TimeEdit : DateEdit
+    {
+        public TimeEdit()
+        {
+            Format = DateTimePickerFormat.Time;
+            ShowUpDown = true;
         }
     }
 }
@@ -578,6 +605,7 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
     {
+        public int DropDownRows { get; set; } = 7;
         public bool ShowHeader { get; set; }
         public bool ShowFooter { get; set; }
     }

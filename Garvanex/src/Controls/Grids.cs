@@ -43,6 +43,16 @@ namespace Garvanex.Views.Grids
             Items.ResetBindings();
         }
     }
+
+    /// <summary>A table's view model whose rows may carry validation.</summary>
+    public class GridViewModel<T> : BaseGridViewModel<T>
+    {
+    }
+
+    /// <summary>A table row with validation rules.</summary>
+    public class ValidatableGridItem : ValidatableViewModel
+    {
+    }
 }
 
 namespace Garvanex.Controls.Grids.Data

@@ -76,6 +76,89 @@ namespace Garvanex.Controls.Helpers
         }
     }
 
+    public static class LookupHelpers
+    {
+        /// <summary>The product's lookup look: no header or footer.</summary>
+        public static void DefaultUi(RepositoryItemLookUpEdit properties)
+        {
+            properties.ShowHeader = false;
+            properties.ShowFooter = false;
+        }
+
+        /// <summary>Shows LookupEntry lists: DisplayText is shown, Value is the edit value.</summary>
+        public static void FormatForLookupEntry(this RepositoryItemLookUpEditBase properties)
+        {
+            properties.ValueMember = nameof(ILookupEntry.Value);
+            properties.DisplayMember = nameof(ILookupEntry.DisplayText);
+        }
+
+        public static List<LookupEntry<TValue>> ToLookupEntryList<T, TValue>(this IEnumerable<T> items, Func<T, TValue> value, Func<T, string> displayText)
+        {
+            return items.Select(x => new LookupEntry<TValue>(value(x), displayText(x))).ToList();
+        }
+
+        public static List<LookupEntry<T>> ToLookupEntryList<T>(this IEnumerable<T> items, IValueFormatter formatter)
+        {
+            return items.Select(x => new LookupEntry<T>(x, formatter.Format(x, null))).ToList();
+        }
+
+        /// <summary>Shows at most the given number of rows when the list drops down.</summary>
+        public static void UpdateRowCount(this RepositoryItemLookUpEdit properties, int maximum)
+        {
+            var count = (properties.DataSource as ICollection)?.Count ?? maximum;
+            properties.DropDownRows = Math.Max(1, Math.Min(count, maximum));
+        }
+
+        /// <summary>Keeps a lookup editor's list in step with a bound list of lookup entries.</summary>
+        public class RepositoryItemLookUpEditManager
+        {
+            private readonly RepositoryItemLookUpEditBase _properties;
+            private IBindingList _source;
+
+            public RepositoryItemLookUpEditManager(RepositoryItemLookUpEditBase properties)
+            {
+                _properties = properties;
+            }
+
+            public void BindLookupEditSource(IBindingList source)
+            {
+                Unsubscribe();
+                _source = source;
+                _properties.FormatForLookupEntry();
+                _properties.DataSource = source;
+                source.ListChanged += Source_ListChanged;
+            }
+
+            public void Unsubscribe()
+            {
+                if (_source != null)
+                    _source.ListChanged -= Source_ListChanged;
+                _source = null;
+            }
+
+            private void Source_ListChanged(object sender, ListChangedEventArgs e)
+            {
+                _properties.DataSource = _source;
+            }
+
+            public class NotInListEventArgs : EventArgs
+            {
+                public NotInListEventArgs(object value, string displayText)
+                {
+                    Value = value;
+                    DisplayText = displayText;
+                }
+
+                public object Value { get; private set; }
+
+                public string DisplayText { get; set; }
+            }
+        }
+    }
+}
+
+namespace Garvanex.Controls
+{
     public interface ILookupEntry
     {
         object Value { get; }
@@ -103,47 +186,51 @@ namespace Garvanex.Controls.Helpers
             return DisplayText;
         }
     }
+}
 
-    public static class LookupHelpers
+namespace Garvanex.Controls.Helpers
+{
+    /// <summary>Shows the validation errors of a view model (DataSource) on the view it belongs to.</summary>
+    public class DxPropertyErrorManager : IDisposable
     {
-        /// <summary>The product's lookup look: no header or footer.</summary>
-        public static void DefaultUi(RepositoryItemLookUpEdit properties)
+        private readonly System.Windows.Forms.Control _owner;
+        private readonly System.Windows.Forms.ErrorProvider _provider = new System.Windows.Forms.ErrorProvider();
+        private Garvanex.Infrastructure.Bindings.ValidatableViewModel _dataSource;
+
+        public DxPropertyErrorManager(System.Windows.Forms.Control owner)
         {
-            properties.ShowHeader = false;
-            properties.ShowFooter = false;
+            _owner = owner;
         }
 
-        /// <summary>Shows LookupEntry lists: DisplayText is shown, Value is the edit value.</summary>
-        public static void FormatForLookupEntry(this RepositoryItemLookUpEditBase properties)
+        public object DataSource
         {
-            properties.ValueMember = nameof(ILookupEntry.Value);
-            properties.DisplayMember = nameof(ILookupEntry.DisplayText);
-        }
-
-        public static List<LookupEntry<TValue>> ToLookupEntryList<T, TValue>(this IEnumerable<T> items, Func<T, TValue> value, Func<T, string> displayText)
-        {
-            return items.Select(x => new LookupEntry<TValue>(value(x), displayText(x))).ToList();
-        }
-
-        public static List<LookupEntry<T>> ToLookupEntryList<T>(this IEnumerable<T> items, IValueFormatter formatter)
-        {
-            return items.Select(x => new LookupEntry<T>(x, formatter.Format(x, null))).ToList();
-        }
-
-        public static class RepositoryItemLookUpEditManager
-        {
-            public class NotInListEventArgs : EventArgs
+            get { return _dataSource; }
+            set
             {
-                public NotInListEventArgs(object value, string displayText)
-                {
-                    Value = value;
-                    DisplayText = displayText;
-                }
-
-                public object Value { get; private set; }
-
-                public string DisplayText { get; set; }
+                if (_dataSource != null)
+                    _dataSource.PropertyChanged -= DataSource_PropertyChanged;
+                _dataSource = value as Garvanex.Infrastructure.Bindings.ValidatableViewModel;
+                if (_dataSource != null)
+                    _dataSource.PropertyChanged += DataSource_PropertyChanged;
+                Refresh();
             }
+        }
+
+        public void Dispose()
+        {
+            DataSource = null;
+            _provider.Dispose();
+        }
+
+        private void DataSource_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            Refresh();
+        }
+
+        private void Refresh()
+        {
+            var errors = _dataSource?.Validation.Select(x => x.Message) ?? Enumerable.Empty<string>();
+            _provider.SetError(_owner, string.Join(Environment.NewLine, errors));
         }
     }
 }

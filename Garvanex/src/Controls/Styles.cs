@@ -17,6 +17,17 @@ namespace Garvanex.Controls.Helpers
         subtitle, title
     }
 
+    /// <summary>The background picture of a content panel.</summary>
+    public enum ContentImageType
+    {
+        None,
+        Setup,
+        Alert,
+        Check,
+        Wrong,
+        Right
+    }
+
     /// <summary>The style settings every Garvanex control carries.</summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class GarvanexControlProperties

@@ -23,8 +23,8 @@ namespace Garvanex.Infrastructure.Bindings
 
         public void AddBinding<TControl, TControlValue, TViewModel, TValue>(TControl control, Expression<Func<TControl, TControlValue>> controlProperty,
             TViewModel viewModel, Expression<Func<TViewModel, TValue>> viewModelProperty,
-            DataSourceUpdateMode dataSourceUpdateMode = DataSourceUpdateMode.OnValidation,
-            Func<TValue, TControlValue> toControl = null, Func<TControlValue, TValue> toViewModel = null)
+            Func<TValue, TControlValue> toControl = null, Func<TControlValue, TValue> toViewModel = null,
+            DataSourceUpdateMode dataSourceUpdateMode = DataSourceUpdateMode.OnValidation, bool formattingEnabled = false)
             where TControl : class where TViewModel : class
         {
             Link(control, new PropertyPath(controlProperty), viewModel, new PropertyPath(viewModelProperty),
@@ -33,11 +33,39 @@ namespace Garvanex.Infrastructure.Bindings
 
         public void AddNotifyPropertyChangedBinding<TSource, TSourceValue, TViewModel, TValue>(TSource source, Expression<Func<TSource, TSourceValue>> sourceProperty,
             TViewModel viewModel, Expression<Func<TViewModel, TValue>> viewModelProperty,
-            Func<TValue, TSourceValue> toSource = null, Func<TSourceValue, TValue> toViewModel = null)
+            Func<TValue, TSourceValue> toSource = null, Func<TSourceValue, TValue> toViewModel = null,
+            ControlUpdateMode sourceUpdateMode = ControlUpdateMode.OnPropertyChanged, ControlUpdateMode viewModelUpdateMode = ControlUpdateMode.OnPropertyChanged)
             where TSource : class, INotifyPropertyChanged where TViewModel : class
         {
             Link(source, new PropertyPath(sourceProperty), viewModel, new PropertyPath(viewModelProperty),
-                ConvertWith(toSource), ConvertWith(toViewModel), DataSourceUpdateMode.OnPropertyChanged);
+                sourceUpdateMode == ControlUpdateMode.Never ? (Func<object, object>)null : ConvertWith(toSource), ConvertWith(toViewModel),
+                viewModelUpdateMode == ControlUpdateMode.Never ? DataSourceUpdateMode.Never : DataSourceUpdateMode.OnPropertyChanged,
+                sourceUpdateMode != ControlUpdateMode.Never);
+        }
+
+        public void AddNotifyPropertyChangedBinding<TSource, TSourceValue, TViewModel, TValue>(TSource source, Expression<Func<TSource, TSourceValue>> sourceProperty,
+            TViewModel viewModel, Expression<Func<TViewModel, TValue>> viewModelProperty, ControlUpdateMode sourceUpdateMode, ControlUpdateMode viewModelUpdateMode)
+            where TSource : class, INotifyPropertyChanged where TViewModel : class
+        {
+            AddNotifyPropertyChangedBinding(source, sourceProperty, viewModel, viewModelProperty, null, null, sourceUpdateMode, viewModelUpdateMode);
+        }
+
+        /// <summary>Runs the action now and each time the view model's property changes.</summary>
+        public void AddActionBinding<TView, TViewModel, TValue>(TView view, TViewModel viewModel, Expression<Func<TViewModel, TValue>> property, Action<TView, TViewModel> action)
+            where TViewModel : class
+        {
+            var path = new PropertyPath(property);
+            void Changed(object sender, PropertyChangedEventArgs e)
+            {
+                if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == path.RootName)
+                    action(view, viewModel);
+            }
+            if (viewModel is INotifyPropertyChanged notify)
+            {
+                notify.PropertyChanged += Changed;
+                _unbind.Add(() => notify.PropertyChanged -= Changed);
+            }
+            action(view, viewModel);
         }
 
         public void AddOneWayBinding<TControl, TControlValue, TViewModel, TValue>(TControl control, Expression<Func<TControl, TControlValue>> controlProperty,
@@ -56,20 +84,27 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>Clicking the control runs the command; the control is enabled while the command can execute.</summary>
-        public void AddCommandBinding(Control control, ICommand command, Bind bind = Bind.None)
+        public void AddCommandBinding(Control control, ICommand command, Bind bind)
         {
-            AddCommand(control, () => command, BindingOptions.Toggle, BindingOptions.None, null);
+            AddCommand(control, () => command, BindingOptions.Enabled, BindingOptions.None, null);
+        }
+
+        /// <summary>As above; a Toggle option (second) also shows the control only while the command can execute.</summary>
+        public void AddCommandBinding(Control control, ICommand command, BindingOptions options = BindingOptions.Enabled, BindingOptions? visible = null)
+        {
+            AddCommand(control, () => command, options, visible ?? BindingOptions.None, null);
         }
 
         /// <summary>
-        /// Binds the command the view model holds in a property; enabled and visible follow CanExecute where their option is
-        /// Toggle. A null command disables (or hides) the control.
+        /// Binds the command the view model holds in a property: clicking runs it and the control is enabled while it can
+        /// execute; with Toggle as the second option the control is also shown only then. A null command disables (or
+        /// hides) the control.
         /// </summary>
         public void AddCommandBinding<TViewModel>(Control control, TViewModel viewModel, Expression<Func<TViewModel, ICommand>> command,
-            BindingOptions enabled = BindingOptions.Toggle, BindingOptions visible = BindingOptions.None) where TViewModel : class
+            BindingOptions options = BindingOptions.Enabled, BindingOptions visible = BindingOptions.None) where TViewModel : class
         {
             var getter = command.Compile();
-            AddCommand(control, () => getter(viewModel), enabled, visible, viewModel as INotifyPropertyChanged);
+            AddCommand(control, () => getter(viewModel), options, visible, viewModel as INotifyPropertyChanged);
         }
 
         /// <summary>Adds an action that Clear() runs, to undo a binding made by hand.</summary>
@@ -91,7 +126,7 @@ namespace Garvanex.Infrastructure.Bindings
             Clear();
         }
 
-        private void AddCommand(Control control, Func<ICommand> getCommand, BindingOptions enabled, BindingOptions visible, INotifyPropertyChanged owner)
+        private void AddCommand(Control control, Func<ICommand> getCommand, BindingOptions options, BindingOptions visible, INotifyPropertyChanged owner)
         {
             ICommand current = null;
             void Refresh(object sender, EventArgs e)
@@ -106,8 +141,7 @@ namespace Garvanex.Infrastructure.Bindings
                         current.CanExecuteChanged += Refresh;
                 }
                 var canExecute = command != null && command.CanExecute();
-                if (enabled == BindingOptions.Toggle)
-                    control.Enabled = canExecute;
+                control.Enabled = canExecute;
                 if (visible == BindingOptions.Toggle)
                     control.Visible = canExecute;
             }
@@ -141,13 +175,13 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         private void Link(object target, PropertyPath targetPath, object source, PropertyPath sourcePath,
-            Func<object, object> toTarget, Func<object, object> toSource, DataSourceUpdateMode updateMode)
+            Func<object, object> toTarget, Func<object, object> toSource, DataSourceUpdateMode updateMode, bool updateTarget = true)
         {
             var updating = false;
 
             void PushToTarget()
             {
-                if (updating)
+                if (updating || !updateTarget)
                     return;
                 updating = true;
                 try

@@ -32,6 +32,18 @@ namespace Garvanex.Infrastructure.Bindings
     {
         public static event EventHandler<DialogShowingEventArgs> DialogShowing;
 
+        public class DialogShowingEventArgs : EventArgs
+        {
+            public DialogShowingEventArgs(Form form, IWin32Window owner)
+            {
+                Form = form;
+                Owner = owner;
+            }
+
+            public Form Form { get; private set; }
+            public IWin32Window Owner { get; private set; }
+        }
+
         public static ViewDialog CreateDialog(IDialogView view, DialogOptions options = null)
         {
             var dialog = new ViewDialog { Control = (Control)view };

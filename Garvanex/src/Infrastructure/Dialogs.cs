@@ -55,18 +55,15 @@ namespace Garvanex.Infrastructure.Bindings
     /// A view model shown in a dialog: Close(success) asks the dialog to close, OnRequestClose may veto a close the
     /// user starts, Closed tells the result.
     /// </summary>
-    public class DialogViewModel : ViewModel, IDialogViewModel
+    public class DialogViewModel : ValidatableViewModel, IDialogViewModel
     {
         private string _caption;
-        private bool _isClosed;
 
         public string Caption
         {
             get { return _caption; }
             set { SetProperty(ref _caption, value); }
         }
-
-        public bool IsClosed => _isClosed;
 
         public event EventHandler<ClosedEventArgs> CloseRequested;
 
@@ -92,9 +89,6 @@ namespace Garvanex.Infrastructure.Bindings
 
         public void NotifyClosed(ClosedEventArgs e)
         {
-            if (_isClosed)
-                return;
-            _isClosed = true;
             OnClosed(e);
         }
 
@@ -124,17 +118,5 @@ namespace Garvanex.Infrastructure.Bindings
         public bool ShowInTaskbar { get; private set; }
         public FormStartPosition StartPosition { get; private set; }
         public FormWindowState WindowState { get; private set; }
-    }
-
-    public class DialogShowingEventArgs : EventArgs
-    {
-        public DialogShowingEventArgs(Form form, IWin32Window owner)
-        {
-            Form = form;
-            Owner = owner;
-        }
-
-        public Form Form { get; private set; }
-        public IWin32Window Owner { get; private set; }
     }
 }

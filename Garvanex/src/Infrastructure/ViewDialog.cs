@@ -81,6 +81,13 @@ namespace Garvanex.Infrastructure.Bindings
                 Close();
         }
 
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (Visible)
+                Result = null;
+            base.OnVisibleChanged(e);
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);

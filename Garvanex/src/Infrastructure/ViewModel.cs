@@ -220,10 +220,19 @@ namespace Garvanex.Infrastructure.Bindings.Commands
         }
     }
 
-    /// <summary>How a bound control's property follows a command: None leaves it, Toggle follows CanExecute.</summary>
+    /// <summary>
+    /// How a control is bound to a command. Every binding runs the command on a click and enables the control while the
+    /// command can execute; Toggle, given for the visibility, also shows the control only then.
+    /// </summary>
     public enum BindingOptions
     {
         None,
-        Toggle
+        Toggle,
+        Enabled,
+        OneWay,
+        OneWayToSource,
+        FullBinding,
+        UpdateCommandEnable,
+        UpdateControlCanExecutePropertyChanged
     }
 }

@@ -39,7 +39,7 @@ namespace Tests.Net48.Garvanex
             using (var text = new TextBox())
             using (var length = new Label())
             {
-                bindings.AddBinding(text, x => x.Text, viewModel, x => x.Name, DataSourceUpdateMode.OnPropertyChanged);
+                bindings.AddBinding(text, x => x.Text, viewModel, x => x.Name, dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
                 bindings.AddOneWayBinding(length, x => x.Text, viewModel, x => x.Length, x => x + " letters");
                 Assert.Equal("Ann", text.Text);
                 Assert.Equal("3 letters", length.Text);

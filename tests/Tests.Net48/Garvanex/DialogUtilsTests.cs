@@ -56,7 +56,7 @@ namespace Tests.Net48.Garvanex
             }
         }
 
-        private static void Click(object sender, DialogShowingEventArgs e)
+        private static void Click(object sender, DialogUtils.DialogShowingEventArgs e)
         {
             e.Form.Shown += (s, a) => ((Button)e.Form.Controls[0].Controls["ok"]).PerformClick();
         }

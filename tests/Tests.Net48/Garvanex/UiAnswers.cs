@@ -31,7 +31,7 @@ namespace Tests.Net48.Garvanex
             DialogUtils.DialogShowing -= OnDialogShowing;
         }
 
-        private void OnDialogShowing(object sender, DialogShowingEventArgs e)
+        private void OnDialogShowing(object sender, DialogUtils.DialogShowingEventArgs e)
         {
             var answer = _answers[Math.Min(_next++, _answers.Length - 1)];
             e.Form.Shown += (s, a) =>

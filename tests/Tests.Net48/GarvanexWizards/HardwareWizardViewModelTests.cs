@@ -153,7 +153,7 @@ namespace Tests.Net48.GarvanexWizards
             RunTest(viewModel, Fabrikam);
             Assert.True(viewModel.HasLog);
             Form shown = null;
-            EventHandler<DialogShowingEventArgs> capture = (s, e) => shown = e.Form;
+            EventHandler<DialogUtils.DialogShowingEventArgs> capture = (s, e) => shown = e.Form;
             DialogUtils.DialogShowing += capture;
             try
             {

@@ -28,7 +28,7 @@ class Program : IDatabaseEventHandler
         var database = new AuditDatabase(host);
         try
         {
-            foreach (var command in new[] { DatabaseCommandRequestType.Connect, DatabaseCommandRequestType.ResetSchema, DatabaseCommandRequestType.Test })
+            foreach (var command in new[] { DatabaseCommandRequestType.Connect, DatabaseCommandRequestType.CreateSchema, DatabaseCommandRequestType.ResetSchema, DatabaseCommandRequestType.Test })
             {
                 Console.WriteLine($"{command}: {database.TestConfiguration(Serializer.Serialize(new AuditCommandRequest { RequestType = command, RequestGuid = Guid.NewGuid(), Configuration = audit }))}");
             }

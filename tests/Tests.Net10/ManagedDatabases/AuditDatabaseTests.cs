@@ -122,6 +122,14 @@ namespace Tests.ManagedDatabases
                 Assert.Equal(new long[] { 10, 14, 13, 11, 12 }, all.Select(x => x.Id));
                 Assert.Equal("record 12", all.Last().Text1);
                 Assert.Equal("admin", all.Last().UserName);
+
+                // A disabled configuration closes the session; enabling it again reconnects.
+                database.SetConfiguration(new DatabaseConfiguration { IsEnabled = false });
+                Assert.Equal((false, "Disconnected"), events.Next());
+                Assert.Throws<InvalidOperationException>(() => database.GetLastSyncInfo());
+                database.SetConfiguration(new DatabaseConfiguration { IsEnabled = true, SystemId = "system-1", ConfigurationData = Serializer.Serialize(configuration) });
+                Assert.True(events.Next().IsConnected);
+                Assert.Equal(14, database.GetLastSyncInfo().RefId);
             }
             finally
             {

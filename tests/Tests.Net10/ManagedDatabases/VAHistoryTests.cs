@@ -127,6 +127,24 @@ namespace Tests.ManagedDatabases
             }
         }
 
+        [Fact]
+        public void SqliteQueryIsAbortedFromAnotherThread()
+        {
+            using (var factory = Factory(DatabaseType.Sqlite))
+            using (var extended = factory.GetExtendedConnection())
+            {
+                Assert.True(extended.IsAbortable);
+                extended.Connection.Open();
+                var query = System.Threading.Tasks.Task.Run(() => Dapper.SqlMapper.ExecuteScalar<long>(extended.Connection,
+                    "WITH RECURSIVE c(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM c WHERE x < 1000000000) SELECT count(*) FROM c"));
+                System.Threading.Thread.Sleep(100);
+                extended.Abort();
+                // Interrupted, the statement stops long before it could count a billion rows.
+                Assert.True(query.Wait(TimeSpan.FromSeconds(20)));
+                Assert.NotEqual(1000000000, query.Result);
+            }
+        }
+
         [Theory]
         [MemberData(nameof(Types))]
         public void InsertedRecordsAreFoundByTimeTagsChannelsNameAttributesAndLimit(DatabaseType type)

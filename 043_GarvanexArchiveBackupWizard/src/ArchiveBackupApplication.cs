@@ -11,7 +11,6 @@ using Garvanex.ArchiveBackupWizard.Properties;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
-using Garvanex.Shell.SessionCache;
 using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Views;
 using Garvanex.Views.Passwords;

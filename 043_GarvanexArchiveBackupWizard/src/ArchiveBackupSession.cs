@@ -15,7 +15,6 @@ using Garvanex.Shell.Helpers;
 using Ralsavel.Diagnostics;
 using Trace = Ralsavel.Diagnostics.Trace;
 using CentralServer;
-using CentralServer.Data;
 using Clt;
 using Clt.ArchiveBackup;
 using Clt.DomainResources;
@@ -145,6 +144,14 @@ namespace Garvanex.ArchiveBackupWizard
             _session.SetSerializedProgress(task.Progress);
         }
 
+        /// <summary>
+        /// Whether the password opens the backup whose serialized progress is given; the hint is the one set with it.
+        /// </summary>
+        public static bool IsEncryptionPasswordValid(string folder, string progress, string password, out string hint)
+        {
+            return Clt.ArchiveBackup.ArchiveBackupSession.IsEncryptionPasswordValid(folder, progress, password, out hint);
+        }
+
         public IEnumerable<Relation> GetRelations()
         {
             return _relations;
@@ -225,11 +232,11 @@ namespace Garvanex.ArchiveBackupWizard
 
         #region Public methods - Control operations
         /// <summary>
-        /// Requests a stop only if one is not already stopped or pending. With wait set, it blocks
+        /// Requests a stop only if one is not already stopped or pending. With hardStop set, it blocks
         /// the caller until the session reports Stopped, and that can take as long as the session
         /// needs.
         /// </summary>
-        public void Stop(bool wait = true)
+        public void Stop(bool hardStop = true)
         {
             Trace.Write("Stop");
             try
@@ -244,7 +251,7 @@ namespace Garvanex.ArchiveBackupWizard
                 if (canRequestStop)
                     _session.RequestStop();
 
-                if (wait == false)
+                if (hardStop == false)
                     return;
 
                 WaitForConditionAsync(_session, x => x.Status == SessionProgressStatus.Stopped)
@@ -316,7 +323,7 @@ namespace Garvanex.ArchiveBackupWizard
         /// </summary>
         public async Task<SessionProgress> CopyPortablePlayerAsync()
         {
-            if (PortablePlayerOption == PortablePlayerOption.NotCopyPortablePlayer)
+            if (PortablePlayerOption == PortablePlayerOption.None)
             {
                 return new SessionProgress();
             }
@@ -568,7 +575,7 @@ namespace Garvanex.ArchiveBackupWizard
             string xml = task.SerializeXml();
             try
             {
-                File.WriteAllText(Path.Combine(ConfigurationDirectory.GetDir(), _file), xml);
+                System.IO.File.WriteAllText(Path.Combine(ConfigurationDirectory.GetDir(), _file), xml);
                 return true;
             }
             catch
@@ -585,9 +592,9 @@ namespace Garvanex.ArchiveBackupWizard
             string file = Path.Combine(ConfigurationDirectory.GetDir(), _file);
             try
             {
-                if (File.Exists(file))
+                if (System.IO.File.Exists(file))
                 {
-                    File.Delete(file);
+                    System.IO.File.Delete(file);
                 }
                 return true;
             }
@@ -612,12 +619,12 @@ namespace Garvanex.ArchiveBackupWizard
 
             string file = Path.Combine(dir, _file);
 
-            if (!File.Exists(file))
+            if (!System.IO.File.Exists(file))
                 return null;
 
             try
             {
-                string s = File.ReadAllText(file);
+                string s = System.IO.File.ReadAllText(file);
                 var workspace = s.DeserializeXml<ArchiveBackupTask>();
                 // Tasks saved without ConnectionData get one rebuilt from the stored user and
                 // server name.

@@ -16,7 +16,6 @@ using Garvanex.Infrastructure.Localization;
 using Garvanex.Infrastructure.Tools.Formatters;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell;
-using Garvanex.Shell.Settings;
 using CYNOTEC;
 using Ralsavel.Diagnostics;
 

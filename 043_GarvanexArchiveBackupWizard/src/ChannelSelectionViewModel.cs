@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Resources.Strings;
 
 namespace Garvanex.ArchiveBackupWizard
 {

@@ -2,11 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Garvanex.Controls.UiGlobals;
+using Garvanex.Controls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Resources;
 
 namespace Garvanex.ArchiveBackupWizard
 {

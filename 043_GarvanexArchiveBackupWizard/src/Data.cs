@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
-using Quanelin.ArchiveBackup;
-using Quanelin.DomainResources;
+using Clt.ArchiveBackup;
+using Clt.DomainResources;
 
 namespace Garvanex.ArchiveBackupWizard
 {

@@ -1,4 +1,3 @@
-using Garvanex.Resources.Strings;
 namespace Garvanex.ArchiveBackupWizard
 {
 	public partial class DownloadProgressPageView

@@ -1,8 +1,6 @@
 using System;
 using Garvanex.Controls;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Bindings.Controls;
-using Garvanex.Resources.Strings;
 
 namespace Garvanex.ArchiveBackupWizard
 {

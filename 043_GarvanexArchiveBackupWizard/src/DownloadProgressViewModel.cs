@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
-using Garvanex.Controls.UiGlobals;
+using Garvanex.Controls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
@@ -90,7 +90,7 @@ namespace Garvanex.ArchiveBackupWizard
             { 
                 var s = this._wizard.Session.Progress.Status;
                 var kind = this._wizard.Session.Progress.TaskKind;
-                if (kind == TaskKind.CreateFiles || kind == TaskKind.Download)
+                if (kind == TaskKind.Session)
                 {
                     switch (s)
                     {

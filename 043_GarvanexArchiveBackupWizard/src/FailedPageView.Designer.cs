@@ -3,7 +3,6 @@ namespace Garvanex.ArchiveBackupWizard
     using global::Garvanex.ArchiveBackupWizard.Properties;
     using global::Garvanex.Controls;
     using global::Garvanex.Controls.Controls;
-    using global::Garvanex.Controls.Validation;
     using global::Garvanex.Infrastructure.Bindings.Commands;
     using global::Garvanex.Infrastructure.Utililities;
     using global::System.ComponentModel;

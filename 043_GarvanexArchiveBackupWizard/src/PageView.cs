@@ -7,7 +7,6 @@ namespace Garvanex.ArchiveBackupWizard
 	using System.Linq;
 	using System.Linq.Expressions;
 	using System.Windows.Forms;
-	using Garvanex.Controls.Buttons;
 	using Garvanex.Controls.Controls;
 	using Garvanex.Controls.Helpers;
 	using Garvanex.ArchiveBackupWizard.Properties;

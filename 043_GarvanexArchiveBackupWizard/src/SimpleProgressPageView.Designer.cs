@@ -7,7 +7,6 @@ using Garvanex.Controls.Controls;
 using Garvanex.Controls.UserControls;
 using Garvanex.Controls.Helpers.StyleControllers;
 using Garvanex.Controls.Helpers;
-using Garvanex.Resources.Resources;
 using DevExpress.XtraEditors.Repository;
 using System.Resources;
 

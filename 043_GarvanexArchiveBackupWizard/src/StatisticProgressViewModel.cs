@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Clt.ArchiveBackup;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Resources;
 using Garvanex.ArchiveBackupWizard.Properties;
 
 namespace Garvanex.ArchiveBackupWizard

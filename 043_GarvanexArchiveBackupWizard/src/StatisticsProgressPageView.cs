@@ -7,7 +7,6 @@ namespace Garvanex.ArchiveBackupWizard
     using System.Windows.Forms;
 
     using Garvanex.Infrastructure.Bindings.Commands;
-    using Garvanex.ViewModelsBase.Controls;
 
     /// <summary>
     /// Wizard page showing statistics-gathering progress and the resulting track list, with server,

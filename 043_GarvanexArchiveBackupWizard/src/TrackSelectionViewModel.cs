@@ -277,7 +277,7 @@ namespace Garvanex.ArchiveBackupWizard
 		private void GenerateFolderName()
 		{
 			// USE one of the first selected items
-			var channels = _wizard.ChannelSelection.Table.Items.Where(x => x.ItemType == TableItemType.Channel && x.IsSelected && x.ParentId == null).OrderBy(x => x.Title).ToList();
+			var channels = _wizard.ChannelSelection.Table.Items.Where(x => x.ItemType == ItemType.Channel && x.IsSelected && x.ParentId == null).OrderBy(x => x.Title).ToList();
 			string title;
 			switch (channels.Count)
 			{

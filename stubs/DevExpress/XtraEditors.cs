@@ -366,6 +366,16 @@ namespace DevExpress.XtraEditors
         public MarqueeProgressBarControl()
         {
             Style = ProgressBarStyle.Marquee;
+            Properties = new RepositoryItemMarqueeProgressBar();
+        }
+
+        public RepositoryItemMarqueeProgressBar Properties { get; private set; }
+
+        /// <summary>The title the bar shows.</summary>
+        public object EditValue
+        {
+            get { return Text; }
+            set { Text = value == null ? string.Empty : Convert.ToString(value); }
         }
     }
 
@@ -542,6 +552,17 @@ namespace DevExpress.XtraEditors.Repository
         public int Minimum { get; set; }
         public int Maximum { get; set; } = 100;
         public bool ShowTitle { get; set; }
+        public bool PercentView { get; set; }
+        public bool FlowAnimationEnabled { get; set; }
+        public Padding ProgressPadding { get; set; }
+    }
+
+    public class RepositoryItemMarqueeProgressBar : RepositoryItem
+    {
+        public bool ShowTitle { get; set; }
+        public bool Stopped { get; set; }
+        public Padding ProgressPadding { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem

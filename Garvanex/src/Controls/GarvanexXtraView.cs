@@ -12,6 +12,7 @@ namespace Garvanex.Controls.Controls
     public class GarvanexXtraView : XtraUserControl, IView, INotifyPropertyChanged
     {
         private object _viewModel;
+        private Type _viewModelType;
 
         public GarvanexXtraView()
         {
@@ -58,7 +59,12 @@ namespace Garvanex.Controls.Controls
             }
         }
 
-        public Type ViewModelType => _viewModel?.GetType();
+        /// <summary>The type of view model the view shows; without a set type, the type of the one it has.</summary>
+        public Type ViewModelType
+        {
+            get { return _viewModelType ?? _viewModel?.GetType(); }
+            set { _viewModelType = value; }
+        }
 
         protected PropertyChangedNotifier PropertyChangedNotifier { get; private set; }
 

@@ -229,7 +229,7 @@ namespace Garvanex.Controls.Helpers
 
         private void Refresh()
         {
-            var errors = _dataSource?.Validation.Select(x => x.Message) ?? Enumerable.Empty<string>();
+            var errors = _dataSource?.Errors.Select(x => x.Message) ?? Enumerable.Empty<string>();
             _provider.SetError(_owner, string.Join(Environment.NewLine, errors));
         }
     }

@@ -11,7 +11,7 @@ namespace Garvanex.Controls.Helpers
         DefaultLabel, DefinitionContent, DefinitionTitle, DialogFooterPanel, DialogTable, FooterButton,
         FooterCompleteButton, GroupControl, GroupPanel, HowToButton, Italic, KCLMStyle, Label, LabelLarge, LabelSmall,
         LabelStatus, LabelTitle, LabelTransparent, LargeSecondary, LineSolidControl, ListCaption, ListControlButton,
-        LookupEditTransparent, Normal, NormalHighlighted, PanelTransparent, Primary, PrimaryButton, Secondary,
+        LookupEditTransparent, Normal, NormalHighlighted, BasePanel_Footer, Button_RedSimple, DialogTable_BaseComment, SimpleButton2, PanelTransparent, Primary, PrimaryButton, Secondary,
         SelectedLowLight, SimpleButton, Statusbar, StronglyEmphasized, TextLabel, TextTransparent, Title,
         TitleCaptionLarge, Transparent, TransparentControl, TransparentPanel, View, Wizard, XtraFormUserControl,
         subtitle, title
@@ -50,6 +50,6 @@ namespace Garvanex.Controls.Helpers.StyleControllers
         Invalid, Label, LabelMedium, LabelMediumBold, LabelSmall, LabelStyle, LargeCaption, LargeLookupsRight,
         LookupEdit, LookupMedium, ManagerConfirmCancel, MemoStyle, Message, ModalDialogCaption, ModalDialogContent,
         Normal, Paginator, PanelFont, RepositoryMemoEdit, Secondary, SecondaryButtonWithIcon, SecondaryLabel,
-        SelectedHighLight, SimpleButtonStyle, StaticText, TextEditStyle, TextMedium, Title, White, WizardIntro, wizard
+        SelectedHighLight, SimpleButtonStyle, White_Black, White_Black_10, White_Black_30, White_Black_50, Button_Red, StaticText, TextEditStyle, TextMedium, Title, White, WizardIntro, wizard
     }
 }

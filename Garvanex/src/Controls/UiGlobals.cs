@@ -39,7 +39,7 @@ namespace Garvanex.Controls
         }
 
         /// <summary>Replaces each "[Tag]" in the text with its string; unknown tags stay as they are.</summary>
-        public static string ToUi(string text)
+        public static string ToUi(this string text)
         {
             return Expand(text, Strings, 0);
         }

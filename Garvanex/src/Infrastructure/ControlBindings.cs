@@ -113,6 +113,33 @@ namespace Garvanex.Infrastructure.Bindings
             _unbind.Add(unbind);
         }
 
+        /// <summary>Keeps a helper (such as an error manager) until Clear() disposes it.</summary>
+        public void Register(IDisposable helper)
+        {
+            _unbind.Add(helper.Dispose);
+        }
+
+        /// <summary>Binds the command as AddCommandBinding does and hands each command it shows to the action (to show its text).</summary>
+        public void AddCommandBinding<TViewModel, TCommand>(Control control, TViewModel viewModel, Expression<Func<TViewModel, TCommand>> command,
+            Action<TCommand> shown) where TViewModel : class where TCommand : class, ICommand
+        {
+            var getter = command.Compile();
+            var notify = viewModel as INotifyPropertyChanged;
+            AddCommand(control, () => getter(viewModel), BindingOptions.Enabled, BindingOptions.None, notify);
+            void Show(object sender, PropertyChangedEventArgs e)
+            {
+                var current = getter(viewModel);
+                if (current != null)
+                    shown(current);
+            }
+            Show(null, null);
+            if (notify != null)
+            {
+                notify.PropertyChanged += Show;
+                _unbind.Add(() => notify.PropertyChanged -= Show);
+            }
+        }
+
         public void Clear()
         {
             var unbind = _unbind.ToArray();

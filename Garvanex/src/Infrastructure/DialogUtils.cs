@@ -41,7 +41,8 @@ namespace Garvanex.Infrastructure.Bindings
             }
 
             public Form Form { get; private set; }
-            public IWin32Window Owner { get; private set; }
+            /// <summary>The owner the dialog is shown with; a handler may set it.</summary>
+            public IWin32Window Owner { get; set; }
         }
 
         public static ViewDialog CreateDialog(IDialogView view, DialogOptions options = null)
@@ -62,14 +63,14 @@ namespace Garvanex.Infrastructure.Bindings
 
         public static void Show(Form dialog, FormWindowState windowState = FormWindowState.Normal, IWin32Window owner = null)
         {
-            OnDialogShowing(dialog, owner);
+            owner = OnDialogShowing(dialog, owner);
             dialog.WindowState = windowState;
             dialog.Show(owner);
         }
 
         public static DialogResult ShowDialog(Form dialog, FormWindowState windowState = FormWindowState.Normal, IWin32Window owner = null)
         {
-            OnDialogShowing(dialog, owner);
+            owner = OnDialogShowing(dialog, owner);
             dialog.WindowState = windowState;
             return dialog.ShowDialog(owner);
         }
@@ -145,16 +146,18 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>Shows the exception's message with its details; Abort tells the caller to quit, Ignore to go on.</summary>
-        public static DialogResult ShowExceptionDialog(Exception exception, IWin32Window owner)
+        public static DialogResult ShowExceptionDialog(Exception exception, IWin32Window owner = null)
         {
             return ShowMessageBox(Resources.Dialog_Caption_Error, Resources.DialogUtils_Exception_Heading, exception.Message,
                 MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error, MessageBoxDefaultButton.Button3, owner,
                 details: exception.ToString());
         }
 
-        private static void OnDialogShowing(Form form, IWin32Window owner)
+        private static IWin32Window OnDialogShowing(Form form, IWin32Window owner)
         {
-            DialogShowing?.Invoke(null, new DialogShowingEventArgs(form, owner));
+            var e = new DialogShowingEventArgs(form, owner);
+            DialogShowing?.Invoke(null, e);
+            return e.Owner;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Garvanex.Infrastructure.Serialization
     }
 }
 
-namespace Garvanex.Infrastructure.Extensions
+namespace Garvanex.Infrastructure.Utililities
 {
     public static class DictionaryExtensions
     {
@@ -31,6 +31,60 @@ namespace Garvanex.Infrastructure.Extensions
         public static TValue GetValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
         {
             return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
+        }
+    }
+}
+
+namespace Garvanex.Infrastructure.Extensions
+{
+    public static class Tools
+    {
+        /// <summary>Lets the user pick a folder, starting at the given one; true with the folder when the user chose one.</summary>
+        public static bool BrowseForFolder(ref string folder, System.Windows.Forms.IWin32Window owner)
+        {
+            using (var dialog = new System.Windows.Forms.FolderBrowserDialog { SelectedPath = folder ?? string.Empty, ShowNewFolderButton = true })
+            {
+                if (dialog.ShowDialog(owner) != System.Windows.Forms.DialogResult.OK)
+                    return false;
+                folder = dialog.SelectedPath;
+                return true;
+            }
+        }
+    }
+}
+
+namespace Garvanex.Infrastructure.Bindings
+{
+    public static class BindingListExtensions
+    {
+        /// <summary>Replaces the list's content with the items and raises one Reset.</summary>
+        public static void Reset<T>(this System.ComponentModel.BindingList<T> list, System.Collections.Generic.IEnumerable<T> items)
+        {
+            var raise = list.RaiseListChangedEvents;
+            list.RaiseListChangedEvents = false;
+            try
+            {
+                list.Clear();
+                foreach (var item in items)
+                    list.Add(item);
+            }
+            finally
+            {
+                list.RaiseListChangedEvents = raise;
+            }
+            list.ResetBindings();
+        }
+    }
+
+    public static class Helpers
+    {
+        /// <summary>Runs the action on the context (the UI thread it was taken on), or at once without one.</summary>
+        public static void Post(System.Threading.SynchronizationContext context, System.Action action)
+        {
+            if (context == null)
+                action();
+            else
+                context.Post(x => action(), null);
         }
     }
 }

@@ -25,6 +25,36 @@ namespace Garvanex.Infrastructure.Utililities
                 throw new PlatformNotSupportedException("Not running on Windows: " + Environment.OSVersion);
             return Environment.OSVersion.Version;
         }
+
+        /// <summary>The size in bytes of all files in the folder and its subfolders.</summary>
+        public static long CalculateDirectorySize(string path)
+        {
+            return new DirectoryInfo(path).EnumerateFiles("*", SearchOption.AllDirectories).Sum(x => x.Length);
+        }
+
+        /// <summary>Copies the file, making the target folder first and overwriting an older copy.</summary>
+        public static void CopyFile(string source, string destination)
+        {
+            var directory = Path.GetDirectoryName(destination);
+            if (!string.IsNullOrEmpty(directory))
+                Directory.CreateDirectory(directory);
+            File.Copy(source, destination, true);
+        }
+    }
+
+    public static class CollectionHelpers
+    {
+        public static int IndexOfFirst<T>(IEnumerable<T> items, Func<T, bool> predicate)
+        {
+            var index = 0;
+            foreach (var item in items)
+            {
+                if (predicate(item))
+                    return index;
+                index++;
+            }
+            return -1;
+        }
     }
 
     public static class ReflectionHelpers
@@ -33,15 +63,6 @@ namespace Garvanex.Infrastructure.Utililities
         public static string GetDirectoryName(Assembly assembly)
         {
             return Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath);
-        }
-    }
-
-    public static class StringExtensions
-    {
-        /// <summary>The text with its "[Tag]" placeholders expanded (UiGlobals.ToUi).</summary>
-        public static string ToUi(this string text)
-        {
-            return UiGlobals.ToUi(text);
         }
     }
 
@@ -62,23 +83,6 @@ namespace Garvanex.Infrastructure.Utililities
             return result;
         }
 
-        /// <summary>Replaces the list's content with the items and raises one Reset.</summary>
-        public static void Reset<T>(this BindingList<T> list, IEnumerable<T> items)
-        {
-            var raise = list.RaiseListChangedEvents;
-            list.RaiseListChangedEvents = false;
-            try
-            {
-                list.Clear();
-                foreach (var item in items)
-                    list.Add(item);
-            }
-            finally
-            {
-                list.RaiseListChangedEvents = raise;
-            }
-            list.ResetBindings();
-        }
 
         public static int IndexOfFirst<T>(this IList<T> list, Func<T, bool> predicate)
         {

@@ -74,6 +74,18 @@ namespace Garvanex.Infrastructure.Bindings
     /// rule (of its own or of a sub-model) is broken; Validate() also keeps the broken rules in Validation.
     /// Update() raises Updating and StateChanged.
     /// </summary>
+    /// <summary>When a view model checks its rules and how it shows their errors.</summary>
+    [Flags]
+    public enum ValidationType
+    {
+        None = 0,
+        OnChange = 1,
+        OnDataBinding = 2,
+        Update = 4,
+        SilentExt = 8,
+        YellowExclamation = 16
+    }
+
     public class ValidatableViewModel : ViewModel
     {
         private readonly List<Func<ValidationError>> _rules = new List<Func<ValidationError>>();
@@ -88,7 +100,18 @@ namespace Garvanex.Infrastructure.Bindings
         public bool IsValid => Evaluate().All(x => x.Severity != ValidationSeverity.Error);
 
         /// <summary>The rules that were broken at the last Validate().</summary>
-        public IReadOnlyList<ValidationError> Validation => _validation;
+        public IReadOnlyList<ValidationError> Errors => _validation;
+
+        /// <summary>When the rules are checked and how their errors show.</summary>
+        [NotifyPropertyChanged(false)]
+        public ValidationType Validation { get; set; }
+
+        /// <summary>Checks the rules (keeping the broken ones in Errors) and updates.</summary>
+        public virtual void UpdateState()
+        {
+            Validate();
+            Update();
+        }
 
         public void AddValidationRule<TProperty, TTarget>(Expression<Func<TProperty>> property, Func<TTarget> target, Func<TTarget, bool> isValid,
             Func<TTarget, string> message, ValidationSeverity severity = ValidationSeverity.Error)
@@ -115,7 +138,7 @@ namespace Garvanex.Infrastructure.Bindings
             foreach (var subModel in _subModels.Select(x => x()).Where(x => x != null))
                 subModel.Validate();
             _validation = Evaluate().ToArray();
-            OnPropertyChanged(nameof(Validation));
+            OnPropertyChanged(nameof(Errors));
             return _validation.All(x => x.Severity != ValidationSeverity.Error);
         }
 

@@ -233,6 +233,26 @@ namespace Garvanex.Infrastructure.Bindings.Commands
         OneWayToSource,
         FullBinding,
         UpdateCommandEnable,
-        UpdateControlCanExecutePropertyChanged
+        UpdateControlCanExecutePropertyChanged,
+        Visible,
+        Hidden,
+        GreyedOut,
+        WhenCanExecuteChanges,
+        EnableValidation,
+        AllowNull,
+        CanEnforceNull,
+        NoUpdate,
+        OnOut,
+        ExecuteOnly,
+        ReflectionEnabled
+    }
+
+    public static class CommandExtensions
+    {
+        /// <summary>Runs the command; the commands here take no parameter.</summary>
+        public static void Execute(this ICommand command, object parameter)
+        {
+            command.Execute();
+        }
     }
 }

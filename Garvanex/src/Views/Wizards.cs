@@ -10,24 +10,6 @@ using Garvanex.Infrastructure.Bindings.Commands;
 
 namespace Garvanex.Views.Wizards
 {
-    /// <summary>
-    /// Navigation commands a wizard creates (Previous, Next, Cancel, Exit, Help) and what a step allows
-    /// (ExecuteNextStep, ExecutePreviousStep, ExecuteCancel, ExecuteFinish).
-    /// </summary>
-    [Flags]
-    public enum Commands
-    {
-        None = 0,
-        Previous = 1,
-        Next = 2,
-        Cancel = 4,
-        Exit = 8,
-        Help = 16,
-        ExecuteNextStep = 32,
-        ExecutePreviousStep = 64,
-        ExecuteCancel = 128,
-        ExecuteFinish = 256
-    }
 
     /// <summary>
     /// One page of a wizard: its view kind (an enum value whose View attribute names the page view) and the delegates
@@ -38,10 +20,16 @@ namespace Garvanex.Views.Wizards
         public Enum ViewKind { get; set; }
 
         /// <summary>What the step allows; None allows every command its delegates enable.</summary>
-        public Commands Commands { get; set; }
+        public WizardViewModelBase.Commands Commands { get; set; }
 
-        /// <summary>Runs each time the step becomes the current one.</summary>
-        public Action<WizardStep> EnterDelegate { get; set; }
+        /// <summary>Any value the wizard keeps with the step.</summary>
+        public object Tag { get; set; }
+
+        /// <summary>Runs each time the step becomes the current one; it gets the index of the step the wizard comes from.</summary>
+        public Action<int> EnterDelegate { get; set; }
+
+        /// <summary>Runs when the wizard leaves the step.</summary>
+        public Action OnExit { get; set; }
 
         /// <summary>Runs for Cancel instead of closing the wizard.</summary>
         public Action CancelDelegate { get; set; }
@@ -49,6 +37,7 @@ namespace Garvanex.Views.Wizards
         public Func<bool> CanExecuteNextStepDelegate { get; set; }
         public Func<bool> CanExecutePreviousStepDelegate { get; set; }
         public Func<bool> CanExecuteCancelDelegate { get; set; }
+        public Func<bool> CanExecuteExitDelegate { get; set; }
 
         /// <summary>Runs before Next leaves the step; false keeps the wizard on it.</summary>
         public Func<bool> OnForward { get; set; }
@@ -61,10 +50,42 @@ namespace Garvanex.Views.Wizards
         public int IndexGroup { get; set; }
         public bool IsRequired { get; set; }
 
-        public bool Allows(Commands command)
+        /// <summary>Whether the step allows the command; a step may name it as the button (Next) or as the move (ExecuteNextStep).</summary>
+        public bool Allows(WizardViewModelBase.Commands command)
         {
-            return Commands == Commands.None || (Commands & command) != 0;
+            return Commands == WizardViewModelBase.Commands.None || (Commands & (command | Button(command))) != 0;
         }
+
+        /// <summary>Whether the step names its buttons (Previous, Next, Cancel, Exit).</summary>
+        public bool NamesButtons => (Commands & (WizardViewModelBase.Commands.Previous | WizardViewModelBase.Commands.Next |
+                                                 WizardViewModelBase.Commands.Cancel | WizardViewModelBase.Commands.Exit)) != 0;
+
+        private static WizardViewModelBase.Commands Button(WizardViewModelBase.Commands command)
+        {
+            switch (command)
+            {
+                case WizardViewModelBase.Commands.ExecuteNextStep:
+                case WizardViewModelBase.Commands.ExecuteFinish:
+                    return WizardViewModelBase.Commands.Next;
+                case WizardViewModelBase.Commands.ExecutePreviousStep:
+                    return WizardViewModelBase.Commands.Previous;
+                case WizardViewModelBase.Commands.ExecuteCancel:
+                    return WizardViewModelBase.Commands.Cancel;
+                default:
+                    return command;
+            }
+        }
+    }
+
+    /// <summary>What the wizard does with a step: entering it, going forward from it, leaving it, cancelling it.</summary>
+    [Flags]
+    public enum Stage
+    {
+        None = 0,
+        Enter = 1,
+        Forward = 2,
+        Leave = 4,
+        Cancel = 8
     }
 
     public class StepErrorEventArgs : EventArgs
@@ -77,6 +98,12 @@ namespace Garvanex.Views.Wizards
 
         public WizardStep Step { get; private set; }
         public Exception Exception { get; private set; }
+
+        /// <summary>What the wizard was doing with the step when the error came.</summary>
+        public Stage Stage { get; set; }
+
+        /// <summary>Set by a handler that has dealt with the error.</summary>
+        public bool Handled { get; set; }
     }
 
     /// <summary>
@@ -86,6 +113,25 @@ namespace Garvanex.Views.Wizards
     /// </summary>
     public abstract class WizardViewModelBase : DialogViewModel
     {
+        /// <summary>
+        /// Navigation commands a wizard creates (Previous, Next, Cancel, Exit, Help) and what a step allows
+        /// (ExecuteNextStep, ExecutePreviousStep, ExecuteCancel, ExecuteFinish).
+        /// </summary>
+        [Flags]
+        public enum Commands
+        {
+            None = 0,
+            Previous = 1,
+            Next = 2,
+            Cancel = 4,
+            Exit = 8,
+            Help = 16,
+            ExecuteNextStep = 32,
+            ExecutePreviousStep = 64,
+            ExecuteCancel = 128,
+            ExecuteFinish = 256
+        }
+
         protected readonly List<WizardStep> _steps = new List<WizardStep>();
         private int _currentStepIndex = -1;
 
@@ -94,6 +140,12 @@ namespace Garvanex.Views.Wizards
         public int CurrentStepIndex => _currentStepIndex;
 
         public WizardStep CurrentStep => _currentStepIndex >= 0 && _currentStepIndex < _steps.Count ? _steps[_currentStepIndex] : null;
+
+        /// <summary>The step the pages show in their header (the current one).</summary>
+        public WizardStep DisplayStep => CurrentStep;
+
+        /// <summary>The captions of the fields, by property name, that the pages name in their messages.</summary>
+        public Dictionary<string, string> FieldNames { get; } = new Dictionary<string, string>();
 
         public ICommand NextCommand { get; private set; }
         public ICommand PreviousCommand { get; private set; }
@@ -127,11 +179,15 @@ namespace Garvanex.Views.Wizards
         {
             if (index < 0 || index >= _steps.Count)
                 throw new ArgumentOutOfRangeException(nameof(index));
+            var previous = _currentStepIndex;
+            var left = CurrentStep;
+            if (left?.OnExit != null)
+                Run(left, left.OnExit, Stage.Leave);
             _currentStepIndex = index;
             var step = _steps[index];
             OnPropertyChanged(nameof(CurrentStep));
             Update();
-            Run(step, () => step.EnterDelegate?.Invoke(step));
+            Run(step, () => step.EnterDelegate?.Invoke(previous), Stage.Enter);
             Update();
         }
 
@@ -146,7 +202,7 @@ namespace Garvanex.Views.Wizards
             if (step == null)
                 return;
             var forward = false;
-            Run(step, () => forward = step.OnForward == null || step.OnForward());
+            Run(step, () => forward = step.OnForward == null || step.OnForward(), Stage.Forward);
             if (!forward)
             {
                 Update();
@@ -169,12 +225,12 @@ namespace Garvanex.Views.Wizards
             var step = CurrentStep;
             if (step?.CancelDelegate != null)
             {
-                Run(step, step.CancelDelegate);
+                Run(step, step.CancelDelegate, Stage.Cancel);
                 return;
             }
             var cancel = step?.OnCancel == null;
             if (step?.OnCancel != null)
-                Run(step, () => cancel = step.OnCancel());
+                Run(step, () => cancel = step.OnCancel(), Stage.Cancel);
             if (cancel)
                 Close(false);
         }
@@ -213,9 +269,17 @@ namespace Garvanex.Views.Wizards
             return step != null && step.Allows(Commands.ExecuteCancel) && Ask(step.CanExecuteCancelDelegate);
         }
 
+        /// <summary>
+        /// The step's CanExecuteExitDelegate decides; a step that names its buttons allows Exit only when it names it.
+        /// </summary>
         protected virtual bool CanExecuteExitCommand()
         {
-            return true;
+            var step = CurrentStep;
+            if (step == null)
+                return true;
+            if (step.CanExecuteExitDelegate != null)
+                return step.Allows(Commands.Exit) && step.CanExecuteExitDelegate();
+            return !step.NamesButtons || (step.Commands & Commands.Exit) != 0;
         }
 
         protected virtual bool CanAutoForward()
@@ -263,7 +327,7 @@ namespace Garvanex.Views.Wizards
             return canExecute != null && canExecute();
         }
 
-        private void Run(WizardStep step, Action action)
+        private void Run(WizardStep step, Action action, Stage stage)
         {
             try
             {
@@ -271,7 +335,7 @@ namespace Garvanex.Views.Wizards
             }
             catch (Exception exception)
             {
-                OnStepError(new StepErrorEventArgs(step, exception));
+                OnStepError(new StepErrorEventArgs(step, exception) { Stage = stage });
             }
         }
     }

@@ -39,11 +39,11 @@ namespace Tests.Net48.Garvanex
             viewModel.End.Date = new System.DateTime(2026, 1, 3);
             viewModel.Port = 8080;
             Assert.True(viewModel.Validate());
-            Assert.Equal(ValidationSeverity.Warning, viewModel.Validation.Single().Severity);
+            Assert.Equal(ValidationSeverity.Warning, viewModel.Errors.Single().Severity);
 
             viewModel.Port = 70000;
             Assert.False(viewModel.Validate());
-            Assert.Equal("Invalid port", viewModel.Validation.Single(x => x.Severity == ValidationSeverity.Error).Message);
+            Assert.Equal("Invalid port", viewModel.Errors.Single(x => x.Severity == ValidationSeverity.Error).Message);
         }
 
         [Fact]

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CYNOTECManagedDevices;
+using CYNOTECManagedDevices.Serialization;
+using CYNOTECManagedDevices.Serialization.Data;
+using Newtonsoft.Json.Linq;
+using OnvifCamera;
+using Xunit;
+
+namespace Tests.CYNOTECManagedDevices
+{
+    public sealed class MonitoredCameraFixture : IDisposable
+    {
+        internal readonly DeviceSession Session = new DeviceSession(monitor: true, setUp: camera =>
+            camera.Recordings.Add(new Recording { Token = "Rec_1", SourceToken = "VS_1", From = DateTime.UtcNow.AddHours(-3), Until = DateTime.UtcNow.AddHours(-2) }));
+
+        public void Dispose() => Session.Dispose();
+    }
+
+    /// <summary>
+    /// The jobs of the ONVIF camera driver, run as the recording server runs them, against one
+    /// stand-in camera; each test changes and checks its own part of the camera's state.
+    /// </summary>
+    public class DeviceOnvifJobsTests : IClassFixture<MonitoredCameraFixture>
+    {
+        private readonly DeviceSession _session;
+
+        public DeviceOnvifJobsTests(MonitoredCameraFixture fixture)
+        {
+            _session = fixture.Session;
+        }
+
+        [Fact]
+        public void Opening_the_camera_reads_its_channels_and_stream_options()
+        {
+            Assert.Equal(1, _session.Device.GetConfigurationData(DeviceConfigurationFlags.ChannelCount).ChannelCount);
+
+            var data = _session.Device.GetConfigurationData(0, ConfigurationFlags.Configuration);
+
+            var onvif = JObject.Parse(data.Configuration)[DeviceModelFeature.ChannelOnvif];
+            Assert.Equal("VSC_1", (string)onvif["VideoSourceConfiguration"]["Token"]);
+            Assert.Equal(new[] { "Profile_1", "Profile_2" }, onvif["VideoSourceConfiguration"]["ProfileConfigurations"].Select(p => (string)p["Token"]));
+            Assert.Equal("Profile_1", (string)onvif["DefaultOnvifConfiguration"]["MainStreamConfiguration"]["ProfileToken"]);
+        }
+
+        [Fact]
+        public void An_active_channel_hands_the_camera_stream_uris_to_the_server()
+        {
+            var transport = _session.Transport;
+
+            Assert.Equal("127.0.0.1", transport.Host);
+            Assert.Equal("/stream1", transport.Path);
+            Assert.Equal("/stream2", transport.SubstreamPath);
+            Assert.Equal(554, transport.Port);
+            Assert.Equal("admin", transport.Username);
+        }
+
+        [Fact]
+        public void Channel_configuration_sets_the_camera_encoder()
+        {
+            string data = "{\"" + DeviceModelFeature.ChannelOnvif + "\":{\"MainStreamConfiguration\":{\"ProfileToken\":\"Profile_1\",\"VideoEncoderConfiguration\":" +
+                          "{\"Encoding\":\"H264\",\"Resolution\":{\"Width\":1280,\"Height\":720}}}}}";
+
+            _session.Device.SetConfigData(0, data, true, null);
+
+            Assert.True(RecordingHandler.WaitFor(() => _session.Camera.Encoders[0].Width == 1280));
+            Assert.Equal(720, _session.Camera.Encoders[0].Height);
+        }
+
+        [Fact]
+        public void Device_configuration_sets_the_relay_modes()
+        {
+            var outputs = new List<DigitalOutputConfig>
+            {
+                new DigitalOutputConfig { Token = "Relay_1", Mode = DigitalOutput.OutputMode.Pulse, PulseTime = 2, IdleState = false },
+            };
+
+            _session.Device.SetDeviceConfig("Camera", _session.Network, outputs, null);
+
+            Assert.True(RecordingHandler.WaitFor(() => _session.Camera.Relays[0].Mode == "Monostable"));
+            Assert.Equal("PT2S", _session.Camera.Relays[0].DelayTime);
+            Assert.Equal("closed", _session.Camera.Relays[0].IdleState);
+        }
+
+        [Fact]
+        public void Ptz_capabilities_follow_the_camera_node_and_configuration()
+        {
+            var flags = _session.Device.GetPtzCapabilityFlags(0);
+
+            Assert.True(flags.HasFlag(PtzCapabilityFlag.Pan | PtzCapabilityFlag.Tilt | PtzCapabilityFlag.Zoom));
+            Assert.True(flags.HasFlag(PtzCapabilityFlag.GetPresets | PtzCapabilityFlag.SetPreset | PtzCapabilityFlag.RemovePreset | PtzCapabilityFlag.GotoHome));
+        }
+
+        [Fact]
+        public void Presets_are_saved_named_counted_activated_and_removed()
+        {
+            var camera = _session.Camera;
+            camera.Position.Pan = 0.3f;
+            _session.Device.SavePtzPreset(0, 0, "Gate", PtzPresetSaveFlags.Save);
+            camera.Position.Pan = -0.6f;
+            _session.Device.SavePtzPreset(0, 1, "Yard", PtzPresetSaveFlags.Save);
+
+            Assert.Equal(2, _session.Device.GetPtzPresetCount(0));
+            Assert.Equal("Yard", _session.Device.GetPtzPresetName(0, 1));
+
+            _session.Device.ActivatePtzPreset(0, 0);
+            Assert.Equal(0.3f, camera.Position.Pan);
+
+            _session.Device.SavePtzPreset(0, 0, "Gate", PtzPresetSaveFlags.Remove);
+            Assert.Equal(1, _session.Device.GetPtzPresetCount(0));
+            Assert.Equal("Yard", _session.Device.GetPtzPresetName(0, 0));
+        }
+
+        [Fact]
+        public void Continuous_moves_start_and_stop_on_the_camera()
+        {
+            _session.Device.SetPtzProperty(0, PTZControlProperty.PanRightAbsolute, PtzPropertySetMode.Set, 0.5, 0);
+            Assert.Equal(0.5f, _session.Camera.Velocity.Pan);
+
+            _session.Device.SetPtzProperty(0, PTZControlProperty.PanRightAbsolute, PtzPropertySetMode.Stop, 0, 0);
+            Assert.Equal(0f, _session.Camera.Velocity.Pan);
+        }
+
+        [Fact]
+        public void A_relay_output_is_switched()
+        {
+            _session.Device.SetDigitalOutputState("Relay_2", true);
+            Assert.True(_session.Camera.Relays[1].Active);
+
+            _session.Device.SetDigitalOutputState("Relay_2", false);
+            Assert.False(_session.Camera.Relays[1].Active);
+        }
+
+        [Fact]
+        public void Pull_point_events_arrive_as_device_events()
+        {
+            Assert.True(RecordingHandler.WaitFor(() => _session.Camera.Requests.Contains("Events/PullMessages")));
+
+            _session.Camera.RaiseEvent("tns1:Device/Trigger/DigitalInput", new Dictionary<string, string> { ["InputToken"] = "DI_1" },
+                new Dictionary<string, string> { ["LogicalState"] = "true" });
+
+            Assert.True(RecordingHandler.WaitFor(() => _session.Handler.EventsWhere(e => e.DigitalInputStates?.ContainsKey("DI_1") == true).Any()));
+            Assert.True(_session.Handler.EventsWhere(e => e.DigitalInputStates?.ContainsKey("DI_1") == true)[0].DigitalInputStates["DI_1"]);
+        }
+
+        [Fact]
+        public void Edge_recordings_are_found_with_their_replay_uri()
+        {
+            var data = _session.Device.GetEdgeRecordingData(0, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow);
+
+            var recording = Assert.Single(data.Events);
+            Assert.Equal($"rtsp://127.0.0.1:554/replay/Rec_1", recording.ReplayUri);
+            Assert.Equal(_session.Camera.Recordings[0].From, recording.FromUtc.Value, TimeSpan.FromSeconds(1));
+        }
+
+        [Fact]
+        public void The_device_log_holds_what_was_saved_to_it()
+        {
+            _session.Device.SaveToDeviceLog(0, (int)Logging.LogLevel.Warning, "relay checked by the operator");
+
+            string text = _session.Device.GetDeviceLog("{}", out bool compressed);
+
+            Assert.True(compressed);
+            var log = Serializer.Default.Deserialize<LogResponse>(Helpers.Decompress(text));
+            Assert.Contains(log.Entries, e => e.Contains("relay checked by the operator"));
+        }
+    }
+}

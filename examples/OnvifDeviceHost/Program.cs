@@ -68,6 +68,9 @@ namespace OnvifDeviceHost
         /// </summary>
         public static int Main(string[] args)
         {
+            if (args.Length == 1 && args[0] == "plugins")
+                return RunPlugins();
+
             OnvifCameraDevice camera = null;
             string host = "127.0.0.1", user = "admin", password = "admin";
             int port;
@@ -130,6 +133,64 @@ namespace OnvifDeviceHost
             {
                 device.Terminate();
                 camera?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The three device plug-ins, loaded by DeviceOnvif from Plugins/ beside the host, each on a
+        /// stand-in camera with its vendor end: LPR metadata from the stream (021), a VCA event on
+        /// the camera's web socket (026), a plate pushed over TCP after the notifier is set up (035).
+        /// </summary>
+        private static int RunPlugins()
+        {
+            int failures = 0;
+            failures += RunPlugin("MilesightLprOnvifPlugin", null, null, (camera, device, handler) =>
+                device.ProcessTransportCustomData(0, OnvifCameraDevice.LprMetadata("1AB2345", "Black", -0.5, -0.5, 0.5, 0.5)));
+            failures += RunPlugin("ZaldeVik", camera => camera.VcaRules["Intrusion"] = new Dictionary<string, string> { ["1"] = "Fence" }, null, (camera, device, handler) =>
+            {
+                handler.WaitFor(() => camera.VcaClientCount > 0, TimeSpan.FromSeconds(10));
+                Console.WriteLine("VCA rules: " + string.Join(", ", device.GetConfigurationData(0, ConfigurationFlags.MessageHandlers | ConfigurationFlags.VcaRuleDefs).VcaRuleDefs.Select(r => r.Id + " \"" + r.Title + "\"")));
+                camera.SendVcaMessage("{\"tag\":\"Event\",\"ver\":\"1.0\",\"data\":[{\"BehaviorAlarmInfo\":[{\"Name\":\"Intrusion\",\"Type\":\"Intrusion\",\"Edge\":\"Rising\"," +
+                                      "\"UtcTime\":\"" + DateTime.UtcNow.ToString("o") + "\",\"OriginUtcTime\":null,\"Object\":[]}]}],\"frame\":null}");
+            });
+            int pushPort = SoapServer.FreePort();
+            failures += RunPlugin("MelteTix", camera => camera.LprConfiguration = "{\"notificators\":{\"tcpserver\":{\"enabled\":false,\"port\":" + pushPort + ",\"template\":\"\"}}}",
+                new Dictionary<string, string> { [DeviceModelFeature.DeviceMelteTix] = "{\"Type\":\"Draretia\"}" }, (camera, device, handler) =>
+                {
+                    handler.WaitFor(() => camera.LprClientCount > 0, TimeSpan.FromSeconds(10));
+                    Console.WriteLine("camera notifier: " + camera.LprConfiguration.Substring(0, Math.Min(120, camera.LprConfiguration.Length)) + "...");
+                    camera.RaisePlateEvent("5T81234", "white");
+                });
+            return failures == 0 ? 0 : 1;
+        }
+
+        private static int RunPlugin(string name, Action<OnvifCameraDevice> setUp, Dictionary<string, string> modelData, Action<OnvifCameraDevice, DeviceOnvif, EventHandler> feed)
+        {
+            Console.WriteLine("== plug-in " + name);
+            var camera = new OnvifCameraDevice { Username = "admin", Password = "admin" };
+            setUp?.Invoke(camera);
+            camera.Start();
+            var model = new Model();
+            model.DataDict[DeviceModelFeature.DevicePlugins] = "{\"Plugins\":[{\"Name\":\"" + name + "\"}]}";
+            foreach (var pair in modelData ?? new Dictionary<string, string>())
+                model.DataDict[pair.Key] = pair.Value;
+            var handler = new EventHandler();
+            var device = new DeviceOnvif(model, handler, 1, name);
+            try
+            {
+                device.SetDeviceConfig(name, new NetworkConfig { Host = "127.0.0.1", Port = camera.Port, User = "admin", Password = "admin" }, new List<DigitalOutputConfig>(), null);
+                device.SetConfigData(0, "{}", false, null);
+                device.ActivateChannel(0, true);
+                handler.WaitFor(() => handler.Transports.ContainsKey(0), TimeSpan.FromSeconds(30));
+                feed(camera, device, handler);
+                bool received = handler.WaitFor(() => handler.Events.Any(e => e.Events.VcaEvents?.Count > 0), TimeSpan.FromSeconds(10));
+                Console.WriteLine(received ? "device event received" : "no device event");
+                return received ? 0 : 1;
+            }
+            finally
+            {
+                device.Terminate();
+                camera.Dispose();
             }
         }
     }

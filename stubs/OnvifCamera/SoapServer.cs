@@ -57,6 +57,7 @@ namespace OnvifCamera
         private readonly HttpListener _listener = new HttpListener();
         private readonly CancellationTokenSource _stop = new CancellationTokenSource();
         private const string Realm = "OnvifCamera";
+        private static readonly HashSet<string> PreAuthOperations = new HashSet<string> { "GetSystemDateAndTime", "GetServices", "GetServiceCapabilities", "GetCapabilities", "GetWsdlUrl", "GetHostname", "GetEndpointReference" };
 
         protected SoapServer(int port)
         {
@@ -133,7 +134,8 @@ namespace OnvifCamera
                                      ?? throw new SoapFault("Sender", "ter:InvalidArgVal", "No operation");
                 lock (Requests)
                     Requests.Add(ServiceName(operation.Name.Namespace) + "/" + operation.Name.LocalName);
-                bool anonymous = operation.Name == Ns.Tds + "GetSystemDateAndTime";
+                // The device service's pre-authentication operations are answered to anyone, as ONVIF devices do.
+                bool anonymous = operation.Name.Namespace == Ns.Tds && PreAuthOperations.Contains(operation.Name.LocalName);
                 if (!anonymous && !Authenticate(envelope, context))
                     return;
                 object result = Handle(operation, context.Request.Url);

@@ -32,7 +32,7 @@ namespace OnvifCamera
         public Dictionary<string, Dictionary<string, string>> VcaRules { get; } = new Dictionary<string, Dictionary<string, string>>();
 
         /// <summary>The LPR camera's notifier configuration ({"notificators": {...}}), as the plug-in reads and rewrites it.</summary>
-        public string LprConfiguration { get; private set; } = "{\"notificators\":{}}";
+        public string LprConfiguration { get; set; } = "{\"notificators\":{}}";
 
         public int VcaClientCount { get { lock (_vcaSockets) return _vcaSockets.Count; } }
 
@@ -63,7 +63,7 @@ namespace OnvifCamera
                 if (context.Request.HttpMethod == "POST")
                 {
                     using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                        LprConfiguration = System.Text.Json.Nodes.JsonNode.Parse(reader.ReadToEnd()).ToJsonString();
+                        LprConfiguration = System.Text.Json.Nodes.JsonNode.Parse(reader.ReadToEnd()).ToJsonString(new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
                     ApplyLprConfiguration();
                 }
                 return Reply(context, 200, "application/json", "{\"data\":" + LprConfiguration + "}");

@@ -70,6 +70,8 @@ namespace OnvifDeviceHost
         {
             if (args.Length == 1 && args[0] == "plugins")
                 return RunPlugins();
+            if (args.Length == 2 && args[0] == "log")
+                return RunDeviceLog(args[1]);
 
             OnvifCameraDevice camera = null;
             string host = "127.0.0.1", user = "admin", password = "admin";
@@ -133,6 +135,32 @@ namespace OnvifDeviceHost
             {
                 device.Terminate();
                 camera?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The device log: saves TEXT to the log of a device on the stand-in camera and prints the
+        /// log the driver hands to the UI (compressed JSON, unpacked here), one entry a line.
+        /// </summary>
+        private static int RunDeviceLog(string text)
+        {
+            using var camera = new OnvifCameraDevice();
+            camera.Start();
+            var handler = new EventHandler { Print = false };
+            var device = new DeviceOnvif(new Model(), handler, 1, "Camera 1");
+            try
+            {
+                device.SetDeviceConfig("Camera 1", new NetworkConfig { Host = "127.0.0.1", Port = camera.Port, User = camera.Username, Password = camera.Password }, new List<DigitalOutputConfig>(), null);
+                device.SaveToDeviceLog(0, (int)Logging.LogLevel.Warning, text);
+                string log = device.GetDeviceLog("{}", out bool compressed);
+                var response = Serializer.Default.Deserialize<LogResponse>(compressed ? Helpers.Decompress(log) : log);
+                foreach (var entry in response?.Entries ?? new List<string>())
+                    Console.WriteLine(entry.TrimEnd());
+                return 0;
+            }
+            finally
+            {
+                device.Terminate();
             }
         }
 

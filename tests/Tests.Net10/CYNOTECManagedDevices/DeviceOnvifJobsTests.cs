@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using CYNOTECManagedDevices;
 using CYNOTECManagedDevices.Serialization;
@@ -153,17 +155,31 @@ namespace Tests.CYNOTECManagedDevices
             Assert.Equal($"rtsp://127.0.0.1:554/replay/Rec_1", recording.ReplayUri);
             Assert.Equal(_session.Camera.Recordings[0].From, recording.FromUtc.Value, TimeSpan.FromSeconds(1));
         }
+    }
 
+    public class DeviceLogTests
+    {
+        /// <summary>
+        /// The device log lives in the driver's NLog configuration, which other parts tested in this
+        /// process replace with their own; so it is read from the example host, a process of its own
+        /// as the recording server is.
+        /// </summary>
         [Fact]
         public void The_device_log_holds_what_was_saved_to_it()
         {
-            _session.Device.SaveToDeviceLog(0, (int)Logging.LogLevel.Warning, "relay checked by the operator");
+            string host = Path.Combine(DeviceSession.RepositoryRoot, "examples", "OnvifDeviceHost", "bin", DeviceSession.Configuration, "net10.0", "OnvifDeviceHost.dll");
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+            start.ArgumentList.Add(host);
+            start.ArgumentList.Add("log");
+            start.ArgumentList.Add("relay checked by the operator");
+            using var process = Process.Start(start);
+            var reading = process.StandardOutput.ReadToEndAsync();
+            Assert.True(reading.Wait(30000) && process.WaitForExit(30000));
+            string output = reading.Result;
 
-            string text = _session.Device.GetDeviceLog("{}", out bool compressed);
-
-            Assert.True(compressed);
-            var log = Serializer.Default.Deserialize<LogResponse>(Helpers.Decompress(text));
-            Assert.Contains(log.Entries, e => e.Contains("relay checked by the operator"));
+            var line = Assert.Single(output.Split('\n'), l => l.Contains("relay checked by the operator"));
+            Assert.Contains("WARN", line);
+            Assert.Contains("SaveToDeviceLog", line);
         }
     }
 }

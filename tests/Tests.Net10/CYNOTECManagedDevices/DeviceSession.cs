@@ -78,15 +78,24 @@ namespace Tests.CYNOTECManagedDevices
             Camera.Dispose();
         }
 
+        /// <summary>Debug or Release, as this test assembly was built.</summary>
+        public static string Configuration => new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
+
+        public static string RepositoryRoot
+        {
+            get
+            {
+                var root = new DirectoryInfo(AppContext.BaseDirectory);
+                while (root != null && !File.Exists(Path.Combine(root.FullName, "Product.slnx")))
+                    root = root.Parent;
+                return root.FullName;
+            }
+        }
+
         /// <summary>Puts a plug-in where DeviceOnvif loads it from: Plugins/NAME/NAME.dll beside CYNOTECManagedDevices.dll.</summary>
         public static void InstallPlugin(string part, string name)
         {
-            string testDirectory = AppContext.BaseDirectory;
-            string configuration = new DirectoryInfo(testDirectory).Parent.Name;
-            var root = new DirectoryInfo(testDirectory);
-            while (root != null && !File.Exists(Path.Combine(root.FullName, "Product.slnx")))
-                root = root.Parent;
-            string source = Path.Combine(root.FullName, part, "bin", configuration, "net10.0", name + ".dll");
+            string source = Path.Combine(RepositoryRoot, part, "bin", Configuration, "net10.0", name + ".dll");
             string target = Path.Combine(Path.GetDirectoryName(typeof(DeviceOnvif).Assembly.Location), "Plugins", name);
             Directory.CreateDirectory(target);
             File.Copy(source, Path.Combine(target, name + ".dll"), true);

@@ -462,6 +462,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             CustomColumnDisplayText?.Invoke(this, args);
             e.Value = args.DisplayText;
             e.FormattingApplied = true;
+            var alignment = column.AppearanceCell.TextOptions.HAlignment;
+            if (alignment == HorzAlignment.Center)
+                e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            else if (alignment == HorzAlignment.Far)
+                e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
         }
 
         private void Grid_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)

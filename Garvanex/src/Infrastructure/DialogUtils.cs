@@ -244,6 +244,7 @@ namespace Garvanex.Controls
             }
             Controls.Add(table);
             Controls.Add(buttons);
+            ActiveControl = (Control)AcceptButton;
         }
 
         public GarvanexMessageBoxViewModel ViewModel { get; private set; }

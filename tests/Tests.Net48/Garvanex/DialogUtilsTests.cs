@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Bindings;
@@ -33,6 +34,31 @@ namespace Tests.Net48.Garvanex
                 Assert.Equal(DialogResult.No, (DialogResult)DialogUtils.ShowConfirmation("Delete?", "It is gone for good.", "Confirm"));
                 Assert.Equal(DialogResult.Yes, DialogUtils.ShowConfirmation("Delete?", "It is gone for good.", "Confirm").DialogResult);
                 Assert.Equal(2, answers.Shown);
+            }
+        }
+
+        [Fact]
+        public void EnterInAMessageBoxAnswersWithTheDefaultButton()
+        {
+            DialogResult focused = DialogResult.None;
+            EventHandler<DialogUtils.DialogShowingEventArgs> enter = (s, e) => e.Form.Shown += (f, a) =>
+            {
+                focused = ((Button)e.Form.ActiveControl).DialogResult;
+                ((Button)e.Form.ActiveControl).PerformClick();
+            };
+            DialogUtils.DialogShowing += enter;
+            try
+            {
+                var result = DialogUtils.ShowMessageBox("Caption", "Go on?", null, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+
+                Assert.Equal(DialogResult.Cancel, focused);
+                Assert.Equal(DialogResult.Cancel, (DialogResult)result);
+                Assert.Equal(DialogResult.OK, (DialogResult)DialogUtils.ShowMessageBox("Caption", "Go on?", null, MessageBoxButtons.OKCancel));
+                Assert.Equal(DialogResult.OK, focused);
+            }
+            finally
+            {
+                DialogUtils.DialogShowing -= enter;
             }
         }
 

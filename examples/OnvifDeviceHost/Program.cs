@@ -72,6 +72,8 @@ namespace OnvifDeviceHost
                 return RunPlugins();
             if (args.Length == 2 && args[0] == "log")
                 return RunDeviceLog(args[1]);
+            if (args.Length == 1 && args[0] == "search")
+                return RunSearch();
 
             OnvifCameraDevice camera = null;
             string host = "127.0.0.1", user = "admin", password = "admin";
@@ -136,6 +138,40 @@ namespace OnvifDeviceHost
                 device.Terminate();
                 camera?.Dispose();
             }
+        }
+
+        /// <summary>
+        /// WS-Discovery search (8 s) with the stand-in camera answering probes, where this
+        /// machine's network allows multicast; prints the cameras found.
+        /// </summary>
+        private static int RunSearch()
+        {
+            using var camera = new OnvifCameraDevice();
+            camera.Start();
+            if (!camera.StartDiscovery())
+                Console.WriteLine("the stand-in camera could not join the WS-Discovery group");
+            var done = new ManualResetEventSlim();
+            var found = new List<FoundDevice>();
+            var handler = new SearchHandler(devices =>
+            {
+                if (devices == null) done.Set();
+                else found.AddRange(devices);
+            });
+            new DeviceOnvifSearch().StartSearch(handler);
+            done.Wait(TimeSpan.FromSeconds(30));
+            foreach (var device in found)
+                Console.WriteLine($"found {device.Host} ports {string.Join(",", device.Ports)}");
+            Console.WriteLine(found.Any(d => d.Ports.Contains(camera.Port)) ? "the stand-in camera was found" : "the stand-in camera was not found (no multicast here?)");
+            return 0;
+        }
+
+        private sealed class SearchHandler : IDeviceSearchEventHandler
+        {
+            private readonly Action<List<FoundDevice>> _onFound;
+
+            public SearchHandler(Action<List<FoundDevice>> onFound) { _onFound = onFound; }
+
+            public void OnFoundDevices(List<FoundDevice> devices) => _onFound(devices);
         }
 
         /// <summary>

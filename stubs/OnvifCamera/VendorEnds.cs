@@ -227,6 +227,7 @@ namespace OnvifCamera
         public override void Dispose()
         {
             base.Dispose();
+            _discovery?.Dispose();
             lock (_lprClients)
             {
                 _lprListener?.Stop();

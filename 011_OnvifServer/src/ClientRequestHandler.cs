@@ -469,7 +469,7 @@ namespace OnvifServer
 
         private Events.GetEventPropertiesResponse CreateGetEventPropertiesResponse(ProcessingContext context, Events.GetEventPropertiesRequest request)
         {
-            return OnvifGetEventPropertiesFactory.Create();
+            return _eventsService.GetEventProperties(request);
         }
 
         private bool ProcessMediaRequest(ProcessingContext context)

@@ -6,26 +6,9 @@ namespace OnvifServer
   {
     PRE_AUTH,
     READ_SYSTEM,
-    READ_MEDIA
-  }
+    READ_MEDIA,
 
-  public enum EStream
-  {
-    Mainstream,
-    Substream
-  }
-
-  /// <summary>
-  /// Manager-level counterpart of IDevice: the same operations, with serverId choosing the target
-  /// where IDevice takes none.
-  /// </summary>
-  public interface IOnvifServerManager
-  {
-    void UpdateConfiguration(Dictionary<int, ServerConfiguration> configuration);
-    void SetChannelsParameters(int serverId, Dictionary<int, ChannelParameters> channelParametersDict);
-    Dictionary<int, DeviceStatus> GetDeviceStatus();
-    void Terminate();
-    void UpdateChannelMotion(int serverId, MotionData motionData);
+    ReadMedia = READ_MEDIA
   }
 
   public interface IHttpRequestHandler

@@ -4,13 +4,6 @@ using OnvifServer.DeviceIo;
 
 namespace OnvifServer
 {
-    public enum TrackDataType
-    {
-        Video,
-        Audio,
-        Metadata
-    }
-
     internal enum SearchTokenKind
     {
         Recording,
@@ -23,25 +16,6 @@ namespace OnvifServer
         MotionStarted,
         MotionEnded
     }
-
-    public enum RecordingStatusType
-    {
-        Unknown,
-        Recording,
-        Stopped
-    }
-
-    public interface IOnvifServerManagerEventHandler
-  {
-    void OnStatusUpdated();
-    void OnMotionDataUpdated(MotionData motionData);
-    void OnRequestServerRecordings(int serverId, out List<RecordingData> recordingDataArray);
-    /// <summary>
-    /// Returns false for an unknown user. ha1 is used verbatim as the HA1 text in the response
-    /// hash, and the digest check discards userId.
-    /// </summary>
-    bool FindUser(int serverId, string userName, out int userId, out string ha1);
-  }
 
   public interface IDevice
     {

@@ -99,9 +99,9 @@ namespace OnvifServer
                     return true;
                 }
 
-                // The timestamp and property-changed flag are compared too, so a report differing
-                // only in time still counts as a change.
-                if (!OnvifHelper.MotionDataEqual(value, newMotionData, ignoreTimestamp: false, ignorePropertyChanged: false))
+                // The timestamp and the motion grid are compared too, so a report differing only in
+                // time still counts as a change.
+                if (!OnvifHelper.MotionDataEqual(value, newMotionData, compareTimestamp: true, compareMotionGrid: true))
                 {
                     result = true;
                 }

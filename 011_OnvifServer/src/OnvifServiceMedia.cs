@@ -4,6 +4,7 @@ using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using OnvifServer.Media;
+using MediaStreamType = OnvifServer.EStream;
 
 namespace OnvifServer
 {

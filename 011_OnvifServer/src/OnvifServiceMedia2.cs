@@ -6,6 +6,7 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
 using OnvifServer.Media2;
+using EStreamType = OnvifServer.EStream;
 
 namespace OnvifServer
 {

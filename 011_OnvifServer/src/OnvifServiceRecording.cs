@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
-using ConsoleMotionDetection;
 using OnvifServer.Recording;
 
 namespace OnvifServer

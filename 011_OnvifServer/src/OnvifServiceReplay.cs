@@ -4,13 +4,8 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Channels;
 using System.Threading.Tasks;
-using ConsoleMotionDetection;
-using Montage.Utilities;
-using MontageLib;
 using NLog;
 using OnvifServer.Replay;
-using Transport;
-using ThreadUtils = MontageLib.ThreadUtils;
 
 namespace OnvifServer
 {
@@ -76,7 +71,7 @@ namespace OnvifServer
             // it used to reach this server; context may be null outside a request.
             var hostAddress = ClientRequestHandler.GetHostAddressAndPort(context?.HttpRequest);
 
-            var hostIp = hostAddress.address;
+            var hostIp = hostAddress.HostAddress;
 
             // ToDictionary throws on duplicate recording ids, and the indexer below throws
             // KeyNotFoundException for an unknown RecordingToken.

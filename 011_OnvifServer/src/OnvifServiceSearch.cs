@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
-using ConsoleMotionDetection;
 using OnvifServer.Search;
 using FindEventResult = OnvifServer.Search.FindEventResult;
 using FindEventResultList = OnvifServer.Search.FindEventResultList;

@@ -102,6 +102,10 @@ namespace OnvifServer
         Unknown,
         Main,
         Substream,
+
+        Mainstream = Main,
+        MainStream = Main,
+        MAIN = Main,
     }
 
     public class MotionData

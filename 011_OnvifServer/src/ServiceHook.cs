@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 
-using Ri.Plugins.Interface;
 using Ri.ProcessRpc;
 
 using Ri.Rpc.Managed;

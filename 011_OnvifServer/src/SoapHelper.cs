@@ -264,7 +264,7 @@ namespace OnvifServer
     /// <typeparam name="TResponse">Response type.</typeparam>
     /// <param name="response">Response object.</param>
     /// <returns>Response xml string.</returns>
-    internal static string PrepareResponse2<TResponse>(TResponse response, string action, MessageVersion messageVersion, List<MessageHeader> headers)
+    internal static string PrepareResponse2<TResponse>(TResponse response, string action, MessageVersion messageVersion, List<MessageHeader> headers = null)
     {
       Type requestedType = typeof(TResponse);
       TypedMessageConverter converter = TryGetOrAdd(TypeMessageConverters, requestedType,
@@ -391,7 +391,7 @@ namespace OnvifServer
     /// <summary>
     /// FromOADate gives an unspecified kind; this only labels it UTC and does not shift the time.
     /// </summary>
-    public static DateTime FromOaDateUtc(double oaDate)
+    public static DateTime FromOaDateUtc(this double oaDate)
       => DateTime.SpecifyKind(DateTime.FromOADate(oaDate), DateTimeKind.Utc);
 
     internal class DurationParser

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using OnvifHelper;
+using static OnvifServer.OnvifHelper;
 using System.Text;
 
 namespace OnvifServer

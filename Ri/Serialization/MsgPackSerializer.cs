@@ -25,7 +25,8 @@ namespace Ri.Serialization
         public static void Serialize(ref MessagePackWriter writer, Guid value) => writer.Write(value.ToByteArray());
 
         public static void Deserialize(ref MessagePackReader reader, out bool value) => value = reader.ReadBoolean();
-        public static void Deserialize(ref MessagePackReader reader, out byte value) => value = reader.ReadByte();
+        // Bytes are read into a variable the caller reuses (011's generated list reader).
+        public static void Deserialize(ref MessagePackReader reader, ref byte value) => value = reader.ReadByte();
         public static void Deserialize(ref MessagePackReader reader, out int value) => value = reader.ReadInt32();
         public static void Deserialize(ref MessagePackReader reader, out uint value) => value = reader.ReadUInt32();
         public static void Deserialize(ref MessagePackReader reader, out long value) => value = reader.ReadInt64();

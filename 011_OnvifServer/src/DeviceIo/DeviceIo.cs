@@ -53,6 +53,7 @@ namespace OnvifServer.DeviceIo {
         }
     }
 
+#if DEVICEIO_CLIENT // generated WCF client that nothing calls; left out of the build (see README)
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     public class DeviceIOPortClient : System.ServiceModel.ClientBase<DeviceIOPort>, DeviceIOPort {
@@ -568,4 +569,5 @@ namespace OnvifServer.DeviceIo {
             return base.Channel.SendReceiveSerialCommandAsync(request);
         }
     }
+#endif
 }

@@ -30,7 +30,8 @@ namespace Tests.RiRpc
             Assert.True(MsgPackSerializer.IsNilRead(ref reader));
             Assert.False(MsgPackSerializer.IsNilRead(ref reader));
             MsgPackSerializer.Deserialize(ref reader, out bool b);
-            MsgPackSerializer.Deserialize(ref reader, out byte by);
+            byte by = 0;
+            MsgPackSerializer.Deserialize(ref reader, ref by);
             MsgPackSerializer.Deserialize(ref reader, out int i);
             MsgPackSerializer.Deserialize(ref reader, out uint u);
             MsgPackSerializer.Deserialize(ref reader, out long l);

@@ -24,7 +24,7 @@ namespace OnvifServer.Events
         public TopicSetType TopicSet;
 
         [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/b-2", Order = 3)]
-        [XmlElement("TopicExpressionDialect")]
+        [XmlElement("TopicExpressionDialect", Namespace = "http://docs.oasis-open.org/wsn/b-2")]
         public string[] TopicExpressionDialect;
 
         [MessageBodyMember(Namespace = "http://www.onvif.org/ver10/events/wsdl", Order = 4)]
@@ -126,7 +126,7 @@ namespace OnvifServer.Events
         public DateTime TerminationTime;
 
         [MessageBodyMember(Namespace = "http://docs.oasis-open.org/wsn/b-2", Order = 2)]
-        [XmlElement("NotificationMessage")]
+        [XmlElement("NotificationMessage", Namespace = "http://docs.oasis-open.org/wsn/b-2")]
         public NotificationMessageHolderType[] NotificationMessage;
 
         public PullMessagesResponse()

@@ -31,6 +31,16 @@ namespace Tests.Net48.GarvanexWizards
         {
             SynchronizationContext.SetSynchronizationContext(_previousContext);
             Environment.SetEnvironmentVariable("RALSAVEL_PROGRAMDATA", _previousDirectory);
+            try
+            {
+                Directory.Delete(DataDirectory, true);
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
 
         /// <summary>Runs the message loop until the condition holds, for at most 20 seconds.</summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Clt;
@@ -153,6 +154,13 @@ namespace Garvanex.ArchiveBackupWizard
                         return;
                     }
 
+                    // While the connection is lost the reconnecting view shows; cancelling it ends the connection.
+                    SynchronizationContext ui = SynchronizationContext.Current;
+                    connection.ConnectionStateChanged += (sender, e) =>
+                    {
+                        if (e.ConnectionState == ConnectionState.Connecting)
+                            ui.Post(x => ShowReconnecting(connection), null);
+                    };
                     Garvanex.Data.DataManager dm = connection.DataManager;
                     CentralServer.UserPrivileges privileges =
                         await dm.DoAsync(delegate(CentralServer.AdminSession x) { return x.GetEffectiveUserPrivileges(); });
@@ -209,6 +217,14 @@ namespace Garvanex.ArchiveBackupWizard
                 ShowInTaskbar = true,
                 StartPosition = FormStartPosition.CenterScreen
             });
+        }
+
+        private static void ShowReconnecting(GarvanexConnection connection)
+        {
+            if (connection.ConnectionState != ConnectionState.Connecting)
+                return;
+            if (!DialogUtils.ShowDialogView(new ReconnectingView { ViewModel = new ReconnectingViewModel(connection) }).IsSuccess)
+                connection.Dispose();
         }
 
         private bool ValidateBackupPassword(string folder, string progress, string initialPass, out string pass)

@@ -47,9 +47,9 @@ namespace Garvanex.ArchiveBackupWizard
             try
             {
 				// Ensures awaits inside Start resume on the UI thread.
-				if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
+				if (!(SynchronizationContext.Current is UiSynchronizationContext))
 				{
-					SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+					SynchronizationContext.SetSynchronizationContext(UiSynchronizationContext.Wrap(SynchronizationContext.Current));
 				}
 
 				ArchiveBackupApplication app = new ArchiveBackupApplication();

@@ -575,6 +575,7 @@ namespace Garvanex.ArchiveBackupWizard
             string xml = task.SerializeXml();
             try
             {
+                Directory.CreateDirectory(ConfigurationDirectory.GetDir());
                 System.IO.File.WriteAllText(Path.Combine(ConfigurationDirectory.GetDir(), _file), xml);
                 return true;
             }

@@ -161,6 +161,13 @@ namespace Garvanex.Data
             SetState(ConnectionState.Disconnected, null);
         }
 
+        /// <summary>Tells the connection that its session no longer reaches the server; it signs in again.</summary>
+        public void ConnectionLost(AdminSession session)
+        {
+            if (ReferenceEquals(_session, session) && _state == ConnectionState.Ready)
+                SetState(ConnectionState.Connecting, null);
+        }
+
         private void KeepAlive(object state)
         {
             if (!Monitor.TryEnter(_keepAlive))
@@ -224,10 +231,24 @@ namespace Garvanex.Data
             _connection = connection;
         }
 
+        /// <summary>
+        /// Runs the call once the connection is ready; when the server is found gone, the connection goes to Connecting
+        /// and the call runs again once it is back.
+        /// </summary>
         public async Task<T> DoAsync<T>(Func<AdminSession, T> call)
         {
-            var session = await WaitForSessionAsync();
-            return await Task.Run(() => call(session));
+            while (true)
+            {
+                var session = await WaitForSessionAsync();
+                try
+                {
+                    return await Task.Run(() => call(session));
+                }
+                catch (CSException e) when (e.HResult == CSException.E_HOST_NOT_FOUND)
+                {
+                    _connection.ConnectionLost(session);
+                }
+            }
         }
 
         private Task<AdminSession> WaitForSessionAsync()

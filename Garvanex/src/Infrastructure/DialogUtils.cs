@@ -25,6 +25,56 @@ namespace Garvanex.Infrastructure.Bindings
     }
 
     /// <summary>
+    /// The UI thread's context for awaits. Mono runs a posted callback under the context of the thread that posted it
+    /// (a pool thread's), so later awaits in the callback would not come back; this context puts itself back first.
+    /// </summary>
+    public sealed class UiSynchronizationContext : SynchronizationContext
+    {
+        private readonly SynchronizationContext _inner;
+
+        private UiSynchronizationContext(SynchronizationContext inner)
+        {
+            _inner = inner;
+        }
+
+        public static SynchronizationContext Wrap(SynchronizationContext context)
+        {
+            if (context is UiSynchronizationContext)
+                return context;
+            return new UiSynchronizationContext(context as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext());
+        }
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            _inner.Post(x => Run(d, x), state);
+        }
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            _inner.Send(x => Run(d, x), state);
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+
+        private void Run(SendOrPostCallback d, object state)
+        {
+            var previous = Current;
+            SetSynchronizationContext(this);
+            try
+            {
+                d(state);
+            }
+            finally
+            {
+                SetSynchronizationContext(previous);
+            }
+        }
+    }
+
+    /// <summary>
     /// Creates and shows the product's dialogs: views hosted in a ViewDialog, message boxes, confirmations and the
     /// exception dialog. DialogShowing is raised before any of them is shown.
     /// </summary>
@@ -72,7 +122,17 @@ namespace Garvanex.Infrastructure.Bindings
         {
             owner = OnDialogShowing(dialog, owner);
             dialog.WindowState = windowState;
-            return dialog.ShowDialog(owner);
+            // Awaits in and after the dialog must come back to this thread with this context (see UiSynchronizationContext).
+            var context = UiSynchronizationContext.Wrap(SynchronizationContext.Current);
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                return dialog.ShowDialog(owner);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
         }
 
         /// <summary>Shows the view in a modal dialog and returns how it closed.</summary>

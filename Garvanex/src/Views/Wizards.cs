@@ -352,6 +352,8 @@ namespace Garvanex.Views.Wizards
 
         public WizardDialogView()
         {
+            // The size of a wizard page, which the dialog takes; a wizard's own view may set another.
+            Size = new System.Drawing.Size(800, 560);
             ViewModelBinding += (s, e) =>
             {
                 ((INotifyPropertyChanged)ViewModel).PropertyChanged += ViewModel_PropertyChanged;

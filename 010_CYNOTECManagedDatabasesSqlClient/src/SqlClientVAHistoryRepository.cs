@@ -82,7 +82,7 @@ ORDER BY Time DESC, Id;";
             if (haveTagFilter)
             {
                 select.Clear();
-                select.Append("SELECT DISTINCT " + top + " " + fields + " FROM Records");
+                select.Append("SELECT DISTINCT " + top + " Records." + fields + " FROM Records");
                 select.Append(" INNER JOIN VAHistoryAssets ON VAHistoryRecord_Id = Id WHERE Uid IN @Tags");
                 hasWhere = true;
             }

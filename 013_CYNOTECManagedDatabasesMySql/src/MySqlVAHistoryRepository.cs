@@ -64,7 +64,7 @@ namespace CYNOTECManagedDatabases.MySql
         private string GetSelectBasic(VAHistoryQueryFilter filter)
         {
             var builder = new StringBuilder(
-                $@"SELECT * FROM Records r left outer join VAHistoryAssets a ON r.Id = a.VAHistoryRecord_Id");
+                $@"SELECT DISTINCT r.Id, r.Time FROM Records r left outer join VAHistoryAssets a ON r.Id = a.VAHistoryRecord_Id");
 
             bool useChannels = filter.Channels?.Length > 0;
             bool useTags = filter.Tags?.Length > 0;

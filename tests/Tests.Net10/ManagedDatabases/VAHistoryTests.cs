@@ -170,6 +170,8 @@ namespace Tests.ManagedDatabases
                 Assert.Equal(new long[] { 3, 2 }, Query(factory, connection, new VAHistoryQueryFilter { Limit = 2 }));
                 Assert.Equal(new long[] { 2, 1 }, Query(factory, connection, new VAHistoryQueryFilter { From = Now - 3.5, Till = Now - 1.5 }));
                 Assert.Equal(new long[] { 2 }, Query(factory, connection, new VAHistoryQueryFilter { Tags = new[] { TagY } }));
+                // The limit counts records, not the tags they match.
+                Assert.Equal(new long[] { 2, 1 }, Query(factory, connection, new VAHistoryQueryFilter { Tags = new[] { TagX, TagY }, Limit = 2 }));
                 Assert.Equal(new long[] { 3 }, Query(factory, connection, new VAHistoryQueryFilter { Channels = new[] { ChannelB } }));
                 Assert.Equal(new long[] { 2 }, Query(factory, connection, new VAHistoryQueryFilter { NameNorm = "CD4", Name = "John" }));
                 Assert.Equal(new long[] { 3 }, Query(factory, connection, new VAHistoryQueryFilter { Name = "Joh" }));

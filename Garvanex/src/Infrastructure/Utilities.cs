@@ -10,6 +10,7 @@ using System.Resources;
 using System.Threading;
 using System.Threading.Tasks;
 using Garvanex.Controls;
+using Microsoft.Win32;
 
 namespace Garvanex.Infrastructure.Utililities
 {
@@ -39,6 +40,27 @@ namespace Garvanex.Infrastructure.Utililities
             if (!string.IsNullOrEmpty(directory))
                 Directory.CreateDirectory(directory);
             File.Copy(source, destination, true);
+        }
+
+        /// <summary>The value under the key of the hive in the registry view; false when the key or the value is missing.</summary>
+        public static bool TryGetRegistryValue<T>(RegistryHive hive, string key, string name, RegistryView view, out T value)
+        {
+            value = default(T);
+            using (var root = RegistryKey.OpenBaseKey(hive, view))
+            using (var subKey = root.OpenSubKey(key))
+            {
+                var data = subKey?.GetValue(name);
+                if (!(data is T))
+                    return false;
+                value = (T)data;
+                return true;
+            }
+        }
+
+        /// <summary>The value under the key of the hive in the registry view, or the default when there is none.</summary>
+        public static T GetRegistryValue<T>(RegistryHive hive, string key, string name, RegistryView view, T defaultValue)
+        {
+            return TryGetRegistryValue(hive, key, name, view, out T value) ? value : defaultValue;
         }
     }
 

@@ -33,6 +33,10 @@ namespace Install.Bootstrapper.Wix
 		public const String WixBundleLog = "WixBundleLog";
 		public const String FR2InstallAdditionalPackage = "FR2InstallAdditionalPackage";
 		public const String SKIPTESTS = "SKIPTESTS";
+		public const String WixBundleOriginalSource = "WixBundleOriginalSource";
+		public const String ProductVersion = "ProductVersion";
+		public const String ProductShortVersion = "ProductShortVersion";
+		public const String FullProductName = "FullProductName";
 
 		/// <summary>
 		/// This maps a variable name to the type its value is held as. Flag and locale variables

@@ -921,14 +921,14 @@ namespace Install.Bootstrapper
 				}
 				else if (_viewModel.Phase == Phase.Apply)
 				{
-					if (_viewModel.ApplyRestart == ApplyRestart.RebootRequired)
+					if (_viewModel.ApplyRestart == ApplyRestart.RestartRequired)
 					{
 						// 3010 and 1641 are the standard Windows Installer success codes for
 						// "restart required" and "restart initiated". They tell the caller that
 						// the apply succeeded but a reboot is pending or already started.
 						status = 3010;
 					}
-					else if (_viewModel.ApplyRestart == ApplyRestart.InitiatedRestart)
+					else if (_viewModel.ApplyRestart == ApplyRestart.RestartInitiated)
 					{
 						status = 1641;
 					}

@@ -170,6 +170,11 @@ namespace DevExpress.XtraEditors
             Multiline = true;
             ScrollBars = ScrollBars.Vertical;
         }
+
+        /// <summary>Shows the scroll bars only when the text needs them.</summary>
+        public bool AutoScrollBars { get; set; }
+
+        public new RepositoryItemMemoEdit Properties { get; } = new RepositoryItemMemoEdit();
     }
 
     /// <summary>A check box whose caption and style live in Properties, as in the original editor.</summary>
@@ -545,6 +550,14 @@ namespace DevExpress.XtraEditors.Repository
     {
         public int MaxLength { get; set; }
         public char PasswordChar { get; set; }
+        public bool UseReadOnlyAppearance { get; set; } = true;
+    }
+
+    public class RepositoryItemMemoEdit : RepositoryItemTextEdit
+    {
+        public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+        public int LinesCount { get; set; }
+        public ScrollBars ScrollBars { get; set; }
     }
 
     public class RepositoryItemProgressBar : RepositoryItem
@@ -589,6 +602,18 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         public CheckStyles CheckStyle { get; set; }
+
+        public bool AutoHeight
+        {
+            get { return _owner?.AutoSize ?? false; }
+            set
+            {
+                if (_owner != null)
+                    _owner.AutoSize = value;
+            }
+        }
+
+        public bool AutoWidth { get; set; }
     }
 
     public class RepositoryItemLookUpEditBase : RepositoryItem

@@ -38,6 +38,32 @@ namespace DevExpress.XtraRichEdit
     public class RichEditControlOptions
     {
         public RichEditBehaviorOptions Behavior { get; } = new RichEditBehaviorOptions();
+        public RichEditDocumentCapabilitiesOptions DocumentCapabilities { get; } = new RichEditDocumentCapabilitiesOptions();
+        public RichEditDocumentSaveOptions DocumentSaveOptions { get; } = new RichEditDocumentSaveOptions();
+    }
+
+    public class RichEditDocumentCapabilitiesOptions
+    {
+        public DocumentCapability ParagraphBorders { get; set; }
+    }
+
+    public class RichEditDocumentSaveOptions
+    {
+        public DocumentFormat CurrentFormat { get; set; }
+    }
+
+    public enum DocumentFormat
+    {
+        Undefined,
+        PlainText,
+        Rtf
+    }
+
+    public enum DocumentLayoutUnit
+    {
+        Document,
+        Twip,
+        Pixel
     }
 
     public class SimpleView
@@ -55,7 +81,7 @@ namespace DevExpress.XtraRichEdit
             set { _owner.BackColor = value; }
         }
 
-        public Padding Padding { get; set; }
+        public DevExpress.Portable.PortablePadding Padding { get; set; }
     }
 
     public class RichEditViewRepository
@@ -89,6 +115,7 @@ namespace DevExpress.XtraRichEdit
         public RichEditControlOptions Options { get; } = new RichEditControlOptions();
         public RichEditViewRepository Views { get; private set; }
         public RichEditViewType ActiveViewType { get; set; }
+        public DocumentLayoutUnit LayoutUnit { get; set; }
         public bool EnableToolTips { get; set; }
 
         public event EventHandler DocumentLoaded;
@@ -301,6 +328,28 @@ namespace DevExpress.XtraRichEdit.API.Native
         {
             get { return _owner.Font.Name; }
             set { _owner.Font = new Font(value, _owner.Font.Size); }
+        }
+    }
+}
+
+namespace DevExpress.Portable
+{
+    /// <summary>Padding in the document views' own units.</summary>
+    public struct PortablePadding
+    {
+        public PortablePadding(int all)
+        {
+            Left = Top = Right = Bottom = all;
+        }
+
+        public int Left { get; set; }
+        public int Top { get; set; }
+        public int Right { get; set; }
+        public int Bottom { get; set; }
+
+        public static implicit operator PortablePadding(System.Windows.Forms.Padding padding)
+        {
+            return new PortablePadding { Left = padding.Left, Top = padding.Top, Right = padding.Right, Bottom = padding.Bottom };
         }
     }
 }

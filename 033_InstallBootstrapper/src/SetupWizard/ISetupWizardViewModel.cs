@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Garvanex.Controls.Helpers;
+using Garvanex.Controls;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Setup;
 using Garvanex.Views.Wizards;

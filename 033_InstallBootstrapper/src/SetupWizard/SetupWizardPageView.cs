@@ -10,6 +10,7 @@ using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Views.Wizards;
+using Garvanex.Infrastructure.Utililities;
 
 namespace Install.Bootstrapper.SetupWizard
 {

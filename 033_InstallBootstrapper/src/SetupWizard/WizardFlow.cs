@@ -5,11 +5,11 @@ namespace Install.Bootstrapper.SetupWizard
 	/// </summary>
 	public enum WizardFlow
 	{
-		Install,
-		Upgrade,
-		Modify,
-		Uninstall,
 		ExistingDataInstall,
-		UnableToInstall
+		Install,
+		Modify,
+		UnableToInstall,
+		Uninstall,
+		Upgrade
 	}
 }

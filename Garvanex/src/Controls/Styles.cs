@@ -14,7 +14,7 @@ namespace Garvanex.Controls.Helpers
         LookupEditTransparent, Normal, NormalHighlighted, BasePanel_Footer, Button_RedSimple, DialogTable_BaseComment, SimpleButton2, PanelTransparent, Primary, PrimaryButton, Secondary,
         SelectedLowLight, SimpleButton, Statusbar, StronglyEmphasized, TextLabel, TextTransparent, Title,
         TitleCaptionLarge, Transparent, TransparentControl, TransparentPanel, View, Wizard, XtraFormUserControl,
-        subtitle, title
+        subtitle, subtitle_label, title, title_label
     }
 
     /// <summary>The background picture of a content panel.</summary>
@@ -47,9 +47,9 @@ namespace Garvanex.Controls.Helpers.StyleControllers
         BasicButton, BoldButtonsAndImages, BoldHeaderController, BoldTitle, Button, ButtonMedium, Caption, CaptionFont,
         CheckEdit, Default, DefaultController, DefaultLabelController, DefaultSystemButton, Description, Dialog,
         DialogButton, DialogHeader, Disabled, Editor, FooterCompleteButtonController, Heading, HowToButton, Input,
-        Invalid, Label, LabelMedium, LabelMediumBold, LabelSmall, LabelStyle, LargeCaption, LargeLookupsRight,
+        Invalid, Label, LabelMedium, LabelMediumBold, LabelSmall, LabelStyle, LabelStyle2, LabelStyle4, LargeCaption, LargeLookupsRight,
         LookupEdit, LookupMedium, ManagerConfirmCancel, MemoStyle, Message, ModalDialogCaption, ModalDialogContent,
         Normal, Paginator, PanelFont, RepositoryMemoEdit, Secondary, SecondaryButtonWithIcon, SecondaryLabel,
-        SelectedHighLight, SimpleButtonStyle, White_Black, White_Black_10, White_Black_30, White_Black_50, Button_Red, StaticText, TextEditStyle, TextMedium, Title, White, WizardIntro, wizard
+        SelectedHighLight, SimpleButtonStyle, SimpleButtonStyle2, White_Black, White_Black_10, White_Black_30, White_Black_50, Button_Red, StaticText, TextEditStyle, TextMedium, Title, White, WizardIntro, wizard, wizard_caption, wizard_description, wizard_label_control
     }
 }

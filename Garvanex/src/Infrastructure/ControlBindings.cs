@@ -34,13 +34,13 @@ namespace Garvanex.Infrastructure.Bindings
         public void AddNotifyPropertyChangedBinding<TSource, TSourceValue, TViewModel, TValue>(TSource source, Expression<Func<TSource, TSourceValue>> sourceProperty,
             TViewModel viewModel, Expression<Func<TViewModel, TValue>> viewModelProperty,
             Func<TValue, TSourceValue> toSource = null, Func<TSourceValue, TValue> toViewModel = null,
-            ControlUpdateMode sourceUpdateMode = ControlUpdateMode.OnPropertyChanged, ControlUpdateMode viewModelUpdateMode = ControlUpdateMode.OnPropertyChanged)
+            ControlUpdateMode controlUpdateMode = ControlUpdateMode.OnPropertyChanged, ControlUpdateMode viewModelUpdateMode = ControlUpdateMode.OnPropertyChanged)
             where TSource : class, INotifyPropertyChanged where TViewModel : class
         {
             Link(source, new PropertyPath(sourceProperty), viewModel, new PropertyPath(viewModelProperty),
-                sourceUpdateMode == ControlUpdateMode.Never ? (Func<object, object>)null : ConvertWith(toSource), ConvertWith(toViewModel),
+                controlUpdateMode == ControlUpdateMode.Never ? (Func<object, object>)null : ConvertWith(toSource), ConvertWith(toViewModel),
                 viewModelUpdateMode == ControlUpdateMode.Never ? DataSourceUpdateMode.Never : DataSourceUpdateMode.OnPropertyChanged,
-                sourceUpdateMode != ControlUpdateMode.Never);
+                controlUpdateMode != ControlUpdateMode.Never);
         }
 
         public void AddNotifyPropertyChangedBinding<TSource, TSourceValue, TViewModel, TValue>(TSource source, Expression<Func<TSource, TSourceValue>> sourceProperty,
@@ -169,7 +169,7 @@ namespace Garvanex.Infrastructure.Bindings
                 }
                 var canExecute = command != null && command.CanExecute();
                 control.Enabled = canExecute;
-                if (visible == BindingOptions.Toggle)
+                if (visible == BindingOptions.Toggle || visible == BindingOptions.HideShowControl)
                     control.Visible = canExecute;
             }
             void Click(object sender, EventArgs e)

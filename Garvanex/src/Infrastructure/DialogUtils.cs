@@ -170,7 +170,7 @@ namespace Garvanex.Infrastructure.Bindings
             };
             if (cancellationToken.IsCancellationRequested)
                 return new MessageBoxResult(DialogResult.Cancel);
-            using (var form = new GarvanexMessageBoxView(viewModel))
+            using (var form = new GarvanexMessageBoxForm(viewModel))
             {
                 form.TopMost = topMost || mode == GarvanexMessageBoxViewModel.MessageBoxMode.Modal;
                 using (cancellationToken.Register(() => form.CloseFromToken()))
@@ -243,6 +243,21 @@ namespace Garvanex.Controls
         public MessageBoxMode Mode { get; set; }
         public Dictionary<DialogResult, string> CustomOptions { get; set; }
 
+        public GarvanexMessageBoxViewModel()
+        {
+        }
+
+        public GarvanexMessageBoxViewModel(string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton,
+            Dictionary<DialogResult, string> customOptions, string details)
+        {
+            Text = text;
+            Buttons = buttons;
+            Icon = icon;
+            DefaultButton = defaultButton;
+            CustomOptions = customOptions;
+            Details = details;
+        }
+
         public DialogResult[] GetResults()
         {
             switch (Buttons)
@@ -264,22 +279,25 @@ namespace Garvanex.Controls
         }
     }
 
-    /// <summary>The message box form: icon, heading, text, optional details and one button per result.</summary>
-    public class GarvanexMessageBoxView : DevExpress.XtraEditors.XtraForm
+    /// <summary>The message box's view: icon, heading, text, optional details and one button per result.</summary>
+    public class GarvanexMessageBoxView : Garvanex.Controls.Controls.GarvanexXtraView
     {
-        public GarvanexMessageBoxView(GarvanexMessageBoxViewModel viewModel)
+        public GarvanexMessageBoxView()
         {
-            ViewModel = viewModel;
-            Text = viewModel.Caption;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterScreen;
             AutoSize = true;
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
             Padding = new Padding(10);
+        }
 
+        public IButtonControl AcceptButton { get; private set; }
+
+        public IButtonControl CancelButton { get; private set; }
+
+        protected override void BindViewModel()
+        {
+            base.BindViewModel();
+            var viewModel = (GarvanexMessageBoxViewModel)ViewModel;
+            Controls.Clear();
             var table = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, Dock = DockStyle.Fill };
             var icon = GetIcon(viewModel.Icon);
             if (icon != null)
@@ -307,6 +325,39 @@ namespace Garvanex.Controls
             ActiveControl = (Control)AcceptButton;
         }
 
+        private static Icon GetIcon(MessageBoxIcon icon)
+        {
+            switch (icon)
+            {
+                case MessageBoxIcon.Error: return SystemIcons.Error;
+                case MessageBoxIcon.Warning: return SystemIcons.Warning;
+                case MessageBoxIcon.Question: return SystemIcons.Question;
+                case MessageBoxIcon.Information: return SystemIcons.Information;
+                default: return null;
+            }
+        }
+    }
+
+    /// <summary>The message box form, showing a GarvanexMessageBoxView.</summary>
+    public class GarvanexMessageBoxForm : DevExpress.XtraEditors.XtraForm
+    {
+        public GarvanexMessageBoxForm(GarvanexMessageBoxViewModel viewModel)
+        {
+            ViewModel = viewModel;
+            Text = viewModel.Caption;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MinimizeBox = false;
+            MaximizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterScreen;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            var view = new GarvanexMessageBoxView { ViewModel = viewModel, Dock = DockStyle.Fill };
+            Controls.Add(view);
+            AcceptButton = view.AcceptButton;
+            CancelButton = view.CancelButton;
+        }
+
         public GarvanexMessageBoxViewModel ViewModel { get; private set; }
 
         /// <summary>Closes the box with Cancel from any thread.</summary>
@@ -321,18 +372,6 @@ namespace Garvanex.Controls
                 BeginInvoke(close);
             else if (IsHandleCreated)
                 close();
-        }
-
-        private static Icon GetIcon(MessageBoxIcon icon)
-        {
-            switch (icon)
-            {
-                case MessageBoxIcon.Error: return SystemIcons.Error;
-                case MessageBoxIcon.Warning: return SystemIcons.Warning;
-                case MessageBoxIcon.Question: return SystemIcons.Question;
-                case MessageBoxIcon.Information: return SystemIcons.Information;
-                default: return null;
-            }
         }
     }
 }

@@ -21,6 +21,9 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         public bool IsSuccess { get; private set; }
+
+        /// <summary>Whether the dialog closed with success (its result accepted).</summary>
+        public bool IsAccepted => IsSuccess;
         public DialogResult DialogResult { get; private set; }
     }
 
@@ -80,8 +83,13 @@ namespace Garvanex.Infrastructure.Bindings
                 NotifyClosed(e);
         }
 
+        /// <summary>False while the dialog must stay open (the user cannot close it).</summary>
+        public virtual bool CanClose { get; set; } = true;
+
         public bool QueryClose()
         {
+            if (!CanClose)
+                return false;
             var e = new ClosingEventArgs();
             OnRequestClose(e);
             return !e.Cancel;

@@ -2,15 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 
-namespace Garvanex.Infrastructure.Annotations
-{
-    /// <summary>Marks a type or member that is used only through reflection.</summary>
-    [AttributeUsage(AttributeTargets.All)]
-    public sealed class UsedImplicitlyAttribute : Attribute
-    {
-    }
-}
-
 namespace Garvanex.Infrastructure.Setup
 {
     public enum Platform
@@ -97,5 +88,66 @@ namespace Garvanex.Infrastructure.Services
     {
         [OperationContract(IsOneWay = true)]
         void NotifyProgress(int progress, string message);
+    }
+}
+
+namespace Garvanex.Infrastructure.Logging
+{
+    /// <summary>A trace listener that hands each message, with its event type, to a delegate.</summary>
+    public class DelegateTraceListener : System.Diagnostics.TraceListener
+    {
+        private readonly Action<System.Diagnostics.TraceEventType, string> _write;
+
+        public DelegateTraceListener(Action<System.Diagnostics.TraceEventType, string> write)
+        {
+            _write = write;
+        }
+
+        public override void Write(string message)
+        {
+            WriteLine(message);
+        }
+
+        public override void WriteLine(string message)
+        {
+            if (Filter == null || Filter.ShouldTrace(null, "", System.Diagnostics.TraceEventType.Information, 0, message, null, null, null))
+                _write(System.Diagnostics.TraceEventType.Information, message);
+        }
+
+        public override void TraceEvent(System.Diagnostics.TraceEventCache eventCache, string source, System.Diagnostics.TraceEventType eventType, int id, string message)
+        {
+            if (Filter == null || Filter.ShouldTrace(eventCache, source, eventType, id, message, null, null, null))
+                _write(eventType, message);
+        }
+    }
+}
+
+namespace Garvanex.Infrastructure.Security
+{
+    public static class CredUiHelper
+    {
+        /// <summary>The text as a read-only SecureString; null gives null.</summary>
+        public static System.Security.SecureString StringToSecureString(string text)
+        {
+            if (text == null)
+                return null;
+            var result = new System.Security.SecureString();
+            foreach (var c in text)
+                result.AppendChar(c);
+            result.MakeReadOnly();
+            return result;
+        }
+    }
+}
+
+namespace Garvanex.Infrastructure.Extensions
+{
+    public static class EnumExtensions
+    {
+        /// <summary>Whether the value has any of the flags set.</summary>
+        public static bool HasAnyFlag(this Enum value, Enum flags)
+        {
+            return (Convert.ToUInt64(value) & Convert.ToUInt64(flags)) != 0;
+        }
     }
 }

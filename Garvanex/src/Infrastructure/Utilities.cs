@@ -106,6 +106,35 @@ namespace Garvanex.Infrastructure.Utililities
         }
 
 
+        /// <summary>Stops the list's change events until the result is disposed, then raises one Reset.</summary>
+        public static IDisposable SuspendListChangedEvents<T>(this BindingList<T> list)
+        {
+            var raise = list.RaiseListChangedEvents;
+            list.RaiseListChangedEvents = false;
+            return new ResumeListChangedEvents(() =>
+            {
+                list.RaiseListChangedEvents = raise;
+                if (raise)
+                    list.ResetBindings();
+            });
+        }
+
+        private sealed class ResumeListChangedEvents : IDisposable
+        {
+            private Action _resume;
+
+            public ResumeListChangedEvents(Action resume)
+            {
+                _resume = resume;
+            }
+
+            public void Dispose()
+            {
+                _resume?.Invoke();
+                _resume = null;
+            }
+        }
+
         public static int IndexOfFirst<T>(this IList<T> list, Func<T, bool> predicate)
         {
             for (var i = 0; i < list.Count; i++)
@@ -119,6 +148,15 @@ namespace Garvanex.Infrastructure.Utililities
 
     public static class SynchronizationContextExtensions
     {
+        /// <summary>Runs the action on the context and waits for it; without a context it runs here.</summary>
+        public static void Send(SynchronizationContext context, Action action)
+        {
+            if (context == null)
+                action();
+            else
+                context.Send(x => action(), null);
+        }
+
         public static void Post(this SynchronizationContext context, Action action)
         {
             context.Post(x => action(), null);

@@ -244,7 +244,9 @@ namespace Garvanex.Infrastructure.Bindings.Commands
         NoUpdate,
         OnOut,
         ExecuteOnly,
-        ReflectionEnabled
+        ReflectionEnabled,
+        EnableDisableControl,
+        HideShowControl
     }
 
     public static class CommandExtensions

@@ -235,10 +235,11 @@ namespace Garvanex.Views.Wizards
                 Close(false);
         }
 
+        /// <summary>Closes the wizard; on its last step that finishes it.</summary>
         public void ExecuteExitCommand()
         {
             if (QueryClose())
-                Close(false);
+                Close(_steps.Count > 0 && CurrentStepIndex == _steps.Count - 1);
         }
 
         /// <summary>Next for a wizard that goes on by itself once a step's work is done.</summary>
@@ -416,6 +417,8 @@ namespace Garvanex.Views.Wizards
                     if (attribute != null && attribute.Cache)
                         _cache[viewType] = page;
                 }
+                // The wizard is at least as large as the pages it shows.
+                MinimumSize = new System.Drawing.Size(Math.Max(MinimumSize.Width, page.Width), Math.Max(MinimumSize.Height, page.Height));
                 page.Dock = DockStyle.Fill;
                 if (page.ViewModel != ViewModel)
                     page.ViewModel = ViewModel;

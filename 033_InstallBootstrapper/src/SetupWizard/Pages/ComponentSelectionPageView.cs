@@ -10,6 +10,7 @@ using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Garvanex.Controls;
+using Install.Bootstrapper.Properties;
 
 namespace Install.Bootstrapper.SetupWizard.Pages
 {

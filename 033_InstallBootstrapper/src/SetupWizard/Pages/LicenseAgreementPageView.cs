@@ -1,9 +1,7 @@
 using Garvanex.Controls;
 using Garvanex.Drawing;
-using Garvanex.Globalization;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Resources;
-using Garvanex.Windows.Forms.Extension;
 using Install.Bootstrapper.Properties;
 using System;
 using System.Linq.Expressions;

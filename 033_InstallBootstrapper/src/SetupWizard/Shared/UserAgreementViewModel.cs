@@ -1,10 +1,7 @@
-using Garvanex.Controls.Dialogs;
 using Garvanex.Controls.Helpers.StyleControllers;
-using Garvanex.Controls.Messages;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Retry;
 using Garvanex.Infrastructure.Logging;
 
 namespace Install.Bootstrapper.SetupWizard.Shared

@@ -356,6 +356,7 @@ namespace Garvanex.Controls
             Controls.Add(view);
             AcceptButton = view.AcceptButton;
             CancelButton = view.CancelButton;
+            ActiveControl = (Control)view.AcceptButton;
         }
 
         public GarvanexMessageBoxViewModel ViewModel { get; private set; }

@@ -16,7 +16,7 @@ namespace Tests.ManagedDatabases
     {
         private static readonly string RunId = Guid.NewGuid().ToString("N").Substring(0, 12);
 
-        private static readonly string SqliteFolder = Path.Combine(Path.GetTempPath(), "ManagedDatabasesTests-" + RunId);
+        public static readonly string SqliteFolder = Path.Combine(Path.GetTempPath(), "ManagedDatabasesTests-" + RunId);
 
         /// <summary>The databases of this run on each server, so runs side by side do not meet.</summary>
         public static readonly string[] Databases = { "audit", "va" };
@@ -83,6 +83,8 @@ namespace Tests.ManagedDatabases
         {
             Run(new Npgsql.NpgsqlConnection(Postgres), PostgresDatabases, "DROP DATABASE IF EXISTS {0} WITH (FORCE)");
             Run(new MySqlConnector.MySqlConnection(MySql), Backends.Databases, "DROP DATABASE IF EXISTS {0}");
+            if (Directory.Exists(Backends.SqliteFolder))
+                Directory.Delete(Backends.SqliteFolder, true);
         }
 
         private static void Run(System.Data.Common.DbConnection connection, string[] databases, string sql)

@@ -76,6 +76,7 @@ namespace DevExpress.XtraTreeList
         public string KeyFieldName { get; set; }
         public string ParentFieldName { get; set; }
         public string DisplayFieldName { get; set; }
+        public string CheckBoxFieldName { get; set; }
 
         public object DataSource
         {
@@ -128,6 +129,7 @@ namespace DevExpress.XtraTreeList
 
         private void Fill()
         {
+            _updating = true;
             BeginUpdate();
             Nodes.Clear();
             _nodes.Clear();
@@ -136,7 +138,7 @@ namespace DevExpress.XtraTreeList
                 var pending = new List<TreeListNode>();
                 foreach (var row in rows)
                 {
-                    var node = new TreeListNode(this, row, new TreeNode(Convert.ToString(Field(row, DisplayFieldName))));
+                    var node = new TreeListNode(this, row, new TreeNode(Convert.ToString(Field(row, DisplayFieldName))) { Checked = Field(row, CheckBoxFieldName) is bool check && check });
                     var key = Field(row, KeyFieldName);
                     if (key != null)
                         _nodes[key] = node;
@@ -150,6 +152,7 @@ namespace DevExpress.XtraTreeList
             }
             ExpandAll();
             EndUpdate();
+            _updating = false;
         }
 
         internal static object Field(object row, string field)

@@ -1,3 +1,7 @@
+// ONVIF service and data contracts of this namespace that 011 uses (the svcutil/xsd output is not in the
+// repository): message contracts with the operation's wrapper element, data types with the element and
+// attribute names and namespaces of the ONVIF schemas; operations the server does not offer have empty
+// messages.
 using System.ServiceModel;
 using System.Xml.Serialization;
 

@@ -1250,7 +1250,7 @@ namespace Wcf.MessageContracts.Onvif
         [XmlElement("Result")] public FindEventResult[] Result { get; set; }
     }
 
-    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    [XmlType(Namespace = "http://www.onvif.org/ver20/media/wsdl")]
     public partial class MediaProfile
     {
         [XmlElement()] public string Name { get; set; }

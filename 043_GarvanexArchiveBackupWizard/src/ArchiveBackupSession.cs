@@ -645,14 +645,15 @@ namespace Garvanex.ArchiveBackupWizard
 
             /// <summary>
             /// Resolved once and cached. The path is LocalApplicationData plus company (spaces
-            /// replaced by underscores) and product name from the entry assembly's version info.
+            /// replaced by underscores) and product name from the entry assembly's version info (the wizard's own
+            /// assembly when the process has no entry assembly).
             /// Without a company name it is LocalApplicationData alone.
             /// </summary>
             public static string GetDir()
             {
                 if (String.IsNullOrEmpty(_dir))
                 {
-                    _versionInfo = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location);
+                    _versionInfo = FileVersionInfo.GetVersionInfo((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location);
                     _dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                     if (!String.IsNullOrEmpty(_versionInfo.CompanyName))
                     {

@@ -63,6 +63,7 @@ namespace Tests.Net48.ArchiveBackupWizard
                 var wizard = world.CreateWizard();
                 ArchiveBackupWorld.RunStatistics(wizard, "Lobby");
                 var trackSelection = wizard.TrackSelection;
+                trackSelection.BackupLocation = "not rooted";
                 Assert.False(wizard.NextCommand.CanExecute());
 
                 trackSelection.BackupLocation = world.BackupLocation;

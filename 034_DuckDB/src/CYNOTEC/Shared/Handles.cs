@@ -1,17 +1,19 @@
+using System;
 using DuckDB.NET.Data;
 
 namespace CYNOTEC.Shared
 {
-    // The other halves of the handles: each one owns the DuckDB.NET object that stands where the
-    // native engine object stood, and Release frees it.
-
-    public unsafe partial class DatabaseHandle
+    /// <summary>
+    /// The other half of each handle: it owns the DuckDB.NET object that stands where the native
+    /// engine object stood, and Release frees it together with the native pointer.
+    /// </summary>
+    public abstract class ManagedHandle<T> where T : class, IDisposable
     {
-        private DuckDBConnection m_value;
+        private T m_value;
 
-        public DuckDBConnection Value => m_value;
+        public T Value => m_value;
 
-        public void Attach(DuckDBConnection value)
+        public void Attach(T value)
         {
             Release();
             m_value = value;
@@ -21,91 +23,38 @@ namespace CYNOTEC.Shared
         {
             m_value?.Dispose();
             m_value = null;
-            m_pValue = null;
+            ReleasePointer();
         }
 
-        public static implicit operator bool(DatabaseHandle handle) => handle != null && (handle.m_value != null || handle.m_pValue != null);
+        protected abstract void ReleasePointer();
     }
 
-    public unsafe partial class ConnectionHandle
+    public unsafe partial class DatabaseHandle : ManagedHandle<DuckDBConnection>
     {
-        private DuckDBConnection m_value;
+        protected override void ReleasePointer() => m_pValue = null;
 
-        public DuckDBConnection Value => m_value;
-
-        public void Attach(DuckDBConnection value)
-        {
-            Release();
-            m_value = value;
-        }
-
-        public void Release()
-        {
-            m_value?.Dispose();
-            m_value = null;
-            m_pValue = null;
-        }
-
-        public static implicit operator bool(ConnectionHandle handle) => handle != null && (handle.m_value != null || handle.m_pValue != null);
+        public static implicit operator bool(DatabaseHandle handle) => handle != null && (handle.Value != null || handle.m_pValue != null);
     }
 
-    public unsafe partial class StatementHandle
+    public unsafe partial class ConnectionHandle : ManagedHandle<DuckDBConnection>
     {
-        private DuckDBCommand m_value;
+        protected override void ReleasePointer() => m_pValue = null;
 
-        public DuckDBCommand Value => m_value;
-
-        public void Attach(DuckDBCommand value)
-        {
-            Release();
-            m_value = value;
-        }
-
-        public void Release()
-        {
-            m_value?.Dispose();
-            m_value = null;
-            m_pValue = null;
-        }
+        public static implicit operator bool(ConnectionHandle handle) => handle != null && (handle.Value != null || handle.m_pValue != null);
     }
 
-    public unsafe partial class ResultSetHandle
+    public unsafe partial class StatementHandle : ManagedHandle<DuckDBCommand>
     {
-        private DuckDBDataReader m_value;
-
-        public DuckDBDataReader Value => m_value;
-
-        public void Attach(DuckDBDataReader value)
-        {
-            Release();
-            m_value = value;
-        }
-
-        public void Release()
-        {
-            m_value?.Dispose();
-            m_value = null;
-            m_pValue = null;
-        }
+        protected override void ReleasePointer() => m_pValue = null;
     }
 
-    public unsafe partial class AppenderHandle
+    public unsafe partial class ResultSetHandle : ManagedHandle<DuckDBDataReader>
     {
-        private DuckDBAppender m_value;
+        protected override void ReleasePointer() => m_pValue = null;
+    }
 
-        public DuckDBAppender Value => m_value;
-
-        public void Attach(DuckDBAppender value)
-        {
-            Release();
-            m_value = value;
-        }
-
-        public void Release()
-        {
-            m_value?.Dispose();
-            m_value = null;
-            m_pValue = null;
-        }
+    public unsafe partial class AppenderHandle : ManagedHandle<DuckDBAppender>
+    {
+        protected override void ReleasePointer() => m_pValue = null;
     }
 }

@@ -157,7 +157,7 @@ namespace Garvanex.Views.Wizards
 
         public event EventHandler<StepErrorEventArgs> StepError;
 
-        /// <summary>Starts at the first step (again, if the wizard runs already).</summary>
+        /// <summary>Goes to the first step; a wizard that is on it already stays (its step is not entered again).</summary>
         public void Start()
         {
             if (_steps.Count == 0)
@@ -165,6 +165,8 @@ namespace Garvanex.Views.Wizards
                 Stop();
                 return;
             }
+            if (_currentStepIndex == 0)
+                return;
             GoToStep(0);
         }
 

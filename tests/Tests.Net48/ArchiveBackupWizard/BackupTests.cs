@@ -64,6 +64,76 @@ namespace Tests.Net48.ArchiveBackupWizard
             }
         }
 
+        [Fact]
+        public void AStoppedBackupIsSavedAndResumesWhereItStopped()
+        {
+            string folder;
+            List<string> sources;
+            using (var world = new ArchiveBackupWorld(bytesPerSecond: 40000))
+            {
+                var wizard = world.CreateWizard();
+                ArchiveBackupWorld.RunStatistics(wizard, "Entrance", "Lobby");
+                wizard.TrackSelection.BackupLocation = world.BackupLocation;
+                wizard.TrackSelection.BackupFolderName = "both";
+                folder = Path.Combine(world.BackupLocation, "both");
+                sources = world.RecordedFiles(ArchiveBackupWorld.EntranceGuid).Concat(world.RecordedFiles(ArchiveBackupWorld.LobbyGuid)).ToList();
+                wizard.NextCommand.Execute();
+                ArchiveBackupWorld.PumpUntil(() => wizard.DownloadProgress.CanCancel && wizard.Session.Progress?.ProcessedSize > 0);
+
+                // Cancel while copying stops the copy and offers to keep the task.
+                wizard.CancelCommand.Execute();
+                ArchiveBackupWorld.PumpUntil(() => ArchiveBackupWorld.Is(wizard, ArchiveBackupStepKind.FinishOptions));
+                wizard.FinishOptions.Option = FinishOption.SaveSession;
+                wizard.FinishOptions.OkCommand.Execute();
+                Assert.True(ArchiveBackupWorld.Is(wizard, ArchiveBackupStepKind.Completed));
+                Assert.True(File.Exists(ArchiveBackupWorld.TaskFile));
+                var copied = Directory.GetFiles(folder, "*.m*", SearchOption.AllDirectories).Sum(x => new FileInfo(x).Length);
+                Assert.InRange(copied, 1, sources.Sum(x => new FileInfo(x).Length) - 1);
+
+                // The next start finds the task, asks whether to resume it, signs in and copies the rest.
+                world.Data.Servers[0].BytesPerSecond = 0;
+                world.Data.Save(CentralServer.StandIn.ServerData.DefaultFolder);
+                var shown = new List<string>();
+                ArchiveBackupViewModel resumed = null;
+                EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) => e.Form.Shown += (x, y) =>
+                {
+                    var view = AllControls(e.Form).OfType<IView>().FirstOrDefault(v => v.ViewModel is global::Garvanex.Shell.Views.Common.Login.LoginViewModel || v.ViewModel is ArchiveBackupViewModel);
+                    shown.Add(view?.GetType().Name ?? e.Form.Text);
+                    if (view == null)
+                        AllControls(e.Form).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes).PerformClick();
+                    else if (view.ViewModel is global::Garvanex.Shell.Views.Common.Login.LoginViewModel login)
+                    {
+                        login.Password = "admin";
+                        login.OkCommand.Execute();
+                    }
+                    else if (view.ViewModel is ArchiveBackupViewModel model)
+                    {
+                        resumed = model;
+                        ArchiveBackupWorld.PumpUntil(() => ArchiveBackupWorld.Is(model, ArchiveBackupStepKind.Completed));
+                        e.Form.Close();
+                    }
+                };
+                DialogUtils.DialogShowing += answer;
+                try
+                {
+                    Application.Run(new ArchiveBackupApplicationContext(null, null, null, null, null, null));
+                }
+                finally
+                {
+                    DialogUtils.DialogShowing -= answer;
+                }
+
+                Assert.Equal(new[] { "Question", "LoginView", "ArchiveBackupDialogView" }, shown);
+                Assert.True(resumed.Session.Restored);
+                Assert.Equal("Backup completed", resumed.Completed.Header);
+                var copies = Directory.GetFiles(folder, "*.m*", SearchOption.AllDirectories).ToDictionary(Key);
+                Assert.Equal(sources.Count, copies.Count);
+                foreach (var source in sources)
+                    Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(copies[Key(source)]));
+                Assert.False(File.Exists(ArchiveBackupWorld.TaskFile));
+            }
+        }
+
         /// <summary>A recorded file as channel GUID, stream type and name: the same for the archive's file and its copy.</summary>
         private static string Key(string path)
         {

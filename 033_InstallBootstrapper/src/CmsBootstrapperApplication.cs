@@ -1,4 +1,5 @@
 using System.Linq;
+using Garvanex.Views.Wizards;
 using Install.Tests;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
@@ -64,6 +65,8 @@ namespace Install.Bootstrapper
 		public CmsSetupWizardViewModel(DvrBootstrapperApplication ba)
 			: base(ba)
 		{
+			CreateNavigationCommands(Commands.Previous | Commands.Next | Commands.Cancel | Commands.Exit);
+			UpdateState();
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Tests.Net48.InstallTests
     /// The existing server data an upgrade keeps: the configuration databases found through the server's registry
     /// key and read with SQLite, and the licence file.
     /// </summary>
-    [Collection("InstallRegistry")]
+    [Collection("WinForms")]
     public class ExistingDataTests : IDisposable
     {
         private readonly string _programData = Path.Combine(Path.GetTempPath(), "install-tests-" + Guid.NewGuid().ToString("N"));

@@ -195,10 +195,12 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
 
+        /// <summary>A check editor posts its value at once: a user's check validates it.</summary>
         protected override void OnCheckedChanged(EventArgs e)
         {
             base.OnCheckedChanged(e);
             EditValueChanged?.Invoke(this, EventArgs.Empty);
+            OnValidated(EventArgs.Empty);
         }
     }
 

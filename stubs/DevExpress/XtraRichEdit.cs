@@ -128,9 +128,10 @@ namespace DevExpress.XtraRichEdit
             EmptyDocumentCreated?.Invoke(this, EventArgs.Empty);
         }
 
-        public void LoadDocument(string text)
+        /// <summary>Loads the document file: RTF by its extension, else plain text.</summary>
+        public void LoadDocument(string fileName)
         {
-            Text = text;
+            LoadFile(fileName, fileName.EndsWith(".rtf", StringComparison.OrdinalIgnoreCase) ? RichTextBoxStreamType.RichText : RichTextBoxStreamType.PlainText);
             DocumentLoaded?.Invoke(this, EventArgs.Empty);
         }
 

@@ -47,12 +47,14 @@ namespace Garvanex.Controls.Controls
                     return;
                 if (IsBound)
                 {
+                    ViewModelUnbinding?.Invoke(this, EventArgs.Empty);
                     UnbindViewModel();
                     IsBound = false;
                 }
                 _viewModel = value;
                 if (value == null)
                     return;
+                ViewModelBinding?.Invoke(this, EventArgs.Empty);
                 BindViewModel();
                 IsBound = true;
                 ViewModelBound?.Invoke(this, EventArgs.Empty);
@@ -68,14 +70,14 @@ namespace Garvanex.Controls.Controls
 
         protected PropertyChangedNotifier PropertyChangedNotifier { get; private set; }
 
+        /// <summary>Binds the view to its view model, after the ViewModelBinding handlers have run.</summary>
         protected virtual void BindViewModel()
         {
-            ViewModelBinding?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>Unbinds the view, after the ViewModelUnbinding handlers have run.</summary>
         protected virtual void UnbindViewModel()
         {
-            ViewModelUnbinding?.Invoke(this, EventArgs.Empty);
             ControlBindings.Clear();
         }
 

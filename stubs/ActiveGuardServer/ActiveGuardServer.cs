@@ -1,4 +1,4 @@
-// Stand-in for the i-PRO Active Guard AI server, which can't be had here. It serves the REST calls
+// Stand-in for the Active Guard AI server, which can't be had here. It serves the REST calls
 // that 028_ActiveGuardService makes (system information, cameras information and the matching-list
 // queries per watchlist section) behind HTTP digest login, from the cameras and watchlists it is
 // given, on 127.0.0.1.

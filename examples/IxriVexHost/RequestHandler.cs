@@ -155,7 +155,8 @@ namespace IxriVexHost
 
         /// <summary>
         /// Waits until the store has started, written every routed update and knows every
-        /// written channel.
+        /// written channel. A write session counts its updates before it records the file's
+        /// sizes, so the write is done only once no session holds a file.
         /// </summary>
         private void WaitForWrites()
         {
@@ -163,8 +164,9 @@ namespace IxriVexHost
             while (stopwatch.Elapsed < WriteWait)
             {
                 var channels = _db.GetDataChannels();
-                var updates = _db.GetFileManager().GetDbFiles().Sum(x => x.UpdateCount);
-                if (channels != null && _writtenChannels.IsSubsetOf(channels) && _db.GetQueueCount() == 0 && updates >= _queuedUpdates)
+                var files = _db.GetFileManager().GetDbFiles();
+                var updates = files.Sum(x => x.UpdateCount);
+                if (channels != null && _writtenChannels.IsSubsetOf(channels) && _db.GetQueueCount() == 0 && updates >= _queuedUpdates && files.All(x => x.ReferenceCount == 0))
                 {
                     return;
                 }

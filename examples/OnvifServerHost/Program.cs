@@ -26,7 +26,14 @@ class Host : IOnvifServerManagerEventHandler
     public Dictionary<string, string> Users = new Dictionary<string, string> { ["admin"] = "admin" };
     public List<RecordingData> Recordings = new List<RecordingData>();
 
-    public void OnStatusUpdated() => Console.WriteLine("host: device status changed");
+    public int StatusUpdates;
+
+    public void OnStatusUpdated()
+    {
+        Interlocked.Increment(ref StatusUpdates);
+        Console.WriteLine("host: device status changed");
+    }
+
     public void OnMotionDataUpdated(MotionData motionData) => Console.WriteLine($"host: motion on channel {motionData.ChannelId}: {motionData.MotionPresent}");
 
     public void OnRequestServerRecordings(int serverId, out List<RecordingData> recordings) => recordings = Recordings;
@@ -87,7 +94,8 @@ static class Program
             SubstreamVideoParameters = new VideoParameters { Width = 640, Height = 360, Framerate = 25, VideoCodecIANA = "H264" },
             AudioParameters = new AudioParameters { BitrateKbps = 64, SampleRateHz = 8000, ChannelNumber = 1, AudioCodecIANA = "G711-0" },
         };
-        for (int i = 0; i < 50 && manager.GetDeviceStatus().Count < 2; i++)
+        // Each device reports its status once its listener has bound its port (or failed to).
+        for (int i = 0; i < 50 && Volatile.Read(ref host.StatusUpdates) < 2; i++)
             Thread.Sleep(100);
         manager.SetChannelsParameters(1, new Dictionary<int, ChannelParameters> { [0] = parameters });
         manager.SetChannelsParameters(2, new Dictionary<int, ChannelParameters> { [0] = parameters });

@@ -58,31 +58,36 @@ namespace Tests.CYNOTECManagedDevices
             Assert.Equal("admin", transport.Username);
         }
 
+        // The two configuration tests run on a session of their own: a new configuration makes the
+        // driver cancel the channel (or the whole device) and set it up again on its worker thread,
+        // and jobs that the other tests run on the shared session meanwhile end as cancelled.
         [Fact]
         public void Channel_configuration_sets_the_camera_encoder()
         {
+            using var session = new DeviceSession();
             string data = "{\"" + DeviceModelFeature.ChannelOnvif + "\":{\"MainStreamConfiguration\":{\"ProfileToken\":\"Profile_1\",\"VideoEncoderConfiguration\":" +
                           "{\"Encoding\":\"H264\",\"Resolution\":{\"Width\":1280,\"Height\":720}}}}}";
 
-            _session.Device.SetConfigData(0, data, true, null);
+            session.Device.SetConfigData(0, data, true, null);
 
-            Assert.True(RecordingHandler.WaitFor(() => _session.Camera.Encoders[0].Width == 1280));
-            Assert.Equal(720, _session.Camera.Encoders[0].Height);
+            Assert.True(RecordingHandler.WaitFor(() => session.Camera.Encoders[0].Width == 1280));
+            Assert.Equal(720, session.Camera.Encoders[0].Height);
         }
 
         [Fact]
         public void Device_configuration_sets_the_relay_modes()
         {
+            using var session = new DeviceSession();
             var outputs = new List<DigitalOutputConfig>
             {
                 new DigitalOutputConfig { Token = "Relay_1", Mode = DigitalOutput.OutputMode.Pulse, PulseTime = 2, IdleState = false },
             };
 
-            _session.Device.SetDeviceConfig("Camera", _session.Network, outputs, null);
+            session.Device.SetDeviceConfig("Camera", session.Network, outputs, null);
 
-            Assert.True(RecordingHandler.WaitFor(() => _session.Camera.Relays[0].Mode == "Monostable"));
-            Assert.Equal("PT2S", _session.Camera.Relays[0].DelayTime);
-            Assert.Equal("closed", _session.Camera.Relays[0].IdleState);
+            Assert.True(RecordingHandler.WaitFor(() => session.Camera.Relays[0].Mode == "Monostable"));
+            Assert.Equal("PT2S", session.Camera.Relays[0].DelayTime);
+            Assert.Equal("closed", session.Camera.Relays[0].IdleState);
         }
 
         [Fact]

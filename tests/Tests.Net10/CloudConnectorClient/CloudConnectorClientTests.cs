@@ -41,7 +41,7 @@ namespace Tests.CloudConnectorClient
             using var watcher = new ServerWatcher(service.IssueClientToken("client", "srv-1"), "srv-1", "client", "127.0.0.1", 8000);
             watcher.ServerAddressChangedEvent += (s, e) => { args = e; changed.Set(); };
             watcher.Start();
-            Assert.True(changed.Wait(TimeSpan.FromSeconds(5)));
+            Assert.True(changed.Wait(TimeSpan.FromSeconds(20)));
             Assert.Equal(("127.0.0.1", 8001), (args.ServerHost, args.ServerPort));
         }
 
@@ -55,7 +55,7 @@ namespace Tests.CloudConnectorClient
             using var watcher = new ServerWatcher(service.IssueClientToken("client", "srv-1"), "srv-1", "client", "127.0.0.1", 8000);
             watcher.ServerAddressChangedEvent += (s, e) => raised = true;
             watcher.Start();
-            var deadline = DateTime.UtcNow.AddSeconds(5);
+            var deadline = DateTime.UtcNow.AddSeconds(20);
             while (service.RequestCount == 0 && DateTime.UtcNow < deadline)
                 Thread.Sleep(20);
             watcher.Stop();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Avalonia.Headless.XUnit;
 using ControlPanel.Common;
 using ControlPanel.Common.Items;
 using ControlPanel.Common.Serialization;
@@ -17,7 +18,9 @@ namespace ControlPanelEditor.Tests
 {
     /// <summary>
     /// The editor's jobs as its host drives them: through MainViewModel, and through the editors
-    /// and properties panel that its MainView shows (CurrentEditorVM, PropertiesVM).
+    /// and properties panel that its MainView shows (CurrentEditorVM, PropertiesVM). They run on
+    /// Avalonia's UI thread, as the editor does: once the headless platform is up, Avalonia's
+    /// SelectionModel and collection listeners refuse calls from other threads.
     /// </summary>
     public class MainViewModelTests
     {
@@ -41,7 +44,7 @@ namespace ControlPanelEditor.Tests
             return vm;
         }
 
-        [Fact]
+        [AvaloniaFact]
         public void SetControlPanelData_ShowsTheHostsTilesAndDropsItemsOfGoneResources()
         {
             var host = new FakeExternalApp(HostItems);
@@ -58,7 +61,7 @@ namespace ControlPanelEditor.Tests
             Assert.DoesNotContain(vm.GetControlPanelData().Items, item => item.ItemId == "gone");
         }
 
-        [Fact]
+        [AvaloniaFact]
         public void GetControlPanelData_GivesBackWhatWasSet()
         {
             var host = new FakeExternalApp(HostItems);
@@ -76,7 +79,7 @@ namespace ControlPanelEditor.Tests
             Assert.Equal(new[] { "door" }, Settings(again).ItemsViewSettings.ListViewItems.SelectMany(l => l.Items));
         }
 
-        [Fact]
+        [AvaloniaFact]
         public void ListEditor_AddsMovesAndRemovesItems()
         {
             var host = new FakeExternalApp(HostItems);
@@ -119,7 +122,7 @@ namespace ControlPanelEditor.Tests
             Assert.Contains(Shown<TilesEditorViewModel>(vm, "CurrentEditorVM").ViewItems, t => t.Title == "light");
         }
 
-        [Fact]
+        [AvaloniaFact]
         public void EditingATitle_ChangesTheSavedDataAndRaisesDataChanged()
         {
             var host = new FakeExternalApp(HostItems);
@@ -135,7 +138,7 @@ namespace ControlPanelEditor.Tests
             Assert.Equal(new[] { "Temp", "Front door" }, Settings(vm.GetControlPanelData()).TilesViewSettings.TileViewItems.Select(t => t.Title));
         }
 
-        [Fact]
+        [AvaloniaFact]
         public void TilesEditor_PlacesANewTileAndMovesAndResizesTheSelectedOne()
         {
             var host = new FakeExternalApp(HostItems);
@@ -158,7 +161,7 @@ namespace ControlPanelEditor.Tests
             Assert.Equal(new[] { (0, 0, 2, 2), (2, 0, 1, 3), (3, 1, 2, 2) }, saved.Select(t => (t.X, t.Y, t.TileWidth, t.TileHeight)));
         }
 
-        [Fact]
+        [AvaloniaFact]
         public void MissingItems_AreValidationErrorsUntilReplaced()
         {
             // The host has no door any more; the door is on a tile only.
@@ -183,7 +186,7 @@ namespace ControlPanelEditor.Tests
             Assert.Contains(vm.GetControlPanelData().Items, item => item.ItemId == "light" && item.Type == ItemType.Switch);
         }
 
-        [Fact]
+        [AvaloniaFact]
         public void HostValues_ReachTheShownItems()
         {
             var host = new FakeExternalApp(HostItems);

@@ -25,7 +25,6 @@ namespace Tests.OnvifServer
         public static readonly XNamespace Soap = "http://www.w3.org/2003/05/soap-envelope";
 
         private readonly Ri.ProcessRpc.IRpcObject _rpcObject;
-        private int _statusUpdates;
 
         public OnvifHost()
         {
@@ -77,12 +76,30 @@ namespace Tests.OnvifServer
             DeviceInformation = new DeviceInformation { Manufacturer = "Maker", Model = model, FirmwareVersion = "2.1", SerialNumber = "SN" + id, HardwareId = "HW" },
         };
 
-        /// <summary>Sends the configuration and waits until every listed device has reported its listener status.</summary>
+        /// <summary>
+        /// Sends the configuration and waits until every listed device exists and its listener takes
+        /// connections: a device is listed as soon as it is created, before its listener thread has
+        /// bound the port.
+        /// </summary>
         public void Configure(Dictionary<int, ServerConfiguration> configuration)
         {
-            int before = Volatile.Read(ref _statusUpdates);
             Manager.UpdateConfiguration(configuration);
-            WaitFor(() => Manager.GetDeviceStatus().Keys.OrderBy(k => k).SequenceEqual(configuration.Keys.OrderBy(k => k)));
+            WaitFor(() => Manager.GetDeviceStatus().Keys.OrderBy(k => k).SequenceEqual(configuration.Keys.OrderBy(k => k))
+                && configuration.Values.All(device => Accepts(device.ListenPort)));
+        }
+
+        private static bool Accepts(int port)
+        {
+            try
+            {
+                using var client = new TcpClient();
+                client.Connect(IPAddress.Loopback, port);
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
         }
 
         public static void WaitFor(Func<bool> condition, int seconds = 5)
@@ -121,7 +138,7 @@ namespace Tests.OnvifServer
             return $@"<wsse:Security xmlns:wsse=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd"" xmlns:wsu=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd""><wsse:UsernameToken><wsse:Username>{user}</wsse:Username><wsse:Password Type=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-username-token-profile-1.0#PasswordDigest"">{digest}</wsse:Password><wsse:Nonce EncodingType=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-soap-message-security-1.0#Base64Binary"">{Convert.ToBase64String(nonce)}</wsse:Nonce><wsu:Created>{created}</wsu:Created></wsse:UsernameToken></wsse:Security>";
         }
 
-        public void OnStatusUpdated() => Interlocked.Increment(ref _statusUpdates);
+        public void OnStatusUpdated() { }
 
         public void OnMotionDataUpdated(MotionData motionData) { }
 

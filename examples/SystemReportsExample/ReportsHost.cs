@@ -45,13 +45,13 @@ namespace SystemReportsExample
         public void OnSendEmail(int mailServerId, string email, string subject, string body, string attachmentName, string attachmentBase64)
         {
             string attachment = string.IsNullOrEmpty(attachmentBase64) ? "" : Encoding.UTF8.GetString(Convert.FromBase64String(attachmentBase64));
-            Mails.Enqueue(new Mail(mailServerId, email, subject, body, attachmentName, attachment));
-
-            string name = Path.Combine(_mailFolder, $"{DateTime.Now:yyyyMMdd-HHmmss-fff}-{Mails.Count}");
+            string name = Path.Combine(_mailFolder, $"{DateTime.Now:yyyyMMdd-HHmmss-fff}-{Mails.Count + 1}");
             File.WriteAllText(name + ".txt", $"Mail server: {mailServerId}\nTo: {email}\nSubject: {subject}\n\n{body}\n" +
                 (attachment.Length > 0 ? $"\nAttachment: {attachmentName}\n" : ""));
             if (attachment.Length > 0)
                 File.WriteAllText(name + ".html", attachment);
+            // Kept once its files are written, so that a mail in Mails is in the folder too.
+            Mails.Enqueue(new Mail(mailServerId, email, subject, body, attachmentName, attachment));
             if (Print)
                 Console.WriteLine($"mail to {email}: \"{subject}\" written to {name}.txt");
         }

@@ -111,7 +111,9 @@ namespace Tests.ManagedDatabases
 
                 var sync = database.GetLastSyncInfo();
                 Assert.Equal(14, sync.RefId);
-                Assert.Equal(Record(0, 0.2).Time, sync.Time, 4);
+                // Taken again a moment later: within a ten-thousandth of a day (rounding both to 4
+                // places could still split them).
+                Assert.Equal(Record(0, 0.2).Time, sync.Time, 0.0001);
 
                 var limited = database.GetRecords(new AuditRecordFilter { Limit = 2 }, out var isLimitExceeded);
                 Assert.True(isLimitExceeded);

@@ -38,7 +38,13 @@ namespace SystemReports
 
         public void Dispose()
         {
-            _timer.Dispose();
+            // Waits for a callback that is already running, so that it cannot set the event after
+            // the event is disposed.
+            using (var callbacksDone = new ManualResetEvent(false))
+            {
+                if (_timer.Dispose(callbacksDone))
+                    callbacksDone.WaitOne();
+            }
             _timerEvent.Dispose();
         }
 

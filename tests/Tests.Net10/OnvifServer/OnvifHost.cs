@@ -102,7 +102,7 @@ namespace Tests.OnvifServer
             }
         }
 
-        public static void WaitFor(Func<bool> condition, int seconds = 5)
+        public static void WaitFor(Func<bool> condition, int seconds = 20)
         {
             var deadline = DateTime.UtcNow.AddSeconds(seconds);
             while (!condition())

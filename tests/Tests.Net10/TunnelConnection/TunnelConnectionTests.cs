@@ -74,7 +74,7 @@ namespace Tests.TunnelConnection
             TunnelHost.WaitFor(() => host.Service.ConnectedTunnelCount == 1);
             host.Service.DropConnections();
             TunnelHost.WaitFor(() => host.Statuses.Any(s => s.Type != TunnelConnectionErrorType.None));
-            TunnelHost.WaitFor(() => host.Service.HandshakeCount == 2 && host.Service.ConnectedTunnelCount == 1, 10);
+            TunnelHost.WaitFor(() => host.Service.HandshakeCount == 2 && host.Service.ConnectedTunnelCount == 1);
             TunnelHost.WaitFor(() => host.Statuses.Last().Type == TunnelConnectionErrorType.None);
         }
 

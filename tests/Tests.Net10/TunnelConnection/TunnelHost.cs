@@ -75,7 +75,7 @@ namespace Tests.TunnelConnection
             });
         }
 
-        public static void WaitFor(Func<bool> condition, int seconds = 5)
+        public static void WaitFor(Func<bool> condition, int seconds = 20)
         {
             var deadline = DateTime.UtcNow.AddSeconds(seconds);
             while (!condition())

@@ -419,11 +419,15 @@ namespace Garvanex.Views.Wizards
                     if (attribute != null && attribute.Cache)
                         _cache[viewType] = page;
                 }
-                // The wizard is at least as large as the pages it shows.
+                // The wizard, and the dialog that hosts it, are at least as large as the pages it shows.
                 MinimumSize = new System.Drawing.Size(Math.Max(MinimumSize.Width, page.Width), Math.Max(MinimumSize.Height, page.Height));
+                var form = FindForm();
+                if (form != null)
+                    form.MinimumSize = MinimumSize + (form.Size - form.ClientSize);
                 page.Dock = DockStyle.Fill;
-                if (page.ViewModel != ViewModel)
-                    page.ViewModel = ViewModel;
+                // A page is bound each time it is shown, so a cached page reads the view model's current lists.
+                page.ViewModel = null;
+                page.ViewModel = ViewModel;
                 Controls.Add(page);
                 _page = page;
             }

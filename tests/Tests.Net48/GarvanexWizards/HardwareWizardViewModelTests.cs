@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DirectX.Performance;
+using Garvanex.Controls;
 using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Wizards.Wizards.HardwareWizard;
@@ -100,6 +101,17 @@ namespace Tests.Net48.GarvanexWizards
             Assert.True(Row(viewModel, Fabrikam).IsDecoding);
             Assert.False(Row(viewModel, Fabrikam).IsDecodingH265);
             Assert.False(viewModel.IsTesting);
+        }
+
+        [Fact]
+        public void AfterATestTheRenderingListOffersEveryAdapterThatRendered()
+        {
+            var viewModel = Open();
+            RunTest(viewModel, Fabrikam, Northwind);
+
+            var renderingDevice = (GarvanexLookupEdit)_views.Last().CurrentPage.Controls.Find("_renderingDevice", true).Single();
+            var offered = ((IEnumerable<ILookupEntry>)renderingDevice.Properties.DataSource).Select(x => x.DisplayText);
+            Assert.Equal(new[] { Contoso, Northwind }, offered.ToArray());
         }
 
         [Fact]

@@ -16,6 +16,7 @@ using ControlPanel.Common.ViewItems;
 using ControlPanelViewer;
 using ControlPanelViewer.ViewModels;
 using ControlPanelViewer.Views;
+using ReactiveUI;
 using Xunit;
 
 namespace ControlPanel.Tests
@@ -135,6 +136,29 @@ namespace ControlPanel.Tests
             window.MouseDown(center, MouseButton.Left);
             window.MouseUp(center, MouseButton.Left);
             Assert.False(light.IsOn);
+            window.Close();
+        }
+
+        [AvaloniaFact]
+        public void ClickOnButtonTile_RunsItsCommandAndTheWindowStaysOpen()
+        {
+            int runs = 0;
+            var test = new ControlPanelButtonItem(1, 0, "test") { Title = "Test", ExecuteCommand = ReactiveCommand.Create(() => { runs++; }) };
+            var vm = new MainViewModel { ControlPanelMode = ControlPanelModeType.Standby, TilesGridWidth = 2, TilesGridHeight = 2 };
+            vm.CurrentModeViewModel.ViewItems = new ObservableCollection<ViewItemBase>
+            {
+                new TileViewItem(ViewItemType.Indication, "Test", new ObservableCollection<ControlPanelItemBase> { test }, string.Empty, null, 0, 0, 2, 2, 1, 1, 0, 0),
+            };
+            var window = Show(vm);
+
+            var button = window.GetVisualDescendants().OfType<Button>().Single(b => b.Command == test.ExecuteCommand);
+            var center = button.TranslatePoint(new Point(button.Bounds.Width / 2, button.Bounds.Height / 2), window).Value;
+            window.MouseDown(center, MouseButton.Left);
+            window.MouseUp(center, MouseButton.Left);
+            Settle(window);
+
+            Assert.Equal(1, runs);
+            Assert.True(window.IsVisible);
             window.Close();
         }
 

@@ -26,14 +26,16 @@ namespace ManagedReports.Counters
             for (var i = 0; i < seriesCollection.Count; ++i)
                 tbl.Columns.Add("Series" + i, typeof(int)).Caption = seriesCollection[i].Title;
 
-            var times = seriesCollection.SelectMany(s => s.Values).Select(v => v.ActualTime).Distinct().OrderBy(t => t);
-            foreach (var time in times)
+            // Rows are keyed by where the values are drawn (Time), which a summed series shares with its counters; the row
+            // shows the time the interval's first value stands for.
+            var intervals = seriesCollection.SelectMany(s => s.Values).GroupBy(v => v.Time).OrderBy(g => g.Key);
+            foreach (var interval in intervals)
             {
                 var row = tbl.NewRow();
-                row[0] = time;
+                row[0] = interval.First().ActualTime;
                 for (var i = 0; i < seriesCollection.Count; ++i)
                 {
-                    var value = seriesCollection[i].Values.FirstOrDefault(v => v.ActualTime == time);
+                    var value = seriesCollection[i].Values.FirstOrDefault(v => v.Time == interval.Key);
                     if (value != null)
                         row[i + 1] = value.Value;
                 }

@@ -447,7 +447,7 @@ namespace CYNOTECManagedReports.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} – {1}.
+        ///   Looks up a localized string similar to Days: {0}.
         /// </summary>
         public static string STR_ReportViewModel_DaysFilterFormat {
             get {
@@ -483,7 +483,7 @@ namespace CYNOTECManagedReports.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Time filter: {0}.
+        ///   Looks up a localized string similar to Time filter:.
         /// </summary>
         public static string STR_ReportViewModel_TimeFilter {
             get {
@@ -492,7 +492,7 @@ namespace CYNOTECManagedReports.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} of {1}.
+        ///   Looks up a localized string similar to Counters: {0}.
         /// </summary>
         public static string STR_ReportViewModel_UsedCountersFormat {
             get {

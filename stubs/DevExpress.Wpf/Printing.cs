@@ -1,10 +1,12 @@
 // Stand-in for DevExpress printing (DevExpress.Xpf.Printing, DevExpress.XtraPrinting,
 // DevExpress.Drawing.Printing; not served): links that collect printable controls into a document,
-// and the PDF export options. There is no document renderer: exporting a document to PDF throws
-// NotSupportedException.
+// and the PDF export options; and the grid (DevExpress.Xpf.Grid) whose table view 012 prints. There is
+// no document renderer: exporting a document to PDF throws NotSupportedException.
 using System;
 using System.Collections.Generic;
 using System.IO;
+
+[assembly: System.Windows.Markup.XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/grid", "DevExpress.Xpf.Grid")]
 
 namespace DevExpress.Drawing.Printing
 {
@@ -85,8 +87,32 @@ namespace DevExpress.Xpf.Printing
 
 namespace DevExpress.Xpf.Grid
 {
+    using System.Windows;
+    using DevExpress.Xpf.Printing;
+
+    public enum AutoGenerateColumnsMode { None, AddNew, KeepOld, RemoveOld }
+
     public abstract class DataControlBase : System.Windows.Controls.Control
     {
         public static bool AllowInfiniteGridSize { get; set; }
+    }
+
+    /// <summary>A grid bound to ItemsSource; its View (a table view) is the part that prints.</summary>
+    public class GridControl : DataControlBase
+    {
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(GridControl), new PropertyMetadata(null));
+
+        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+        public AutoGenerateColumnsMode AutoGenerateColumns { get; set; }
+        public DataViewBase View { get; set; }
+    }
+
+    public abstract class DataViewBase : System.Windows.Controls.Control
+    {
+    }
+
+    public class TableView : DataViewBase, IPrintableControl
+    {
     }
 }

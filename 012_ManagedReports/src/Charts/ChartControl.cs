@@ -8,6 +8,9 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Charts;
 using CYNOTECManagedReports.Properties;
 
+// ChartControl's default style is in Themes/Generic.xaml.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
+
 namespace ManagedReports.Charts
 {
     /// <summary>

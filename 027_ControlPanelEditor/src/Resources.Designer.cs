@@ -84,8 +84,7 @@ namespace ControlPanelEditor {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Tile would be rendered outside of the designer&apos;s view area.
-        ///Please move the tile so that it is fully inside the designer&apos;s view area..
+        ///   Looks up a localized string similar to The control panel uses items that are no longer available. Please remove the entries marked as invalid or choose other items for them..
         /// </summary>
         public static string STR_MainViewModel_ValidationErrorMessage {
             get {

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.UserControls;
@@ -62,6 +63,19 @@ namespace Garvanex.Wizards.BackupRestore
 
 			ControlBindings.AddCommandBinding(_previous, BackupRestoreViewModel.PreviousCommand, Bind.Update);
 			ControlBindings.AddCommandBinding(_exit, BackupRestoreViewModel.ExitCommand, Bind.Update);
+		}
+
+		/// <summary>Puts the page's controls in its content panel from top to bottom; the last may be docked Fill to take the rest.</summary>
+		protected void AddContent(params Control[] controls)
+		{
+			_panel.Padding = new Padding(40, 20, 40, 20);
+			for (var i = controls.Length - 1; i >= 0; i--)
+				_panel.Controls.Add(controls[i]);
+		}
+
+		protected static GarvanexLabel NewLabel(string name, string text = null)
+		{
+			return new GarvanexLabel { Name = name, Text = text, Dock = DockStyle.Top, AutoSizeMode = LabelAutoSizeMode.Vertical, Padding = new Padding(0, 5, 0, 5) };
 		}
 
 		private static GarvanexSimpleButton NewButton(string name, string text)

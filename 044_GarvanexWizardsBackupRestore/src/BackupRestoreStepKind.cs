@@ -3,22 +3,31 @@ using Garvanex.Infrastructure.Bindings;
 namespace Garvanex.Wizards.BackupRestore
 {
 	/// <summary>
-	/// The pages of the backup and restore wizard. Only the start page's view is in this assembly; the other pages'
-	/// views are not part of the repository.
+	/// The pages of the backup and restore wizard, each with the view that shows it.
 	/// </summary>
 	public enum BackupRestoreStepKind
 	{
 		[View(typeof(BackupRestoreStartView), Cache = true)]
 		Start,
+		[View(typeof(BackupOptionsView))]
 		BackupOptions,
+		[View(typeof(BackupRestoreProgressView))]
 		BackupProgress,
+		[View(typeof(BackupRestoreResultView))]
 		BackupSuccess,
+		[View(typeof(BackupRestoreResultView))]
 		BackupFailed,
+		[View(typeof(RestorePointsView))]
 		RestorePoints,
+		[View(typeof(RestoreOptionsView))]
 		RestoreOptions,
+		[View(typeof(RestoreWarningView))]
 		RestoreOptions2,
+		[View(typeof(BackupRestoreProgressView))]
 		RestoreProgress,
+		[View(typeof(BackupRestoreResultView))]
 		RestoreSuccess,
+		[View(typeof(BackupRestoreResultView))]
 		RestoreFailed
 	}
 

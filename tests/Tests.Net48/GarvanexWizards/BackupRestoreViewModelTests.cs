@@ -1,7 +1,11 @@
+using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Garvanex.Controls.Controls;
+using Garvanex.Infrastructure.Bindings;
 using Garvanex.Wizards.BackupRestore;
 using Tests.Net48.Garvanex;
 using Xunit;
@@ -36,6 +40,23 @@ namespace Tests.Net48.GarvanexWizards
             Assert.Equal(100, viewModel.Percent);
             Assert.False(viewModel.NextCommand.CanExecute());
             return viewModel.BackupViewModel.FileName;
+        }
+
+        [Fact]
+        public void EachStepHasAPageViewThatBuildsAndBinds()
+        {
+            var viewModel = new BackupRestoreViewModel();
+            foreach (BackupRestoreStepKind kind in Enum.GetValues(typeof(BackupRestoreStepKind)))
+            {
+                var view = typeof(BackupRestoreStepKind).GetField(kind.ToString()).GetCustomAttribute<ViewAttribute>();
+                Assert.True(view != null, "No view for " + kind);
+                using (var page = (GarvanexXtraView)Activator.CreateInstance(view.ViewType))
+                {
+                    page.ViewModel = viewModel;
+                    page.CreateControl();
+                    page.PerformLayout();
+                }
+            }
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Bindings;
@@ -153,7 +154,13 @@ namespace Garvanex.Views.Wizards
         public ICommand ExitCommand { get; private set; }
         public ICommand HelpCommand { get; private set; }
 
+        /// <summary>
+        /// While set, the wizard goes on by itself: after each step is entered and after each UpdateState (a phase of
+        /// its work completed) it goes Next as soon as the step allows, and on its last step it closes.
+        /// </summary>
         public bool IsAutoForward { get; set; }
+
+        private bool _autoForwardPosted;
 
         public event EventHandler<StepErrorEventArgs> StepError;
 
@@ -191,11 +198,15 @@ namespace Garvanex.Views.Wizards
             Update();
             Run(step, () => step.EnterDelegate?.Invoke(previous), Stage.Enter);
             Update();
+            if (IsAutoForward)
+                AutoForward();
         }
 
         public void UpdateState()
         {
             Update();
+            if (IsAutoForward)
+                AutoForward();
         }
 
         public void ExecuteNextCommand()
@@ -244,11 +255,34 @@ namespace Garvanex.Views.Wizards
                 Close(_steps.Count > 0 && CurrentStepIndex == _steps.Count - 1);
         }
 
-        /// <summary>Next for a wizard that goes on by itself once a step's work is done.</summary>
+        /// <summary>
+        /// Next for a wizard that goes on by itself once a step's work is done; on the last step, Exit. It runs from the
+        /// UI thread's message loop, after the step shown now is drawn (at once where the thread has none).
+        /// </summary>
         public void AutoForward()
+        {
+            var context = SynchronizationContext.Current;
+            if (context == null)
+            {
+                GoOn();
+                return;
+            }
+            if (_autoForwardPosted)
+                return;
+            _autoForwardPosted = true;
+            context.Post(x =>
+            {
+                _autoForwardPosted = false;
+                GoOn();
+            }, null);
+        }
+
+        private void GoOn()
         {
             if (CanAutoForward())
                 ExecuteNextCommand();
+            else if (IsAutoForward && _currentStepIndex >= 0 && _currentStepIndex == _steps.Count - 1 && CanExecuteExitCommand())
+                ExecuteExitCommand();
         }
 
         public bool CanExecuteNextCommand()

@@ -279,7 +279,7 @@ namespace Garvanex.Controls
         }
     }
 
-    /// <summary>The message box's view: icon, heading, text, optional details and one button per result.</summary>
+    /// <summary>The message box's view: icon, heading and text (their "[Tag]" placeholders expanded), optional details and one button per result.</summary>
     public class GarvanexMessageBoxView : Garvanex.Controls.Controls.GarvanexXtraView
     {
         public GarvanexMessageBoxView()
@@ -302,9 +302,9 @@ namespace Garvanex.Controls
             var icon = GetIcon(viewModel.Icon);
             if (icon != null)
                 table.Controls.Add(new PictureBox { Image = icon.ToBitmap(), Size = new Size(32, 32), Margin = new Padding(0, 0, 10, 0) }, 0, 0);
-            table.Controls.Add(new Label { Text = viewModel.Heading ?? string.Empty, AutoSize = true, MaximumSize = new Size(480, 0), Font = new Font(Font, FontStyle.Bold) }, 1, 0);
+            table.Controls.Add(new Label { Text = UiGlobals.ToUi(viewModel.Heading ?? string.Empty), AutoSize = true, MaximumSize = new Size(480, 0), Font = new Font(Font, FontStyle.Bold) }, 1, 0);
             if (!string.IsNullOrEmpty(viewModel.Text))
-                table.Controls.Add(new Label { Text = viewModel.Text, AutoSize = true, MaximumSize = new Size(480, 0), Margin = new Padding(3, 8, 3, 3) }, 1, 1);
+                table.Controls.Add(new Label { Text = UiGlobals.ToUi(viewModel.Text), AutoSize = true, MaximumSize = new Size(480, 0), Margin = new Padding(3, 8, 3, 3) }, 1, 1);
             if (!string.IsNullOrEmpty(viewModel.Details))
                 table.Controls.Add(new TextBox { Text = viewModel.Details, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Size = new Size(480, 120) }, 1, 2);
 
@@ -344,7 +344,7 @@ namespace Garvanex.Controls
         public GarvanexMessageBoxForm(GarvanexMessageBoxViewModel viewModel)
         {
             ViewModel = viewModel;
-            Text = viewModel.Caption;
+            Text = UiGlobals.ToUi(viewModel.Caption);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MinimizeBox = false;
             MaximizeBox = false;

@@ -36,6 +36,7 @@ namespace BurnEngine
             Packages = data.Elements(Ba + "WixPackageProperties").Select(x => new Package
             {
                 Id = (string)x.Attribute("Package"),
+                DisplayName = (string)x.Attribute("DisplayName"),
                 ProductCode = (string)x.Attribute("ProductCode"),
                 UpgradeCode = (string)x.Attribute("UpgradeCode"),
                 Version = Version.Parse((string)x.Attribute("Version")),
@@ -65,6 +66,7 @@ namespace BurnEngine
         public class Package
         {
             public string Id;
+            public string DisplayName;
             public string ProductCode;
             public string UpgradeCode;
             public Version Version;

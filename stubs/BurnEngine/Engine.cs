@@ -1,8 +1,8 @@
 // Stand-in for the WiX v3 Burn engine (native, Windows only): implements BootstrapperCore's IBootstrapperEngine,
 // creates the bootstrapper application through BootstrapperApplicationFactory as Burn's managed host does, and on
 // the engine thread runs Detect, Plan and Apply for the bundle's packages and features, calling the application
-// back as Burn does. It installs nothing: applying records the result in the machine state, and the log records
-// what the application asked (actions, variables, exit code).
+// back as Burn does. It installs nothing: applying records the result in the machine state and the products in the
+// machine's uninstall list, and the log records what the application asked (actions, variables, exit code).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -14,6 +14,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using Microsoft.Win32;
 
 namespace BurnEngine
 {
@@ -286,17 +287,33 @@ namespace BurnEngine
         /// <summary>The pause between two progress reports, so that progress can be seen.</summary>
         public static int StepDelay = 100;
 
-        /// <summary>Records in the machine state what applying the plan would have installed or removed.</summary>
+        /// <summary>
+        /// Records in the machine state what applying the plan would have installed or removed, and in the machine's
+        /// uninstall list (in the registry view of the bundle's platform) each product's name and version, as Windows
+        /// Installer does.
+        /// </summary>
         private void Commit(IList<Bundle.Package> packages)
         {
             _machine.Bundles.RemoveAll(x => x.Id == _bundle.Id || _relatedBundles.Contains(x.Id));
+            var view = Equals(this["PLATFORM"], "x86") ? RegistryView.Registry32 : RegistryView.Registry64;
+            using (var root = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view))
+            using (var uninstall = root.CreateSubKey(MachineState.UninstallKey))
             foreach (var package in packages)
             {
-                _machine.Products.RemoveAll(x => x.ProductCode == package.ProductCode || _relatedProducts.Any(r => r.ProductCode == x.ProductCode && r.UpgradeCode == package.UpgradeCode && r.Version < package.Version));
+                foreach (var removed in _machine.Products.Where(x => x.ProductCode == package.ProductCode || _relatedProducts.Any(r => r.ProductCode == x.ProductCode && r.UpgradeCode == package.UpgradeCode && r.Version < package.Version)).ToList())
+                {
+                    _machine.Products.Remove(removed);
+                    uninstall.DeleteSubKeyTree(removed.ProductCode, false);
+                }
                 var local = _features[package.Id].Where(x => x.Value != FeatureState.Absent && x.Value != FeatureState.Unknown).ToDictionary(x => x.Key, x => x.Value.ToString());
                 if (_requested[package.Id] != RequestState.Absent && local.Count > 0)
                 {
                     _machine.Products.Add(new MachineState.InstalledProduct { Package = package.Id, ProductCode = package.ProductCode, UpgradeCode = package.UpgradeCode, Version = package.Version, Features = local });
+                    using (var product = uninstall.CreateSubKey(package.ProductCode))
+                    {
+                        product.SetValue("DisplayName", package.DisplayName ?? package.Id);
+                        product.SetValue("DisplayVersion", package.Version.ToString());
+                    }
                     Record("Package {0} {1} present with features {2}", package.Id, package.Version, string.Join(", ", local.Keys));
                 }
                 else

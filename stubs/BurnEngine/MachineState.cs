@@ -1,5 +1,6 @@
 // Stand-in for the WiX v3 Burn engine: what the machine has installed, as the engine would find it in the registry
-// and in Windows Installer's product list. Applying a plan records here what would have been installed.
+// and in Windows Installer's product list. Applying a plan records here what would have been installed, and in the
+// machine's registry the uninstall list entry that Windows Installer writes for each product.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,16 +11,22 @@ namespace BurnEngine
 {
     /// <summary>
     /// The installed bundles and products of the simulated machine, kept in State.xml of the machine folder, which
-    /// also holds the machine's Program Files and ProgramData folders and the logs.
+    /// also holds the machine's Program Files and ProgramData folders, its registry and the logs.
     /// </summary>
     public class MachineState
     {
+        /// <summary>The machine's uninstall list (under HKEY_LOCAL_MACHINE): one key per installed product.</summary>
+        public const string UninstallKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
+
         private readonly string _file;
 
         public MachineState(string folder)
         {
             Folder = Path.GetFullPath(folder);
             Directory.CreateDirectory(Folder);
+            // The machine's registry: Mono keeps HKEY_LOCAL_MACHINE in the folder MONO_REGISTRY_PATH names, which it reads
+            // at an application domain's first registry access (Windows keeps its own registry).
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "Registry"));
             _file = Path.Combine(Folder, "State.xml");
             var root = File.Exists(_file) ? XDocument.Load(_file).Root : new XElement("Machine");
             Bundles = root.Elements("Bundle").Select(x => new InstalledBundle

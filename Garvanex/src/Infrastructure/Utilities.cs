@@ -184,7 +184,7 @@ namespace Garvanex.Infrastructure.Utililities
 
 namespace Garvanex.Infrastructure.Localization
 {
-    /// <summary>The product's branding strings (product, monitor and manufacturer names) for "[Tag]" expansion.</summary>
+    /// <summary>The product's branding strings (product, monitor, companion product and manufacturer names) for "[Tag]" expansion.</summary>
     public static class Oem
     {
         public static ResourceManager ResourceManager { get; } = new ResourceManager("Garvanex.Properties.Oem", typeof(Oem).Assembly);

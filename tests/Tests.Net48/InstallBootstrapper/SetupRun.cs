@@ -42,13 +42,17 @@ namespace Tests.Net48.InstallBootstrapper
     public sealed class SetupRun : IDisposable
     {
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(30);
+        private readonly string _registryPath = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
         private Task<Tuple<int, Engine>> _run;
+        private readonly bool _ownMachine;
         private Form _form;
 
-        public SetupRun()
+        /// <summary>A run on the given machine folder, which stays; without one, on a machine of its own.</summary>
+        public SetupRun(string machine = null)
         {
             Engine.StepDelay = 10;
-            Machine = Path.Combine(Path.GetTempPath(), "setup-run-" + Guid.NewGuid().ToString("N"));
+            _ownMachine = machine == null;
+            Machine = machine ?? Path.Combine(Path.GetTempPath(), "setup-run-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Machine);
         }
 
@@ -68,7 +72,8 @@ namespace Tests.Net48.InstallBootstrapper
         public void Start(LaunchAction action, Display display = Display.Full, string bundle = "Server")
         {
             _run = Task.Factory.StartNew(() => Program.Run(new Bundle(BundleFolder(bundle)), new MachineState(Machine), action, display), TaskCreationOptions.LongRunning);
-            if (display == Display.None)
+            // A passive wizard goes on and closes by itself.
+            if (display != Display.Full)
                 return;
             WaitFor(() =>
             {
@@ -140,10 +145,14 @@ namespace Tests.Net48.InstallBootstrapper
 
         public void Dispose()
         {
-            if (_run != null && !_run.IsCompleted && _form != null && !_form.IsDisposed)
-                _form.BeginInvoke(new Action(() => _form.Close()));
+            var form = _form ?? Application.OpenForms.OfType<ViewDialog>().FirstOrDefault();
+            if (_run != null && !_run.IsCompleted && form != null && !form.IsDisposed)
+                form.BeginInvoke(new Action(() => form.Close()));
             _run?.Wait(Timeout);
-            Directory.Delete(Machine, true);
+            if (_ownMachine)
+                Directory.Delete(Machine, true);
+            // The simulated machine pointed the process at its registry.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", _registryPath);
         }
     }
 }

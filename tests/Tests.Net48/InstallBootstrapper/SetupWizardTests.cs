@@ -161,11 +161,63 @@ namespace Tests.Net48.InstallBootstrapper
             {
                 run.Start(LaunchAction.Install, bundle: "VideoGuard");
                 run.WaitForPage(SetupWizardStepViewKind.AnotherVersionDetected, false);
-                Assert.Contains("Unable to detect installed", run.OnUi(x => x.ErrorMessage));
+                Assert.Equal("Unable to detect installed RalsaVel x64 product on this computer. Please install RalsaVel Server product before installing this package.", run.OnUi(x => x.ErrorMessage).Trim());
                 var result = run.Finish(SetupWizardStepViewKind.AnotherVersionDetected);
 
                 Assert.Equal(1603, result.Item1);
                 Assert.Empty(run.State.Products);
+            }
+        }
+
+        [Fact]
+        public void TheAddOnInstallsWhereTheServerBundleInstalledItsCompanion()
+        {
+            var machine = Path.Combine(Path.GetTempPath(), "setup-run-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Isolated.Run(new QuietInstall { Machine = machine, Bundle = "Server" }.Run);
+                Isolated.Run(new QuietInstall { Machine = machine, Bundle = "VideoGuard", Installed = new[] { "Server", "VideoGuard" } }.Run);
+            }
+            finally
+            {
+                Directory.Delete(machine, true);
+            }
+        }
+
+        /// <summary>A quiet install of a bundle on a machine that the next install finds as this one leaves it.</summary>
+        [Serializable]
+        private sealed class QuietInstall
+        {
+            public string Machine;
+            public string Bundle;
+            public string[] Installed = { "Server" };
+
+            public void Run()
+            {
+                using (var run = new SetupRun(Machine))
+                {
+                    run.Start(LaunchAction.Install, Display.None, Bundle);
+
+                    Assert.Equal(0, run.Result().Item1);
+                    Assert.Equal(Installed, run.State.Products.Select(x => x.Package));
+                }
+            }
+        }
+
+        [Fact]
+        public void APassiveInstallGoesOnByItselfToTheEnd()
+        {
+            Isolated.Run(APassiveInstallGoesOnByItselfToTheEndRun);
+        }
+
+        private static void APassiveInstallGoesOnByItselfToTheEndRun()
+        {
+            using (var run = new SetupRun())
+            {
+                run.Start(LaunchAction.Install, Display.Passive);
+
+                Assert.Equal(0, run.Result().Item1);
+                Assert.Equal(4, run.State.Products.Single().Features.Count);
             }
         }
 

@@ -83,6 +83,12 @@ namespace Garvanex.Infrastructure.Bindings
 
         protected override void OnVisibleChanged(EventArgs e)
         {
+            if (Visible && Result != null)
+            {
+                // Shown again after a close: listen to the view model again, and start without the last result (Mono keeps it).
+                DialogResult = DialogResult.None;
+                Attach(_viewModel);
+            }
             if (Visible)
                 Result = null;
             base.OnVisibleChanged(e);

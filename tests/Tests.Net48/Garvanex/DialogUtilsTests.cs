@@ -82,6 +82,28 @@ namespace Tests.Net48.Garvanex
             }
         }
 
+        [Fact]
+        public void ADialogShownASecondTimeClosesWithOk()
+        {
+            using (var dialog = DialogUtils.CreateDialog(new OkView { ViewModel = new DialogViewModel() }))
+            {
+                // Shown comes only the first time: each showing clicks OK once it is visible, and an OK the dialog did not take closes it as cancelled.
+                dialog.VisibleChanged += (s, e) =>
+                {
+                    if (dialog.Visible)
+                        dialog.BeginInvoke(new Action(() =>
+                        {
+                            ((Button)dialog.Controls[0].Controls["ok"]).PerformClick();
+                            if (dialog.Result == null)
+                                dialog.DialogResult = DialogResult.Cancel;
+                        }));
+                };
+                Assert.Equal(DialogResult.OK, DialogUtils.ShowDialog(dialog));
+                Assert.Equal(DialogResult.OK, DialogUtils.ShowDialog(dialog));
+                Assert.True(dialog.Result.IsSuccess);
+            }
+        }
+
         private static void Click(object sender, DialogUtils.DialogShowingEventArgs e)
         {
             e.Form.Shown += (s, a) => ((Button)e.Form.Controls[0].Controls["ok"]).PerformClick();

@@ -212,6 +212,7 @@ namespace DevExpress.XtraEditors
     {
         private object _editValue;
         private bool _filling;
+        private bool _changing;
 
         public LookUpEdit()
         {
@@ -229,14 +230,26 @@ namespace DevExpress.XtraEditors
             {
                 if (Equals(_editValue, value))
                     return;
+                // The handler may change NewValue or cancel; a value set while it runs (its model's binding) raises no second event.
                 var e = new ChangingEventArgs(_editValue, value);
-                EditValueChanging?.Invoke(this, e);
-                if (e.Cancel)
+                if (!_changing)
+                {
+                    _changing = true;
+                    try
+                    {
+                        EditValueChanging?.Invoke(this, e);
+                    }
+                    finally
+                    {
+                        _changing = false;
+                    }
+                }
+                if (e.Cancel || Equals(_editValue, e.NewValue))
                 {
                     FillItems();
                     return;
                 }
-                _editValue = value;
+                _editValue = e.NewValue;
                 FillItems();
                 EditValueChanged?.Invoke(this, EventArgs.Empty);
             }

@@ -4,8 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
 using Clt.ArchiveBackup;
+using DevExpress.XtraEditors;
 using Garvanex.ArchiveBackupWizard;
 using Garvanex.Infrastructure.Bindings;
+using Tests.Net48.Garvanex;
 using Xunit;
 using File = System.IO.File;
 
@@ -96,6 +98,40 @@ namespace Tests.Net48.ArchiveBackupWizard
                 File.WriteAllText(Path.Combine(world.BackupLocation, "full", "x"), "x");
                 trackSelection.BackupFolderName = "full";
                 Assert.False(trackSelection.Save());
+            }
+        }
+
+        [Fact]
+        public void TheEncryptionChoiceStaysNoneWhenTheSetPasswordDialogIsCancelled()
+        {
+            using (var world = new ArchiveBackupWorld())
+            using (var page = new TrackSelectionPageView())
+            {
+                var wizard = world.CreateWizard();
+                ArchiveBackupWorld.RunStatistics(wizard, "Lobby");
+                page.ViewModel = wizard;
+                var encryption = BackupTests.AllControls(page).OfType<LookUpEdit>().Single(x => x.Name == "_encryption");
+                var shown = 0;
+                EventHandler<DialogUtils.DialogShowingEventArgs> count = (s, e) => shown++;
+                DialogUtils.DialogShowing += count;
+                try
+                {
+                    // The user picks AES-256 and cancels the password, then picks it again and sets one: one dialog each.
+                    using (new UiAnswers(DialogResult.Cancel))
+                        encryption.SelectedIndex = (int)EncryptionCipher.Aes256;
+                    Assert.Equal(EncryptionCipher.None, wizard.TrackSelection.EncryptionCipher);
+                    Assert.Equal(EncryptionCipher.None, encryption.EditValue);
+
+                    DialogUtils.DialogShowing += SetPassword;
+                    encryption.SelectedIndex = (int)EncryptionCipher.Aes256;
+                    Assert.Equal(EncryptionCipher.Aes256, encryption.EditValue);
+                    Assert.Equal(2, shown);
+                }
+                finally
+                {
+                    DialogUtils.DialogShowing -= SetPassword;
+                    DialogUtils.DialogShowing -= count;
+                }
             }
         }
 

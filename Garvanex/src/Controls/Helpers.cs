@@ -190,11 +190,15 @@ namespace Garvanex.Controls
 
 namespace Garvanex.Controls.Helpers
 {
-    /// <summary>Shows the validation errors of a view model (DataSource) on the view it belongs to.</summary>
+    /// <summary>
+    /// Shows the validation errors of a view model (DataSource) beside the controls of the view that are bound to it: an
+    /// error icon at the control's right edge, with the messages as its tool tip.
+    /// </summary>
     public class DxPropertyErrorManager : IDisposable
     {
         private readonly System.Windows.Forms.Control _owner;
-        private readonly System.Windows.Forms.ErrorProvider _provider = new System.Windows.Forms.ErrorProvider();
+        private readonly Dictionary<System.Windows.Forms.Control, System.Windows.Forms.PictureBox> _icons = new Dictionary<System.Windows.Forms.Control, System.Windows.Forms.PictureBox>();
+        private readonly System.Windows.Forms.ToolTip _toolTip = new System.Windows.Forms.ToolTip { ShowAlways = true };
         private Garvanex.Infrastructure.Bindings.ValidatableViewModel _dataSource;
 
         public DxPropertyErrorManager(System.Windows.Forms.Control owner)
@@ -219,7 +223,9 @@ namespace Garvanex.Controls.Helpers
         public void Dispose()
         {
             DataSource = null;
-            _provider.Dispose();
+            foreach (var icon in _icons.Values)
+                icon.Dispose();
+            _toolTip.Dispose();
         }
 
         private void DataSource_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -227,10 +233,51 @@ namespace Garvanex.Controls.Helpers
             Refresh();
         }
 
+        /// <summary>
+        /// Shows beside each control of the owner's bindings the rules that fail on the property it is bound to, where that
+        /// property belongs to the data source or one of its sub-models.
+        /// </summary>
         private void Refresh()
         {
-            var errors = _dataSource?.Errors.Select(x => x.Message) ?? Enumerable.Empty<string>();
-            _provider.SetError(_owner, string.Join(Environment.NewLine, errors));
+            if (_dataSource == null)
+            {
+                foreach (var control in _icons.Keys.ToList())
+                    SetError(control, string.Empty);
+                return;
+            }
+            var bindings = (_owner as Garvanex.Controls.Controls.GarvanexXtraView)?.ControlBindings;
+            if (bindings == null)
+                return;
+            foreach (var bound in bindings.BoundProperties)
+            {
+                if (bound.Item2 is Garvanex.Infrastructure.Bindings.ValidatableViewModel model && _dataSource.Covers(model))
+                    SetError(bound.Item1, string.Join(Environment.NewLine, model.GetErrors(bound.Item3).Select(x => x.Message)));
+            }
+        }
+
+        /// <summary>
+        /// The icon goes inside the control (left of a drop-down button): a control of its own beside it would be moved by
+        /// the layout panels the views are made of.
+        /// </summary>
+        private void SetError(System.Windows.Forms.Control control, string error)
+        {
+            if (!_icons.TryGetValue(control, out var icon))
+            {
+                if (string.IsNullOrEmpty(error))
+                    return;
+                var button = control is System.Windows.Forms.ComboBox || control is System.Windows.Forms.DateTimePicker ? System.Windows.Forms.SystemInformation.VerticalScrollBarWidth : 0;
+                icon = new System.Windows.Forms.PictureBox
+                {
+                    Image = System.Drawing.SystemIcons.Error.ToBitmap(),
+                    SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage,
+                    Bounds = new System.Drawing.Rectangle(control.ClientSize.Width - button - 18, (control.ClientSize.Height - 16) / 2, 16, 16),
+                    Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right
+                };
+                control.Controls.Add(icon);
+                _icons.Add(control, icon);
+            }
+            icon.Visible = !string.IsNullOrEmpty(error);
+            _toolTip.SetToolTip(icon, error);
         }
     }
 }

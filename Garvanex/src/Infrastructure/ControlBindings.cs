@@ -18,8 +18,13 @@ namespace Garvanex.Infrastructure.Bindings
     public class ControlBindings : IDisposable
     {
         private readonly List<Action> _unbind = new List<Action>();
+        private readonly List<Tuple<Control, object, PropertyPath>> _links = new List<Tuple<Control, object, PropertyPath>>();
 
         public int Count => _unbind.Count;
+
+        /// <summary>Each bound control with the object and the property its value comes from (for x => x.A.B: A and "B").</summary>
+        public IEnumerable<Tuple<Control, object, string>> BoundProperties =>
+            _links.Select(x => Tuple.Create(x.Item1, x.Item3.GetOwner(x.Item2), x.Item3.LastName)).Where(x => x.Item2 != null).ToList();
 
         public void AddBinding<TControl, TControlValue, TViewModel, TValue>(TControl control, Expression<Func<TControl, TControlValue>> controlProperty,
             TViewModel viewModel, Expression<Func<TViewModel, TValue>> viewModelProperty,
@@ -247,10 +252,14 @@ namespace Garvanex.Infrastructure.Bindings
             var notifySource = source as INotifyPropertyChanged;
             if (notifySource != null)
                 notifySource.PropertyChanged += SourceChanged;
+            var link = target is Control control ? Tuple.Create(control, source, sourcePath) : null;
+            if (link != null)
+                _links.Add(link);
             _unbind.Add(() =>
             {
                 if (notifySource != null)
                     notifySource.PropertyChanged -= SourceChanged;
+                _links.Remove(link);
             });
 
             if (updateMode != DataSourceUpdateMode.Never)
@@ -305,6 +314,8 @@ namespace Garvanex.Infrastructure.Bindings
 
             public string RootName => _properties[0].Name;
 
+            public string LastName => _properties[_properties.Length - 1].Name;
+
             public bool CanWrite
             {
                 get
@@ -324,6 +335,15 @@ namespace Garvanex.Infrastructure.Bindings
                     value = property.GetValue(value, null);
                 }
                 return value;
+            }
+
+            /// <summary>The object that holds the last property, or null.</summary>
+            public object GetOwner(object root)
+            {
+                var owner = root;
+                for (var i = 0; i < _properties.Length - 1 && owner != null; i++)
+                    owner = _properties[i].GetValue(owner, null);
+                return owner;
             }
 
             public void SetValue(object root, object value)

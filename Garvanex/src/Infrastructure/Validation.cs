@@ -147,6 +147,12 @@ namespace Garvanex.Infrastructure.Bindings
             return Evaluate().Where(x => x.PropertyName == propertyName);
         }
 
+        /// <summary>Whether the model is this one or one of its sub-models, at any depth.</summary>
+        public bool Covers(ValidatableViewModel model)
+        {
+            return ReferenceEquals(model, this) || _subModels.Select(x => x()).Any(x => x != null && x.Covers(model));
+        }
+
         public override void Update()
         {
             Updating?.Invoke(this, EventArgs.Empty);

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 
@@ -42,6 +43,8 @@ namespace Garvanex.Views.Passwords
     /// <summary>Entering a password, with a heading, a description and the hint kept with it.</summary>
     public class EnterPasswordDialogViewModel : DialogViewModel
     {
+        private string _hint;
+
         public EnterPasswordDialogViewModel()
         {
             RegisterSubModel(() => Pass);
@@ -52,7 +55,11 @@ namespace Garvanex.Views.Passwords
 
         public string Description { get; set; }
 
-        public string Hint { get; set; }
+        public string Hint
+        {
+            get { return _hint; }
+            set { SetProperty(ref _hint, value); }
+        }
 
         public DialogField<string> Pass { get; } = new DialogField<string>();
 
@@ -62,7 +69,8 @@ namespace Garvanex.Views.Passwords
     /// <summary>Base of the password dialogs: a heading, rows of labelled inputs and OK and Cancel.</summary>
     public abstract class PasswordView : GarvanexXtraView, IDialogView
     {
-        private readonly TableLayoutPanel _table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(15), AutoScroll = true };
+        // As high as its rows: Mono gives a filling table's spare height to the last row, which parted its label from its box.
+        private readonly TableLayoutPanel _table = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 2, Padding = new Padding(15), AutoSize = true };
         private readonly Button _ok = new Button { Text = "OK", MinimumSize = new Size(90, 28), AutoSize = true };
         private readonly Button _cancel = new Button { Text = "Cancel", MinimumSize = new Size(90, 28), AutoSize = true, DialogResult = DialogResult.Cancel };
 
@@ -89,17 +97,19 @@ namespace Garvanex.Views.Passwords
             AddText(heading, true);
             AddText(description, false);
             ControlBindings.AddCommandBinding(_ok, ok);
+            ControlBindings.Register(new DxPropertyErrorManager(this) { DataSource = ViewModel });
         }
 
-        protected void AddText(string text, bool bold)
+        protected Label AddText(string text, bool bold)
         {
-            if (string.IsNullOrEmpty(text))
-                return;
+            if (text == null)
+                return null;
             var label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(400, 0), Margin = new Padding(3, 3, 3, 10) };
             if (bold)
                 label.Font = new Font(label.Font, FontStyle.Bold);
             _table.Controls.Add(label);
             _table.SetColumnSpan(label, 2);
+            return label;
         }
 
         protected void AddInput(string caption, DialogField<string> field, bool password)
@@ -109,9 +119,11 @@ namespace Garvanex.Views.Passwords
             var box = new TextBox { UseSystemPasswordChar = password, Width = 250 };
             if (field.MaxLength > 0)
                 box.MaxLength = field.MaxLength;
-            _table.Controls.Add(new Label { Text = field.Description ?? caption, AutoSize = true, Anchor = AnchorStyles.Left });
+            AddText(field.Description, false);
+            _table.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left });
             _table.Controls.Add(box);
-            ControlBindings.AddBinding(box, x => x.Text, field, x => x.ValueT, dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
+            // Bound to Value, the property the field's rules name, so their errors show beside the box.
+            ControlBindings.AddBinding(box, x => x.Text, field, x => x.Value, dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
         }
     }
 
@@ -140,7 +152,9 @@ namespace Garvanex.Views.Passwords
                 var viewModel = (EnterPasswordDialogViewModel)ViewModel;
                 Reset(viewModel.Heading, viewModel.Description, viewModel.OkCommand);
                 AddInput(Properties.Resources.SetPasswordDialog_Password, viewModel.Pass, true);
-                AddText(viewModel.Hint == null ? null : string.Format(Properties.Resources.EnterPasswordDialog_Hint_Format, viewModel.Hint), false);
+                // The hint may come after the view is bound (the resumed task's hint).
+                ControlBindings.AddOneWayBinding(AddText(string.Empty, false), x => x.Text, viewModel, x => x.Hint,
+                    x => x == null ? string.Empty : string.Format(Properties.Resources.EnterPasswordDialog_Hint_Format, x));
             };
         }
     }

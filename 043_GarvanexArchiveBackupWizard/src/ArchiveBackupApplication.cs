@@ -21,6 +21,9 @@ namespace Garvanex.ArchiveBackupWizard
 {
 	public class ArchiveBackupApplication
 	{
+        // Completes when the reconnecting view, while one is open, has closed.
+        private Task _reconnecting = Task.FromResult(true);
+
 		public async Task Start(string name, string server, string user, string pass, string twoFactorAuthToken, CloudConnectionData cloudConnectionData)
 		{
             ArchiveBackupTask savedTask = null;
@@ -154,7 +157,7 @@ namespace Garvanex.ArchiveBackupWizard
                         return;
                     }
 
-                    // While the connection is lost the reconnecting view shows; cancelling it ends the connection.
+                    // While the connection is lost during the sign-in the reconnecting view shows; cancelling it ends the connection.
                     SynchronizationContext ui = SynchronizationContext.Current;
                     connection.ConnectionStateChanged += (sender, e) =>
                     {
@@ -208,6 +211,8 @@ namespace Garvanex.ArchiveBackupWizard
                 model = new ArchiveBackupViewModel(err);
             }
 
+            // The wizard opens once the reconnecting view has closed, in the application's loop.
+            await _reconnecting;
             DialogUtils.ShowDialog(new ViewDialog
             {
                 Control = new ArchiveBackupDialogView
@@ -219,12 +224,25 @@ namespace Garvanex.ArchiveBackupWizard
             });
         }
 
-        private static void ShowReconnecting(GarvanexConnection connection)
+        /// <summary>
+        /// Shows the reconnecting view without a loop of its own, so the sign-in's awaits go on in the application's loop;
+        /// the view closes when the connection is back.
+        /// </summary>
+        private void ShowReconnecting(GarvanexConnection connection)
         {
-            if (connection.ConnectionState != ConnectionState.Connecting)
+            if (connection.ConnectionState != ConnectionState.Connecting || !_reconnecting.IsCompleted)
                 return;
-            if (!DialogUtils.ShowDialogView(new ReconnectingView { ViewModel = new ReconnectingViewModel(connection) }).IsSuccess)
-                connection.Dispose();
+            var closed = new TaskCompletionSource<bool>();
+            _reconnecting = closed.Task;
+            var dialog = DialogUtils.CreateDialog(new ReconnectingView { ViewModel = new ReconnectingViewModel(connection) });
+            dialog.FormClosed += (sender, e) =>
+            {
+                // Result is set later when the user closed the window itself.
+                if (dialog.Result?.IsSuccess != true)
+                    connection.Dispose();
+                closed.SetResult(true);
+            };
+            DialogUtils.Show(dialog);
         }
 
         private bool ValidateBackupPassword(string folder, string progress, string initialPass, out string pass)

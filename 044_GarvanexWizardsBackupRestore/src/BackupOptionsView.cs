@@ -32,8 +32,7 @@ namespace Garvanex.Wizards.BackupRestore
 			var root = BackupViewModel.DataDirectory;
 			_parts.Items.Clear();
 			if (Directory.Exists(root))
-				_parts.Items.AddRange(Directory.GetFileSystemEntries(root).Select(Path.GetFileName)
-					.Where(x => !string.Equals(x, "Backups", StringComparison.OrdinalIgnoreCase) && !string.Equals(x, "Logs", StringComparison.OrdinalIgnoreCase))
+				_parts.Items.AddRange(Directory.GetFileSystemEntries(root).Where(BackupViewModel.IsBackedUp).Select(Path.GetFileName)
 					.OrderBy(x => x, StringComparer.OrdinalIgnoreCase).ToArray<object>());
 
 			// Next follows the file name as it is typed.

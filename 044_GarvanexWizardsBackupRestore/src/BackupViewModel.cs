@@ -96,9 +96,7 @@ namespace Garvanex.Wizards.BackupRestore
 		private void Backup(string fileName, CancellationToken cancellationToken, SynchronizationContext context)
 		{
 			var root = Path.GetFullPath(DataDirectory);
-			var files = Directory.GetFiles(root, "*", SearchOption.AllDirectories)
-				.Where(x => !IsUnder(x, BackupDirectory) && !IsUnder(x, Path.Combine(root, "Logs")))
-				.ToArray();
+			var files = Directory.GetFiles(root, "*", SearchOption.AllDirectories).Where(IsBackedUp).ToArray();
 			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 			using (var archive = ZipFile.Open(fileName, ZipArchiveMode.Create))
 			{
@@ -113,9 +111,15 @@ namespace Garvanex.Wizards.BackupRestore
 			Percent = 100;
 		}
 
-		private static bool IsUnder(string path, string directory)
+		/// <summary>Whether a file or folder of the data folder goes into a backup: all but the Backups and Logs folders.</summary>
+		public static bool IsBackedUp(string path)
 		{
-			return path.StartsWith(Path.GetFullPath(directory) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+			return !IsWithin(path, BackupDirectory) && !IsWithin(path, Path.Combine(DataDirectory, "Logs"));
+		}
+
+		private static bool IsWithin(string path, string directory)
+		{
+			return (Path.GetFullPath(path) + Path.DirectorySeparatorChar).StartsWith(Path.GetFullPath(directory) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
 		}
 	}
 }

@@ -173,9 +173,9 @@ namespace CSM.Application.Components
         {
             var position = e.GetPosition(Img);
             var avaloniaPoint = new Point(position.X, position.Y);
-            // Only vertical scrolling is forwarded. The raw WPF delta, 120 per wheel notch, is
-            // passed without scaling.
-            _window.MouseWheel(avaloniaPoint, new Vector(0, e.Delta));
+            // Only vertical scrolling is forwarded. The WPF delta, 120 per wheel notch, is
+            // scaled to one unit per notch.
+            _window.MouseWheel(avaloniaPoint, new Vector(0, e.Delta / (double)System.Windows.Input.Mouse.MouseWheelDeltaForOneLine));
             AdjustCursor(avaloniaPoint);
             RenderAvaloniaFrame();
         }
@@ -185,15 +185,17 @@ namespace CSM.Application.Components
             // The cast assumes WPF Key and Avalonia Key share numeric values. The text argument is
             // the enum name (for example "A"), not the typed character; typed characters arrive
             // through OnTextInput.
-            _window.KeyPress((Key)e.Key, GetAvaloniaInputModifiers(),
-                PhysicalKey.None, e.Key.ToString());
+            var key = e.Key == System.Windows.Input.Key.System ? e.SystemKey : e.Key;
+            _window.KeyPress((Key)key, GetAvaloniaInputModifiers(),
+                PhysicalKey.None, key.ToString());
             RenderAvaloniaFrame();
         }
 
         private void OnKeyUp(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            _window.KeyRelease((Key)e.Key, GetAvaloniaInputModifiers(),
-                PhysicalKey.None, e.Key.ToString());
+            var key = e.Key == System.Windows.Input.Key.System ? e.SystemKey : e.Key;
+            _window.KeyRelease((Key)key, GetAvaloniaInputModifiers(),
+                PhysicalKey.None, key.ToString());
             RenderAvaloniaFrame();
         }
 

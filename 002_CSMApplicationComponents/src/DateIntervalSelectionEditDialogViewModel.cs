@@ -100,6 +100,9 @@ namespace CSM.Application.Components
                     return;
                 }
 
+                _dataErrorInfoHandler.CheckAllErrors();
+                CanAccept = _dataErrorInfoHandler.IsValid;
+
                 if (_isRelativeMode)
                 {
                     IsExactMode = false;

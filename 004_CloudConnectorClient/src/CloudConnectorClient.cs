@@ -246,20 +246,30 @@ namespace CloudConnectorClient
           if (eventHandler != null)
           {
             // даже если обработчик события не назначен, надо дождаться сигнала остановки от _watcherThreadTerminationEvent
-            var serverData = client.GetServerInfoAsync(ServerId, CancellationToken.None).Result;
+            ServerData serverData = null;
+            try
+            {
+              serverData = client.GetServerInfoAsync(ServerId, CancellationToken.None).Result;
+            }
+            catch (Exception ex)
+            {
+              Trace.Write(ex);
+            }
             // проверяем IP сервера
             if (eventHandler != null && 
                 serverData != null &&
                 serverData.ServerId == ServerId)
             {
               // Only a change in the CYNOTEC port or the IP address raises the event; changes to the
-              // HTTP or HTTPS ports alone go unreported. _serverHost and _serverPort are never
-              // updated here, so once the address differs the event fires again every minute.
+              // HTTP or HTTPS ports alone go unreported. _serverHost and _serverPort are updated
+              // after the event, so each new address is reported once.
               if (serverData.ServerCYNOTECPort != _serverPort ||
                   serverData.ServerIpAddress != _serverHost)
               {
                 // событие не сохраняем в статической переменной, чтобы при изменении обработчика (в потоке) обращения шло к актуальному обработчику
                 eventHandler(this, new ServerAddressChangedEventArgs(serverData.ServerIpAddress, serverData.ServerCYNOTECPort));
+                _serverHost = serverData.ServerIpAddress;
+                _serverPort = serverData.ServerCYNOTECPort;
               }
             }
           }

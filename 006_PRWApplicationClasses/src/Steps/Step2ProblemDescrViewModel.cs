@@ -199,8 +199,8 @@ namespace PRW.Application.Classes.Steps
 
     {
 
-      // param must be the selected items list; a null or non-IList value throws.
-      return ((IList)param).Count > 0;
+      // param must be the selected items list; a null or non-IList value disables the command.
+      return param is IList list && list.Count > 0;
 
     }
 

@@ -90,7 +90,7 @@ namespace TunnelConnection
             {
                 // Logging errors are swallowed so the handler never throws while the process is
                 // already failing.
-                Logger.Error(e);
+                Logger.Error(e.ExceptionObject);
             }
             catch
             {

@@ -23,6 +23,7 @@ namespace CSM.Common
         public event EventHandler<CollectionChangedHandlerEventArgs<TItem>> ItemAdded;
         public event EventHandler<CollectionChangedHandlerEventArgs<TItem>> ItemRemoved;
         private IEnumerable<TItem> _collection;
+        private INotifyCollectionChanged _source;
 
         public void Init(INotifyCollectionChanged collection)
         {
@@ -38,6 +39,7 @@ namespace CSM.Common
 
             // Keeps a lazy cast view, so each Reset re-reads the live contents.
             _collection = enumerable.Cast<TItem>();
+            _source = collection;
 
             collection.CollectionChanged += OnCollectionChanged;
             // Subscribes first, then reports the existing items as added.
@@ -49,7 +51,8 @@ namespace CSM.Common
             if (_collection == null)
                 return;
 
-            ((INotifyCollectionChanged)_collection).CollectionChanged -= OnCollectionChanged;
+            _source.CollectionChanged -= OnCollectionChanged;
+            _source = null;
             // Clearing the collection before Clear means events that arrive later are no longer
             // handled.
             _collection = null;

@@ -77,7 +77,10 @@ namespace CSM.Common
                 _invoked = false;
             }
             _action.Invoke();
-            _invoked = false;
+            if (InvokeWhileInvoking)
+            {
+                _invoked = false;
+            }
         }
     }
 }

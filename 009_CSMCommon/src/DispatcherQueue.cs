@@ -62,7 +62,13 @@ namespace CSM.Common
         {
             // The action runs before the next one is scheduled, so an exception leaves that action
             // dequeued and the chain stopped.
+            var current = _invokedDispatcherOperation;
             _queuedActions.Dequeue().Invoke();
+            if (_invokedDispatcherOperation != current)
+            {
+                // The action queued into an empty queue, which already scheduled the next operation.
+                return;
+            }
             if (_queuedActions.Count == 0)
             {
                 _invokedDispatcherOperation = null;

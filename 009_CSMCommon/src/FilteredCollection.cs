@@ -98,6 +98,16 @@ namespace CSM.Common
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Reset:
+                    var resetItems = ((IEnumerable<TElement>)sender).ToList();
+                    if (_comparer != null)
+                    {
+                        resetItems = resetItems.OrderBy(x => x, _comparer).ToList();
+                    }
+                    _sourceCollection.Clear();
+                    foreach (var resetItem in resetItems)
+                    {
+                        _sourceCollection.Add(resetItem);
+                    }
                     FilterAll();
                     break;
                 case NotifyCollectionChangedAction.Add:

@@ -45,19 +45,19 @@ namespace CYNOTECManagedDatabases.SqlClient
         }
 
         /// <summary>
-        /// Until Initialize has run the flag is 0, so reads use ReadUncommitted; Snapshot only when
-        /// the database reports the setting as 1.
+        /// Until Initialize has run the flag is 0, so reads use ReadUncommitted; row-versioned ReadCommitted
+        /// only when the database reports the setting as 1.
         /// </summary>
         public override IsolationLevel GetReadIsolationLevel()
         {
-            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.ReadUncommitted : IsolationLevel.Snapshot;
+            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.ReadUncommitted : IsolationLevel.ReadCommitted;
         }
         /// <summary>
         /// Unspecified leaves the provider's default level in place when snapshot isolation is off.
         /// </summary>
         public override IsolationLevel GetUpdateIsolationLevel()
         {
-            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.Unspecified : IsolationLevel.Snapshot;
+            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.Unspecified : IsolationLevel.ReadCommitted;
         }
 
         public override void Initialize(DbConnection connection, bool unused)

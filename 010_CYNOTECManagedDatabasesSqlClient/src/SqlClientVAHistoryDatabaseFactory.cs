@@ -53,11 +53,11 @@ namespace CYNOTECManagedDatabases.SqlClient
 
         public override IsolationLevel GetReadIsolationLevel()
         {
-            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.ReadUncommitted : IsolationLevel.Snapshot;
+            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.ReadUncommitted : IsolationLevel.ReadCommitted;
         }
         public override IsolationLevel GetUpdateIsolationLevel()
         {
-            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.Unspecified : IsolationLevel.Snapshot;
+            return _isReadCommittedSnapshotOn != 1 ? IsolationLevel.Unspecified : IsolationLevel.ReadCommitted;
         }
 
         public override void Initialize(DbConnection connection, bool unused)

@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Mime;
@@ -1026,7 +1027,7 @@ namespace OnvifServer
 
             if (!SoapHelper.DurationParser.TryParse(request.Renew.TerminationTime, out pullTimeout))
             {
-                if (!DateTime.TryParse(request.Renew.TerminationTime, out utcTime))
+                if (!DateTime.TryParse(request.Renew.TerminationTime, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out utcTime))
                 {
                     OnvifHelper.ThrowGenericError("UnacceptableTerminationTimeFault", $"Unacceptable Termination Time Value \"{request.Renew.TerminationTime}\"");
                 }

@@ -132,6 +132,20 @@ namespace OnvifServer
                     });
                 }
             }
+            catch (ObjectDisposedException) when (token.IsCancellationRequested)
+            {
+                Logger.Debug("Operation aborted");
+            }
+            catch (Exception ex)
+            {
+                Logger.Trace(ex);
+                Logger.Error(() => ex.Message ?? string.Empty);
+                updateStatusFunc(new DeviceStatus()
+                {
+                    ErrorCode = ex.HResult,
+                    ErrorDescription = ex.Message
+                });
+            }
         }
 
         private static readonly NLog.Logger Logger = LogManager.GetCurrentClassLogger();

@@ -90,6 +90,12 @@ namespace OnvifServer
             return cap;
         }
 
+        private static string GetServiceAddress(string path)
+        {
+            var via = OperationContext.Current?.IncomingMessageProperties.Via;
+            return via == null ? path : new Uri(via, path).ToString();
+        }
+
         private System.Xml.XmlElement GetCapabilitiesFromDevice()
         {
             var cap = CreateDeviceServiceCapabilities();
@@ -203,6 +209,7 @@ namespace OnvifServer
             var wsService = new OnvifServer.DeviceManagement.Service
             {
                 Namespace = "http://www.onvif.org/ver10/device/wsdl",
+                XAddr = GetServiceAddress(DeviceServicePath),
                 Version = new OnvifVersion
                 {
                     Major = 23,
@@ -217,6 +224,7 @@ namespace OnvifServer
             var wsService1 = new OnvifServer.DeviceManagement.Service
             {
                 Namespace = "http://www.onvif.org/ver10/media/wsdl",
+                XAddr = GetServiceAddress(MediaServicePath),
                 Version = new OnvifVersion
                 {
                     Major = 22,
@@ -229,6 +237,7 @@ namespace OnvifServer
             var wsService2 = new OnvifServer.DeviceManagement.Service
             {
                 Namespace = "http://www.onvif.org/ver20/media/wsdl",
+                XAddr = GetServiceAddress(Media2ServicePath),
                 Version = new OnvifVersion
                 {
                     Major = 23,

@@ -231,7 +231,7 @@ namespace OnvifLogging
 
         private static StackFrame GetLowerStackFrame(StackTrace stackTrace, int start)
         {
-            var stackFrames = stackTrace.GetFrames();
+            var stackFrames = stackTrace?.GetFrames();
 
             if (stackFrames == null)
                 return null;

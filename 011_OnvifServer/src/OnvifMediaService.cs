@@ -138,9 +138,8 @@ namespace OnvifServer
             };
 
             // Audio configurations are attached only when parameters exist. In GetProfile and
-            // GetProfiles a channel with no entry passes a default-constructed AudioParameters,
-            // not null, so those profiles still carry audio configurations built from default
-            // values.
+            // GetProfiles a channel with no entry passes null, so those profiles carry no audio
+            // configurations.
             if (audioParameters != null)
             {
                 profile.AudioSourceConfiguration = CreateAudioSourceConfiguration(stream);
@@ -489,7 +488,7 @@ namespace OnvifServer
             // These defaults are used when the channel has no parameter entry, so the profile is
             // still built with zero-valued sizes.
             var videoParameters = new VideoParameters();
-            var audioParameters = new AudioParameters();
+            AudioParameters audioParameters = null;
             if (streams.ChannelParamsDictionary.TryGetValue(stream.ChannelId, out var channelParameters))
             {
                 // Any stream type other than Main takes the substream parameters.
@@ -514,7 +513,7 @@ namespace OnvifServer
             foreach (var streamItem in streams.Streams)
             {
                 var videoParameters = new VideoParameters();
-                var audioParameters = new AudioParameters();
+                AudioParameters audioParameters = null;
                 if (streams.ChannelParamsDictionary.TryGetValue(streamItem.Value.ChannelId, out var channelParameters))
                 {
                     videoParameters = streamItem.Value.StreamType == StreamType.Main ? channelParameters.MainVideoParameters

@@ -214,9 +214,9 @@ namespace OnvifServer
             capabilities.AudioOutputs = 0;
             capabilities.AudioSources = 0;
             capabilities.VideoOutputs = 0;
-            // Counting starts at 1 and each stream adds one, so with three streams VideoSources is
-            // 4, and with no config it is 1.
-            capabilities.VideoSources = 1;
+            // Counting starts at 0 and each stream adds one, so with three streams VideoSources is
+            // 3, and with no config it is 0.
+            capabilities.VideoSources = 0;
             // Read once into a local so a concurrent UpdateConfiguration cannot swap the config
             // during the loop.
             Config config = _config;

@@ -162,6 +162,11 @@ namespace OnvifServer
 
             profile.VideoEncoderConfiguration = encoderCfg;
 
+            if (audioParameters != null && audioParameters.ChannelNumber > 0)
+            {
+                profile.AudioSourceConfiguration = CreateAudioSourceConfiguration(stream);
+            }
+
             return profile;
         }
 

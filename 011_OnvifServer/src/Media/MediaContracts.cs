@@ -296,6 +296,9 @@ namespace OnvifServer.Media
         public VideoSourceConfiguration VideoSourceConfiguration;
 
         [XmlElement(Order = 2)]
+        public AudioSourceConfiguration AudioSourceConfiguration;
+
+        [XmlElement(Order = 3)]
         public VideoEncoderConfiguration VideoEncoderConfiguration;
     }
 

@@ -19,6 +19,8 @@ namespace OnvifServer
 
     private static readonly ConcurrentDictionary<Type, TypedMessageConverter> TypeMessageConverters = new ConcurrentDictionary<Type, TypedMessageConverter>();
 
+    private static readonly ConcurrentDictionary<(Type, string, string), XmlSerializer> RootOverrideSerializers = new ConcurrentDictionary<(Type, string, string), XmlSerializer>();
+
     /// <summary>
     /// Reads first so the usual hit path skips GetOrAdd; the factory may still run twice under a
     /// race, and only one result is kept.
@@ -214,10 +216,9 @@ namespace OnvifServer
 
       if (null == bestMessageVersion)
       {
-        // Without an Action header, falls back to the first offered version, not a compatible one;
-        // throws if messageVersions is empty.
+        // Without an Action header, falls back to the first compatible version.
         if (0 < compatibleMessageVersions?.Count)
-          bestMessageVersion = messageVersions[0];
+          bestMessageVersion = compatibleMessageVersions[0];
       }
 
       return true;
@@ -339,8 +340,9 @@ namespace OnvifServer
           using (var xmlTextWriter = new XmlTextWriter(ms, Utf8EncodingNoBom))
           {
             responseMessage.WriteMessage(xmlTextWriter);
-            // Returns the message's ToString, not the bytes written to the stream.
-            return responseMessage.ToString();
+            xmlTextWriter.Flush();
+            // Returns the bytes written to the stream.
+            return Utf8EncodingNoBom.GetString(ms.ToArray());
           }
         }
       }
@@ -360,7 +362,7 @@ namespace OnvifServer
       XmlAttributeOverrides overrides = new XmlAttributeOverrides();
       overrides.Add(typeof(TObject), attributes);
 
-      XmlSerializer serializer = new XmlSerializer(typeof(TObject), overrides);
+      XmlSerializer serializer = TryGetOrAdd(RootOverrideSerializers, (typeof(TObject), rootName, defaultNamespace), key => new XmlSerializer(typeof(TObject), overrides));
       using (MemoryStream stream = new MemoryStream())
       {
         serializer.Serialize(stream, obj);

@@ -112,6 +112,7 @@ namespace ManagedReports.Charts
                 legendItems.RemoveRange(stateNotDefinedLegendItems);
             }
 
+            chart.Legend.CustomItems.Clear();
             chart.Legend.CustomItems.AddRange(legendItems);
             // The legend shows only when custom items exist and their count differs from the
             // number of points.

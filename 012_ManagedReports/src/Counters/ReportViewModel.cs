@@ -325,8 +325,8 @@ namespace ManagedReports.Counters
 
     private DateTime GetActualTime( TimeInterval interval )
     {
-      // Minute points are stamped at the end of their interval, and coarser units at the start.
-      if( Configuration.MeasureUnit > MeasureUnit.Minute ) {
+      // Minute points, and hour points of line reports, are stamped at the end of their interval, and coarser units at the start.
+      if( Configuration.MeasureUnit > ( Configuration.ReportType == ReportType.Lines ? MeasureUnit.Hour : MeasureUnit.Minute ) ) {
         return interval.FirstTime;
       }
       return interval.LastTime;

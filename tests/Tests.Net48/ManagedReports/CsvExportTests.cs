@@ -97,7 +97,7 @@ namespace Tests.Net48.ManagedReports
             }, HourlyCounter("In", 3, 7));
 
             Assert.Equal("Days: Monday, Tuesday\nTime filter: 08:00 - 18:00", vm.Description);
-            Assert.Equal(new[] { "Time,In", "01/01/2024 10:00:00,3", "01/01/2024 11:00:00,7" }, Lines(ReportExporting.ExportCsv(vm)));
+            Assert.Equal(new[] { "Time,In", "01/01/2024 11:00:00,3", "01/01/2024 12:00:00,7" }, Lines(ReportExporting.ExportCsv(vm)));
         }
 
         [Fact]

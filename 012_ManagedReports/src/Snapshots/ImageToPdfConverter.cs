@@ -10,7 +10,8 @@ namespace ManagedReports.Snapshots
         // Converts an image into a PDF document.
         public static byte[] Convert(Stream imageStream)
         {
-            var srv = new RichEditDocumentServer();
+            using(var srv = new RichEditDocumentServer())
+            {
             var document = srv.Document;
             RichEditHelper.InitializeDocument(document);
 
@@ -34,6 +35,7 @@ namespace ManagedReports.Snapshots
 
                 srv.ExportToPdf(output, options);
                 return output.ToArray();
+            }
             }
         }
 

@@ -79,7 +79,10 @@ namespace MediaSharingServiceShared
 
                 if (!string.IsNullOrEmpty(name))
                 {
-                    headerMap.Add(name, value);
+                    if (headerMap.TryGetValue(name, out var existing))
+                        headerMap[name] = existing + ", " + value;
+                    else
+                        headerMap.Add(name, value);
                 }
             }
 

@@ -95,8 +95,9 @@ namespace CYNOTECManagedDatabases.Sqlite
                 return;
 
             var path = Path.GetDirectoryName(databaseFile);
-            // GetDirectoryName returns null for a root path, so no folder is created then.
-            if (path != null)
+            // GetDirectoryName returns null for a root path and an empty string for a bare file name;
+            // no folder is created then.
+            if (!string.IsNullOrEmpty(path))
                 Directory.CreateDirectory(path);
         }
 

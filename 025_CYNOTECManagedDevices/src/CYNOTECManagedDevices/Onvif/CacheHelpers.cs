@@ -95,7 +95,7 @@ namespace CYNOTECManagedDevices.Onvif
             if (cache == null)
                 return;
             Logger.Default.LogTrace("Set " + key);
-            cache.Set(key, value,
+            cache.Set(key, GetCachableValue(value),
                 cache.GetPolicy(absoluteExpiration, dependencies));
         }
 

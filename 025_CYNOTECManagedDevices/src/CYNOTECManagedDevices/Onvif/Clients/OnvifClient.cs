@@ -59,6 +59,8 @@ namespace CYNOTECManagedDevices.Onvif.Clients
                 // When the device's speed range crosses zero, each sign of direction scales its
                 // own end. For -8..8, direction 0.5 gives 4 and -0.5 gives -4. Otherwise direction
                 // is placed linearly from Min: for 0..10, direction 0.5 gives 5.
+                if (range == null)
+                    return;
                 var speed = (range.Min < 0) ? (float)((direction > 0) ? direction * range.Max : -direction * range.Min) : (float)(direction * (range.Max - range.Min) + range.Min);
                 FocusMove focusMove = new FocusMove()
                 {
@@ -90,6 +92,8 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             {
                 // Same mapping as RelativeMove. For -8..8, direction 0.5 gives 4 and -0.5 gives
                 // -4. For 0..10, direction 0.5 gives 5.
+                if (range == null)
+                    return;
                 var speed = (range.Min < 0) ? (float)((direction > 0) ? direction * range.Max : -direction * range.Min) : (float)(direction * (range.Max - range.Min) + range.Min);
                 FocusMove focusMove = new FocusMove()
                 {

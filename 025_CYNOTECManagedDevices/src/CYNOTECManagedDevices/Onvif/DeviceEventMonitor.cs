@@ -891,7 +891,7 @@ namespace CYNOTECManagedDevices.Onvif
 
 			var eventPropertiesConfiguration = analyticsConfiguration.EventPropertiesConfiguration;
 			var sourceItems = message.Source?.SimpleItem;
-			_ = message.Data?.SimpleItem;
+			var dataItems = message.Data?.SimpleItem;
 			var token = sourceItems?.FirstOrDefault(x =>
 				string.Equals(x.Name, "VideoSourceConfigurationToken", StringComparison.OrdinalIgnoreCase))?.Value;
 			var configurationToken = sourceItems?.FirstOrDefault(x =>
@@ -910,6 +910,12 @@ namespace CYNOTECManagedDevices.Onvif
 			{
 				Logger.Default.LogInformation("Message not supported. Topic=" + topic + " VideoSourceConfigurationToken=" + token +
 				                              " VideoAnalyticsConfigurationToken=" + configurationToken);
+				yield break;
+			}
+
+			if (dataItems != null && dataItems.Any(x => XmlUtils.ParseAsBool(x.Value) == false))
+			{
+				Logger.Default.LogInformation("Event is not active. Topic=" + topic + " VideoSourceConfigurationToken=" + token);
 				yield break;
 			}
 

@@ -1785,7 +1785,7 @@ namespace CYNOTECManagedDevices.Onvif
                         CleanupCancelledWorkItems(state);
                         LogCurrentChannels(state.Channels);
 
-                        if (state.Device == null) continue;
+                        if (state.Device == null) break;
 
                         HandleTimeCheck(state, cancellationToken);
                         HandleReset(state);
@@ -2788,7 +2788,7 @@ namespace CYNOTECManagedDevices.Onvif
 
                                 if (parsed)
                                 {
-                                    _eventHandler.OnDeviceEvent(channelId, deviceEvents);
+                                    _eventHandler.OnDeviceEvent(ch, deviceEvents);
                                 }
                             }
                         }

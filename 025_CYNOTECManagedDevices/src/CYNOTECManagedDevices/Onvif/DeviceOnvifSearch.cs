@@ -15,10 +15,10 @@ namespace CYNOTECManagedDevices.Onvif
     public class DeviceOnvifSearch : IDeviceSearch
     {
         /// <summary>
-        /// Never replaced, so after AbortSearch every later search on this instance starts out
-        /// cancelled.
+        /// Replaced after each AbortSearch, so a later search on this instance starts out
+        /// uncancelled.
         /// </summary>
-        private readonly CancellationTokenSource _cancellationTokenSource = new CancellationTokenSource();
+        private CancellationTokenSource _cancellationTokenSource = new CancellationTokenSource();
 
         static DeviceOnvifSearch()
         {
@@ -58,6 +58,7 @@ namespace CYNOTECManagedDevices.Onvif
         public void AbortSearch()
         {
             _cancellationTokenSource.Cancel();
+            _cancellationTokenSource = new CancellationTokenSource();
         }
 
         private async Task<List<FoundDevice>> FindAsync(

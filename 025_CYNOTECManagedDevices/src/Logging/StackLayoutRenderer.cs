@@ -1,5 +1,6 @@
 using NLog;
 using NLog.LayoutRenderers;
+using NLog.Config;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -14,8 +15,12 @@ namespace Logging
     /// Renders "file(line): Class::Method" for the first caller frame outside the logging plumbing.
     /// </summary>
     [LayoutRenderer("stack")]
-    internal class StackLayoutRenderer : LayoutRenderer
+    internal class StackLayoutRenderer : LayoutRenderer, IUsesStackTrace
     {
+        public StackTraceUsage StackTraceUsage
+        {
+            get { return StackTraceUsage.WithSource; }
+        }
         protected override void Append(StringBuilder builder, LogEventInfo logEvent)
         {
             logEvent.StackTrace.GetFrames();

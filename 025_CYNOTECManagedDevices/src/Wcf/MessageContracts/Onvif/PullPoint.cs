@@ -59,6 +59,7 @@ namespace Wcf.MessageContracts.Onvif {
         
         Unknown = 5,
         
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         Initialized = 0,
     }
     

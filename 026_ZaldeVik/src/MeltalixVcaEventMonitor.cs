@@ -180,7 +180,8 @@ namespace ZaldeVik
         protected override bool EventMonitorWorker(CancellationToken cancellationToken, IOnvifPluginCallBack callback)
         {
             DriverConfigData monitorConfigData = null;
-            using (ClientWebSocket clientWebSocket = new ClientWebSocket())
+            ClientWebSocket clientWebSocket = new ClientWebSocket();
+            try
             {
                 // Used until the first receive is posted; WaitAny rejects a null handle, so the
                 // three-slot array cannot be used yet.
@@ -221,6 +222,12 @@ namespace ZaldeVik
                         }
 
                         // Create a web socket and connect
+                        if (clientWebSocket.State != WebSocketState.None)
+                        {
+                            clientWebSocket.Dispose();
+                            clientWebSocket = new ClientWebSocket();
+                        }
+
                         Connect(clientWebSocket, monitorConfigData, cancellationToken);
 
                         // One receive is always kept pending while the socket is open; its wait
@@ -290,6 +297,10 @@ namespace ZaldeVik
                 // Terminate web socket connection
                 if (clientWebSocket.State == WebSocketState.Open)
                     clientWebSocket.Abort();
+            }
+            finally
+            {
+                clientWebSocket.Dispose();
             }
 
             return monitorConfigData != null;

@@ -1147,6 +1147,11 @@ namespace ControlPanelEditor.ViewModels
             _itemsEditorVM.ToggleItemDisabledBrush = ToggleItemDisabledBrush;
             _itemsEditorVM.ToggleItemDisabledThumbBrush = ToggleItemDisabledThumbBrush;
 
+            _itemsEditorVM.SpinnerButtonBrush = SpinnerButtonBrush;
+            _itemsEditorVM.SpinnerButtonMouseOverBrush = SpinnerButtonMouseOverBrush;
+            _itemsEditorVM.SpinnerButtonSpinnerBrush = SpinnerButtonSpinnerBrush;
+            _itemsEditorVM.SpinnerButtonSpinnerDisabledBrush = SpinnerButtonSpinnerDisabledBrush;
+
             _itemsEditorVM.ButtonBrush = ButtonBrush;
             _itemsEditorVM.ButtonTextBrush = ButtonTextBrush;
             _itemsEditorVM.ButtonDisabledBrush = ButtonDisabledBrush;
@@ -1164,6 +1169,11 @@ namespace ControlPanelEditor.ViewModels
             _tilesEditorVM.ToggleItemCheckedThumbBrush = ToggleItemCheckedThumbBrush;
             _tilesEditorVM.ToggleItemDisabledBrush = ToggleItemDisabledBrush;
             _tilesEditorVM.ToggleItemDisabledThumbBrush = ToggleItemDisabledThumbBrush;
+
+            _tilesEditorVM.SpinnerButtonBrush = SpinnerButtonBrush;
+            _tilesEditorVM.SpinnerButtonMouseOverBrush = SpinnerButtonMouseOverBrush;
+            _tilesEditorVM.SpinnerButtonSpinnerBrush = SpinnerButtonSpinnerBrush;
+            _tilesEditorVM.SpinnerButtonSpinnerDisabledBrush = SpinnerButtonSpinnerDisabledBrush;
 
             _tilesEditorVM.ButtonBrush = ButtonBrush;
             _tilesEditorVM.ButtonTextBrush = ButtonTextBrush;

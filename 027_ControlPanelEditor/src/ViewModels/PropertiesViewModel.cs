@@ -551,7 +551,12 @@ namespace ControlPanelEditor.ViewModels
             ControlPanelModeItem selectedControlPanelModeItem = this.ControlPanelModes.FirstOrDefault(m => m.Mode == controlPanelMode);
 
             if (selectedControlPanelModeItem is not null)
-                this._selectedControlPanelMode = selectedControlPanelModeItem;
+            {
+                this.RaiseAndSetIfChanged(ref this._selectedControlPanelMode, selectedControlPanelModeItem, nameof(SelectedControlPanelMode));
+                this.RaisePropertyChanged(nameof(ControlPanelMode));
+                this.RaisePropertyChanged(nameof(IsTilesModeAndCanvasSelected));
+                this.RaisePropertyChanged(nameof(IsTilesModeAndTileSelected));
+            }
 
             // Goes through the properties, so the main editor is asked and may reject the sizes.
             this.GridWidth = gridWidth;

@@ -570,6 +570,7 @@ namespace ControlPanelEditor.ViewModels
             var tilesToRemove = new List<TileViewItem>();
             var tilesToAddOrUpdate = new List<TileViewItem>();
             bool shouldWarnUser = false;
+            TileViewItem clippedSelectedTile = null;
             foreach (var tile in ViewItems.OfType<TileViewItem>())
             {
                 if (tile.Bounds.Left >= newGridWidth)
@@ -577,9 +578,9 @@ namespace ControlPanelEditor.ViewModels
                     tilesToRemove.Add(tile);
                     if (SelectedTile == tile)
                     {
-                        // Selection changes are applied before the confirmation. If the user
+                        // Clearing the selection is applied before the confirmation. If the user
                         // declines, the grid size stays the same but the selection has already
-                        // moved.
+                        // been cleared.
                         SelectedTile = null;
                     }
 
@@ -596,7 +597,7 @@ namespace ControlPanelEditor.ViewModels
                     tilesToAddOrUpdate.Add(newTile);
                     if (SelectedTile == tile)
                     {
-                        SelectedTile = newTile;
+                        clippedSelectedTile = newTile;
                     }
                 }
             }
@@ -611,6 +612,10 @@ namespace ControlPanelEditor.ViewModels
             // The width is set before the tiles are swapped, so the RefreshTiles that follows uses
             // cell sizes for the new width.
             GridWidth = newGridWidth;
+            if (clippedSelectedTile != null)
+            {
+                SelectedTile = clippedSelectedTile;
+            }
 
             // Update tile background with color
             ApplyViewItemsColors(tilesToAddOrUpdate);
@@ -646,6 +651,7 @@ namespace ControlPanelEditor.ViewModels
             var tilesToRemove = new List<TileViewItem>();
             var tilesToAddOrUpdate = new List<TileViewItem>();
             bool shouldWarnUser = false;
+            TileViewItem clippedSelectedTile = null;
             foreach (var tile in ViewItems.OfType<TileViewItem>())
             {
                 if (tile.Bounds.Top >= newGridHeight)
@@ -669,7 +675,7 @@ namespace ControlPanelEditor.ViewModels
                     tilesToAddOrUpdate.Add(newTile);
                     if (SelectedTile == tile)
                     {
-                        SelectedTile = newTile;
+                        clippedSelectedTile = newTile;
                     }
                 }
             }
@@ -680,6 +686,10 @@ namespace ControlPanelEditor.ViewModels
             }
 
             GridHeight = newGridHeight;
+            if (clippedSelectedTile != null)
+            {
+                SelectedTile = clippedSelectedTile;
+            }
 
             // Update tile background with color
             ApplyViewItemsColors(tilesToAddOrUpdate);

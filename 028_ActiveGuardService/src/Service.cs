@@ -47,7 +47,7 @@ namespace ActiveGuard.Service
         {
             try
             {
-                Logger.Error(e);
+                Logger.Error(e.ExceptionObject);
             }
             catch
             {

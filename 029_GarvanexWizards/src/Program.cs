@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -137,7 +138,8 @@ internal static class Program
     {
         try
         {
-            Settings.Default.Upgrade();
+            if (!System.Configuration.ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).HasFile)
+                Settings.Default.Upgrade();
         }
         catch (Exception)
         {

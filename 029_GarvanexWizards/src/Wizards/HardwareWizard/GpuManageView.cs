@@ -74,7 +74,7 @@ namespace Garvanex.Wizards.Wizards.HardwareWizard
                 dataSourceUpdateMode: System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 
             ControlBindings.AddBinding(_showLog, x => x.Visible, vm, x => x.HasLog,
-                dataSourceUpdateMode: System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+                dataSourceUpdateMode: System.Windows.Forms.DataSourceUpdateMode.Never);
 
             // The Test GPU button runs the wizard's NextCommand.
             ControlBindings.AddCommandBinding(_testGpu, vm.NextCommand);

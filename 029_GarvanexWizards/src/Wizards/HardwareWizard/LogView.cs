@@ -181,6 +181,7 @@ namespace Garvanex.Wizards.Wizards.HardwareWizard
 
       Document document = _richEdit.Document;
       document.BeginUpdate();
+      document.Delete(document.Range);
       // Lines the model already holds are replayed before subscribing, so a view bound late still
       // shows the full log.
       foreach (LogLineEventArgs le in vm.Events)

@@ -65,9 +65,9 @@ namespace IxriVex
             }
 
             var stdJoinsB = new List<string>();
-            // When details are requested, detail lookup joins are INNER so rows without a
-            // reference drop out; otherwise LEFT keeps masters with no details.
-            var joinType = request.QueryRequest.RequestDetails ? "INNER" : "LEFT";
+            // When details are requested with a detail filter, detail lookup joins are INNER so
+            // rows without a reference drop out; otherwise LEFT keeps masters with no details.
+            var joinType = request.QueryRequest.RequestDetails && hasReferencedDetailFields ? "INNER" : "LEFT";
             
             foreach (var refField in _schema.DetailTable.Fields.Where(x => x.IsReference))
             {
@@ -89,7 +89,7 @@ namespace IxriVex
                         // With AllDetails the CTE picks the master ids of the first matching rows,
                         // then the outer select returns every detail row of those masters, not
                         // just the matching ones.
-                        query = $"WITH RecordIds (Id) AS (SELECT mt.Id FROM RecordDetail dt INNER JOIN Record mt on dt.RecordId = mt.Id {joinClause} WHERE {queryWithParameters} order by mt.StartTime {orderByClause}, dt.Time {orderByClause} LIMIT {selectLimit}) " +
+                        query = $"WITH RecordIds (Id) AS (SELECT DISTINCT mt.Id FROM RecordDetail dt INNER JOIN Record mt on dt.RecordId = mt.Id {joinClause} WHERE {queryWithParameters} order by mt.StartTime {orderByClause}, dt.Time {orderByClause} LIMIT {selectLimit}) " +
                                 $"SELECT {fieldLookup} FROM RecordDetail dt inner join Record mt on dt.RecordId = mt.Id {joinClause} inner join RecordIds on mt.Id=RecordIds.Id order by mt.StartTime {orderByClause}, dt.Time {orderByClause} LIMIT {selectLimit}";
                     }
                     else

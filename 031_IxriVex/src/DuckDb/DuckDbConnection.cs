@@ -129,8 +129,12 @@ namespace IxriVex.DuckDb
                 {
                     statement = _nativeConnection.Prepare(sql);
 
-                    // The statement is cached before its success is checked, so a SQL string that
-                    // fails to prepare keeps throwing the same error without being prepared again.
+                    // A statement that fails to prepare is disposed and not cached, so a later call
+                    // with the same SQL prepares it again.
+                    if (!statement.IsSucceeded())
+                        using (statement)
+                            throw new DuckDbException(statement.GetError());
+
                     _statements[sql] = statement;
                 }
 

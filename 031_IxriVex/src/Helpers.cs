@@ -66,14 +66,19 @@ namespace IxriVex
                 return resultBytes;
             }
 
+            if (double.TryParse(text, out double resultPlain))
+            {
+                return resultPlain;
+            }
+
             // Drops any single trailing character, e.g. "512B" gives 512.
-            if (double.TryParse(text.Substring(0, text.Length - 1), out double resultBytes2))
+            if (text.Length >= 1 && double.TryParse(text.Substring(0, text.Length - 1), out double resultBytes2))
             {
                 return resultBytes2;
             }
 
             // Any other two-letter suffix reaching here is treated as exabytes.
-            if (double.TryParse(text.Substring(0, text.Length - 2), out double resultExabyte))
+            if (text.Length >= 2 && double.TryParse(text.Substring(0, text.Length - 2), out double resultExabyte))
             {
                 return resultExabyte * 1000000000000000000.0;
             }

@@ -946,6 +946,8 @@ namespace IxriVex
             {
                 while (!cancellationToken.IsCancellationRequested)
                 {
+                    List<WriteRequest> requests = null;
+                    var closedTransactions = new List<(string transactionId, DbFile dbFile)>();
                     try
                     {
                         if (failedRequests != null)
@@ -953,7 +955,7 @@ namespace IxriVex
                             Logger.Info($"Retry {failedRequests.Count} failed requests");
                         }
 
-                        var requests = failedRequests ?? Dequeue(config.WriteBucketCount);
+                        requests = failedRequests ?? Dequeue(config.WriteBucketCount);
                         // Returns early when Stop sets the event.
                         if (requests.Count == 0)
                         {
@@ -1004,6 +1006,10 @@ namespace IxriVex
                                 if (masterRecord.EndTime != null)
                                 {
                                     _transactions.Remove(transactionId);
+                                    if (dbFile != null)
+                                    {
+                                        closedTransactions.Add((transactionId, dbFile));
+                                    }
                                 }
                             }
 
@@ -1137,6 +1143,14 @@ namespace IxriVex
                         {
                             failedRequests = null;
                         }
+
+                        foreach (var (closedId, closedFile) in closedTransactions)
+                        {
+                            if (requestGroup.ContainsKey(closedFile) && !_transactions.TryGetDbFile(closedId, out _))
+                            {
+                                _transactions.Add(closedId, closedFile);
+                            }
+                        }
                     }
                     catch (OperationCanceledException e)
                     {
@@ -1145,6 +1159,17 @@ namespace IxriVex
                     catch (Exception ex)
                     {
                         Logger.Error(ex);
+
+                        failedRequests = requests ?? failedRequests;
+                        foreach (var (closedId, closedFile) in closedTransactions)
+                        {
+                            if (!_transactions.TryGetDbFile(closedId, out _))
+                            {
+                                _transactions.Add(closedId, closedFile);
+                            }
+                        }
+
+                        _writerThreadEvent.WaitOne(50);
                     }
                 }
             }

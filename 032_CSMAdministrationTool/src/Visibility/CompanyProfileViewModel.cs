@@ -65,8 +65,8 @@ namespace CSM.AdministrationTool.Visibility
             _newLogoImagePath = _logoImagePath;
             LogoImage = LoadImage(_newLogoImagePath);
             
-            // Starts non-null because NormalizedPhoneNumber calls Replace on it. IsChanged is
-            // cleared below only when saved settings are found.
+            // Starts empty, meaning no support number. IsChanged is cleared below only when
+            // saved settings are found.
             SupportCenterPhoneNumber = "";
             
             // Unlike the logo, the placeholder location comes from a registry value. It is empty
@@ -237,6 +237,8 @@ namespace CSM.AdministrationTool.Visibility
 
                     SetBlankVideoPlaceholderImagePath(_newBlankVideoPlaceholderImagePath);
                 }
+
+                _blankVideoPlaceholderImagePath = _newBlankVideoPlaceholderImagePath;
             }
             catch (Exception exception)
             {
@@ -278,7 +280,7 @@ namespace CSM.AdministrationTool.Visibility
         {
             get
             {
-                return SupportCenterPhoneNumber.Replace(" ", "").Replace("(", "").Replace(")", "").Replace("-", "");
+                return SupportCenterPhoneNumber?.Replace(" ", "").Replace("(", "").Replace(")", "").Replace("-", "");
             }
         }
 

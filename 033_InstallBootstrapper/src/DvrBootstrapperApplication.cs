@@ -425,7 +425,7 @@ namespace Install.Bootstrapper
 		{
 			try
 			{
-				string workingDirectory = Engine.StringVariables[WixVariables.INSTALLFOLDER];
+				string workingDirectory = Engine.FormatString(Engine.StringVariables[WixVariables.INSTALLFOLDER]);
 				string launchTarget;
 
 				// Launching is optional. A missing or blank target, before or after variable
@@ -919,7 +919,7 @@ namespace Install.Bootstrapper
 				{
 					status = 1627;
 				}
-				else if (_viewModel.Phase == Phase.Apply)
+				else if (status == 0 && _viewModel.Phase == Phase.Apply)
 				{
 					if (_viewModel.ApplyRestart == ApplyRestart.RestartRequired)
 					{

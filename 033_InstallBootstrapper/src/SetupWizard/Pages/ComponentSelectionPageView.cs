@@ -22,6 +22,7 @@ namespace Install.Bootstrapper.SetupWizard.Pages
     public partial class ComponentSelectionPageView : SetupWizardPageView
     {
         private readonly RepositoryItemLookUpEditManager _languageManager;
+        private bool _userCheckPending;
 
         public ComponentSelectionPageView()
         {
@@ -40,12 +41,12 @@ namespace Install.Bootstrapper.SetupWizard.Pages
 
         /// <summary>
         /// Re-sync a node's check mark from the view model whenever its checked state changes.
-        /// SelectedIds decides what is shown, not the tree's own toggle.
+        /// SelectedIds decides what is shown, except for a user check that is still being pushed.
         /// </summary>
         private void GarvanexTreeList_NodeChanged(object sender, NodeChangedEventArgs e)
         {
             // Skipped while unbound, because SetupWizardViewModel is not available then.
-            if(IsBound && e.ChangeType == NodeChangeTypeEnum.CheckedState)
+            if(IsBound && !_userCheckPending && e.ChangeType == NodeChangeTypeEnum.CheckedState)
             {
                 var id = (string)e.Node.GetValue("Id");
                 e.Node.Checked = SetupWizardViewModel.SelectedIds.Contains(id);
@@ -112,6 +113,8 @@ namespace Install.Bootstrapper.SetupWizard.Pages
                     e.CanCheck = false;
                 }
             }
+
+            _userCheckPending = e.CanCheck;
         }
 
         /// <summary>
@@ -152,6 +155,7 @@ namespace Install.Bootstrapper.SetupWizard.Pages
         {
             // Push user checks into the view model only while bound. Events raised while the data
             // source is being set or cleared are ignored.
+            _userCheckPending = false;
             if(IsBound)
             {
                 var id = (string)e.Node.GetValue("Id");

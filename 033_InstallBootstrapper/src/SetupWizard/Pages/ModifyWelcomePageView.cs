@@ -29,11 +29,11 @@ namespace Install.Bootstrapper.SetupWizard.Pages
                 { _uninstall, WizardFlow.Uninstall },
             };
 
-            // Start with uninstall selected and modify disabled. From this state, only uninstall
-            // can be chosen before binding runs.
+            // Start with uninstall selected and modify enabled. From this state, either flow
+            // can be chosen.
             _uninstall.Enabled = true;
             _uninstall.EditValue = true;
-            _modify.Enabled = false;
+            _modify.Enabled = true;
             _modify.EditValue = false;
         }
 

@@ -33,7 +33,7 @@ namespace Install.Bootstrapper
         private readonly BindingList<ComponentGridItem> _features;
         private readonly string _helpFileName;
         private readonly bool _isWixBundleInstalled;
-        private readonly bool isPortTaken = true;
+        private readonly bool isPortTaken = false;
         private bool _applyAfterPlan;
         private string _currentPackageId;
         private int _httpPort;
@@ -111,9 +111,9 @@ namespace Install.Bootstrapper
             InstallLocale = _ba.GetInstallLocale();
             Locale = _ba.GetProductLocale();
 
-            // The incompatible-platform error is raised only when the package is not x64 and the
+            // The incompatible-platform error is raised only when the package is x64 and the
             // operating system is not 64-bit.
-            if (_ba.GetPlatform() != Platform.x64 && !Environment.Is64BitOperatingSystem)
+            if (_ba.GetPlatform() == Platform.x64 && !Environment.Is64BitOperatingSystem)
             {
                 ErrorCaption = Resources.SetupWizardViewModel_MessageCaption_InstallationCannotContinue;
                 ErrorMessage = UiGlobals.ToUi(Resources.SetupWizardViewModel_Message_IncompatiblePlatform);

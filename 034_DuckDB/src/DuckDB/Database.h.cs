@@ -36,7 +36,7 @@ namespace DuckDB
         /// </summary>
         private void RollbackIfStarted()
         {
-            if (m_connection.IsTransactionStarted())
+            if (m_connection != null && m_connection.IsTransactionStarted())
             {
                 m_connection.Rollback();
             }

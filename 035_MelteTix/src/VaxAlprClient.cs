@@ -30,7 +30,7 @@ namespace MelteTix
         /// <summary>
         /// Connects asynchronously and waits on completion, cancellation or timeout. Cancellation
         /// throws OperationCanceledException and timeout throws TimeoutException. The socket is
-        /// created once and reused across calls.
+        /// created once and reused across calls; one left unconnected by an earlier call is replaced.
         /// </summary>
         public void Open(string host, int port, CancellationToken cancellationToken, int timeout)
         {
@@ -42,8 +42,10 @@ namespace MelteTix
                 var connected = false;
                 lock(_lock)
                 {
-                    if (_socket == null)
+                    if (_socket == null || !_socket.Connected)
                     {
+                        _socket?.Close();
+                        _readRequest = null;
                         _socket = new Socket(SocketType.Stream, ProtocolType.Tcp);
                         _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, true);
                     }

@@ -217,8 +217,11 @@ namespace Garvanex.ArchiveBackupWizard
                             // processed reaches its total. For example, 500 of 500 is complete and
                             // 499 of 500 is not. A file with size 0 is always complete.
                             file.IsCompleted = file.ProcessedSize >= file.SelectedSize;
-                            // Every file is counted here, whether or not its stream is selected.
-                            SelectedFilesCount++;
+                            // Only selected files are counted here.
+                            if (file.IsSelected)
+                            {
+                                SelectedFilesCount++;
+                            }
                             if (file.IsCompleted)
                             {
                                 CompletedFilesCount++;

@@ -184,7 +184,7 @@ namespace Garvanex.Wizards.BackupRestore
         private void ExecuteRestartCommand()
 		{
 			// Always enabled, and always returns to the backup flow.
-			FlowKind = FlowKind.Backup;
+			Restart(FlowKind.Backup);
 		}
 
 		private void SetFlow(FlowKind kind)

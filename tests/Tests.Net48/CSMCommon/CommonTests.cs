@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
+using System.Windows.Threading;
 using CSM.Common;
 using Xunit;
 
@@ -96,6 +99,70 @@ namespace Tests.Net48.CSMCommon
 
             Assert.Equal(new[] { 0, 1, 2, 3, 3, 4, 5, 6 }, items);
             Assert.Throws<NotSupportedException>(() => items.Insert(0, 9));
+        }
+    }
+
+    public class CollectionChangedHandlerTests
+    {
+        [Fact]
+        public void Dispose_OverAValueCollection_StopsTheEvents()
+        {
+            var numbers = new ObservableCollection<int> { 1, 2 };
+            var handler = new CollectionChangedHandler();
+            var added = new List<object>();
+            handler.ItemAdded += (s, e) => added.Add(e.Item);
+            handler.Init(numbers);
+
+            handler.Dispose();
+            numbers.Add(3);
+
+            Assert.Equal(new object[] { 1, 2 }, added);
+        }
+    }
+
+    public class DispatcherTests
+    {
+        // Runs this thread's dispatcher until the operations queued at normal priority are done.
+        private static void RunDispatcher()
+        {
+            var frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
+            Dispatcher.PushFrame(frame);
+        }
+
+        [Fact]
+        public void Queue_RunsAnActionThatTheLastActionQueued()
+        {
+            Assert.NotNull(Dispatcher.CurrentDispatcher);
+            var queue = new DispatcherQueue();
+            var runs = new List<string>();
+            queue.QueueInvoke(() =>
+            {
+                runs.Add("first");
+                queue.QueueInvoke(() => runs.Add("second"));
+            });
+
+            RunDispatcher();
+
+            Assert.Equal(new[] { "first", "second" }, runs);
+        }
+
+        [Fact]
+        public void Invoker_RunsAgainWhenTheActionAsksForIt()
+        {
+            Assert.NotNull(Dispatcher.CurrentDispatcher);
+            var runs = 0;
+            DispatcherInvoker invoker = null;
+            invoker = new DispatcherInvoker(() =>
+            {
+                if (++runs == 1)
+                    invoker.InvokeOnce();
+            }) { InvokeWhileInvoking = false };
+
+            invoker.InvokeOnce();
+            RunDispatcher();
+
+            Assert.Equal(2, runs);
         }
     }
 }

@@ -152,6 +152,21 @@ namespace Tests.CYNOTECManagedDevices
         }
 
         [Fact]
+        public void A_pull_point_message_matching_a_channel_rule_is_reported_for_that_channel()
+        {
+            const string channelData = "{\"" + DeviceModelFeature.ChannelEvents + "\":{\"Events\":[{\"Uid\":\"rule-fence\",\"Name\":\"Fence\",\"IsEnabled\":true," +
+                                       "\"Type\":\"IntrusionDetection\",\"MessageSource\":\"Edge\",\"Conditions\":[\"//*[local-name()='SimpleItem'][@Name='Rule'][@Value='Fence']\"]}]}}";
+            using var session = new DeviceSession(channelData: channelData, monitor: true);
+            Assert.True(RecordingHandler.WaitFor(() => session.Camera.Requests.Contains("Events/PullMessages")));
+
+            session.Camera.RaiseEvent("tns1:RuleEngine/FieldDetector/ObjectsInside", new Dictionary<string, string> { ["Rule"] = "Fence" },
+                new Dictionary<string, string> { ["IsInside"] = "true" });
+
+            Assert.True(RecordingHandler.WaitFor(() => session.Handler.Events.ToArray().Any(e => e.Events.VcaEvents?.Any(v => v.Key == "rule-fence") == true)));
+            Assert.Equal(0, session.Handler.Events.ToArray().First(e => e.Events.VcaEvents?.Any(v => v.Key == "rule-fence") == true).Channel);
+        }
+
+        [Fact]
         public void Edge_recordings_are_found_with_their_replay_uri()
         {
             var data = _session.Device.GetEdgeRecordingData(0, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow);

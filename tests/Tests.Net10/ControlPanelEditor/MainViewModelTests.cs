@@ -162,6 +162,24 @@ namespace ControlPanelEditor.Tests
         }
 
         [AvaloniaFact]
+        public void DeclinedGridShrink_KeepsTheSelectedTileEditable()
+        {
+            var host = new FakeExternalApp(HostItems) { Confirm = false };
+            using var vm = Load(host, FakeExternalApp.Data(Layout, ("temp", ItemType.Text), ("door", ItemType.Text)));
+            var tiles = Shown<TilesEditorViewModel>(vm, "CurrentEditorVM");
+            var properties = Shown<PropertiesViewModel>(vm, "PropertiesVM");
+
+            // Width 1 would clip the selected temperature tile and drop the door tile; the user declines.
+            Assert.True(tiles.SelectTile(0, 0, false));
+            properties.GridWidth = 1;
+            Assert.Equal((1, 5), (host.Questions, properties.GridWidth));
+
+            properties.TileY = 1;
+            var saved = Settings(vm.GetControlPanelData()).TilesViewSettings.TileViewItems;
+            Assert.Equal(new[] { (0, 1, 2, 2), (2, 0, 1, 1) }, saved.Select(t => (t.X, t.Y, t.TileWidth, t.TileHeight)));
+        }
+
+        [AvaloniaFact]
         public void MissingItems_AreValidationErrorsUntilReplaced()
         {
             // The host has no door any more; the door is on a tile only.

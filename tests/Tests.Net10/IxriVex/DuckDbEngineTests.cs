@@ -73,5 +73,16 @@ namespace Tests.IxriVex
             Assert.Equal(new[] { "SELECT 'a;b'", "SELECT 2" }, connection.ExtractStatements("SELECT 'a;b'; -- x;\nSELECT 2;"));
             Assert.True(connection.QueryDbSize().MemorySize > 0);
         }
+
+        [Fact]
+        public void StatementOnATableMadeLaterRunsOnceTheTableExists()
+        {
+            using var database = new DuckDbDatabase(_path);
+            using var connection = database.CreateConnection();
+
+            Assert.Throws<DuckDbException>(() => connection.ExecuteNonQuery("INSERT INTO later VALUES (1)"));
+            connection.ExecuteNonQuery("CREATE TABLE later (Id BIGINT)");
+            Assert.Equal(1, connection.ExecuteNonQuery("INSERT INTO later VALUES (1)"));
+        }
     }
 }

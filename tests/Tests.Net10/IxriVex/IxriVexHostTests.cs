@@ -74,6 +74,32 @@ namespace Tests.IxriVex
         }
 
         [Fact]
+        public void DetailQueriesKeepMastersWithoutDetailsAndGiveEachDetailOnce()
+        {
+            using (var host = new RequestHandler(_folder, _config))
+            {
+                WriteRecords(host);
+
+                // Both details of AB123 match the filter; with all details each comes once.
+                var matching = Ask(host, $@"{{""RequestType"":""{Query}"",""MaxCount"":10,""RequestDetails"":true,""AllDetails"":true,""QueryRoot"":{{""NodeType"":5,""FieldId"":""conf"",""Operator"":5,""Value"":0.5}}}}");
+                Assert.Equal(new[] { "AB123", "XY999" }, Plates(matching).OrderBy(x => x));
+                Assert.Equal(new[] { 0.5, 0.9, 0.95 }, matching["DataChunks"].SelectMany(x => x["Data"]["RecordDetail"]).Select(x => (double)x[3]).OrderBy(x => x));
+            }
+
+            // A detail field kept in a reference table: a record without details is still found.
+            var config = Serializer.Deserialize<DbConfig>(@"{""Interval"":""01:00:00"",""DbSchema"":{""Tables"":[{""Name"":""RecordDetail"",""Fields"":[{""Id"":""label"",""Alias"":""Label"",""DataType"":""Text"",""IsReference"":true}]}]}}");
+            using (var host = new RequestHandler(Path.Combine(_folder, "labels"), config))
+            {
+                Ask(host, @"{""DataChannel"":""cam1"",""TransactionId"":""t1"",""Record"":{""StartTime"":""2024-05-01T10:15:00Z"",""EndTime"":""2024-05-01T10:16:00Z""},""RecordDetail"":[{""Time"":""2024-05-01T10:15:01Z"",""Label"":""car""}]}");
+                Ask(host, @"{""DataChannel"":""cam1"",""TransactionId"":""t2"",""Record"":{""StartTime"":""2024-05-01T10:40:00Z"",""EndTime"":""2024-05-01T10:41:00Z""}}");
+
+                var all = Ask(host, $@"{{""RequestType"":""{Query}"",""MaxCount"":10,""RequestDetails"":true}}");
+                Assert.Equal(2, all["DataChunks"].SelectMany(x => x["Data"]["Record"]).Count());
+                Assert.Equal(new[] { "car" }, all["DataChunks"].SelectMany(x => x["Data"]["RecordDetail"]).Select(x => (string)x[3]));
+            }
+        }
+
+        [Fact]
         public void SchemaStatusAndDebugDataDescribeTheStore()
         {
             using var host = new RequestHandler(_folder, _config);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
@@ -248,7 +249,7 @@ namespace OnvifServer
                     DateTime result2 = DateTime.MinValue;
                     // An absolute time is tried next; if both parses fail, a fault is thrown with
                     // the rejected text in the message.
-                    if (!DateTime.TryParse(request.InitialTerminationTime, out result2))
+                    if (!DateTime.TryParse(request.InitialTerminationTime, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out result2))
                     {
                         OnvifHelper.ThrowGenericError("UnacceptableInitialTerminationTimeFaultMessage", $"Unacceptable Initial Termination Time \"{request.InitialTerminationTime}\"");
                     }

@@ -222,5 +222,17 @@ namespace Tests.OnvifServer
             OnvifHost.WaitFor(() => { try { host.Call("/onvif/device_service", action, body, port: port2); return false; } catch { return true; } });
             Assert.Equal(HttpStatusCode.OK, host.Call("/onvif/device_service", action, body).Status);
         }
+
+        [Fact]
+        public void ListeningAddressTheListenerRefusesIsReportedInTheStatus()
+        {
+            using var host = new OnvifHost();
+            var device = OnvifHost.Device(2, OnvifHost.FreePort());
+            device.ListeningAddressIPv4 = "::1";
+            host.Manager.UpdateConfiguration(new Dictionary<int, ServerConfiguration> { [1] = OnvifHost.Device(1, host.Port), [2] = device });
+            OnvifHost.WaitFor(() => host.Manager.GetDeviceStatus().TryGetValue(2, out var status) && status.ErrorCode != 0);
+            Assert.NotEmpty(host.Manager.GetDeviceStatus()[2].ErrorDescription);
+            Assert.Equal(HttpStatusCode.OK, host.Call("/onvif/device_service", "http://www.onvif.org/ver10/device/wsdl/GetDeviceInformation", @"<GetDeviceInformation xmlns=""http://www.onvif.org/ver10/device/wsdl""/>").Status);
+        }
     }
 }

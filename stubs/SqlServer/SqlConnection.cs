@@ -46,11 +46,12 @@ namespace System.Data.SqlClient
 
         public override DataTable GetSchema(string collectionName) => _connection.GetSchema(collectionName);
 
-        /// <summary>Snapshot isolation is PostgreSQL's repeatable read.</summary>
+        /// <summary>Snapshot isolation is refused, as in a database whose ALLOW_SNAPSHOT_ISOLATION is off (SQL Server's default).</summary>
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
-            var level = isolationLevel == IsolationLevel.Snapshot ? IsolationLevel.RepeatableRead : isolationLevel;
-            return new SqlTransaction(this, _connection.BeginTransaction(level), isolationLevel);
+            if (isolationLevel == IsolationLevel.Snapshot)
+                throw new InvalidOperationException($"Snapshot isolation transaction failed accessing database '{Database}' because snapshot isolation is not allowed in this database. Use ALTER DATABASE to allow snapshot isolation.");
+            return new SqlTransaction(this, _connection.BeginTransaction(isolationLevel), isolationLevel);
         }
 
         protected override DbCommand CreateDbCommand() => new SqlCommand { Connection = this };

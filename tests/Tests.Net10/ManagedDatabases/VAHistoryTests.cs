@@ -128,6 +128,15 @@ namespace Tests.ManagedDatabases
         }
 
         [Fact]
+        public void SqliteFactoryInitializesADatabaseFileNamedWithoutAFolder()
+        {
+            using (var factory = new SqliteVAHistoryDatabaseFactory($"Data Source=va-{Guid.NewGuid():N}.db", "system-1", true))
+            {
+                factory.Initialize();
+            }
+        }
+
+        [Fact]
         public void SqliteQueryIsAbortedFromAnotherThread()
         {
             using (var factory = Factory(DatabaseType.Sqlite))

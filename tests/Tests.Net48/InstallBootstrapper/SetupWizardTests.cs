@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using BurnEngine;
+using Garvanex.Infrastructure.Bindings;
 using Install.Bootstrapper.SetupWizard;
 using Install.Bootstrapper.Wix;
 using Tests.Net48.InstallTests;
@@ -120,6 +122,31 @@ namespace Tests.Net48.InstallBootstrapper
 
                 Assert.Equal(0, result.Item1);
                 Assert.Equal(new[] { "Server", "FaceRecognition" }, run.State.Products.Single().Features.Keys.ToArray());
+            }
+        }
+
+        [Fact]
+        public void OnTheWelcomePageOfAnInstalledProductTheUserCanChooseModify()
+        {
+            Isolated.Run(OnTheWelcomePageOfAnInstalledProductTheUserCanChooseModifyRun);
+        }
+
+        private static void OnTheWelcomePageOfAnInstalledProductTheUserCanChooseModifyRun()
+        {
+            using (var run = new SetupRun())
+            {
+                Installed(run, "5.2.0.0", ServerProductCode, "{6C1E4A2B-5D0F-4F5E-9E0B-2A7C1D3E4F51}", "Server", "Client");
+                run.Start(LaunchAction.Modify);
+                run.WaitForPage(SetupWizardStepViewKind.ModifyWelcome);
+                Assert.True(run.OnUi(x =>
+                {
+                    var modify = (CheckBox)Application.OpenForms.OfType<ViewDialog>().Single().Controls.Find("_modify", true).Single();
+                    modify.Checked = modify.Enabled;
+                    return modify.Enabled;
+                }), "Modify is disabled");
+                Assert.Equal(WizardFlow.Modify, run.OnUi(x => x.WizardFlow));
+                run.Next(SetupWizardStepViewKind.ModifyWelcome);
+                run.WaitForPage(SetupWizardStepViewKind.ComponentSelection);
             }
         }
 

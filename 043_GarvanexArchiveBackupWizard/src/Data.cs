@@ -222,7 +222,7 @@ namespace Garvanex.ArchiveBackupWizard
                             {
                                 SelectedFilesCount++;
                             }
-                            if (file.IsCompleted)
+                            if (file.IsSelected && file.IsCompleted)
                             {
                                 CompletedFilesCount++;
                             }

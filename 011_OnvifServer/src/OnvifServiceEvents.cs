@@ -48,12 +48,12 @@ namespace OnvifServer
                     return;
                 }
 
-                foreach (KeyValuePair<string, MediaStream> item in streams)
+                foreach (KeyValuePair<string, MediaStream> entry in streams)
                 {
-                    MediaStream value = item.Value;
-                    if (value != null)
+                    MediaStream stream = entry.Value;
+                    if (stream != null)
                     {
-                        string videoSourceToken = value.VideoSourceToken;
+                        string videoSourceToken = stream.VideoSourceToken;
                         // Existing entries are left alone so motion state survives a reload; new
                         // tokens start as null.
                         if (!string.IsNullOrEmpty(videoSourceToken) && !_motionDataMap.ContainsKey(videoSourceToken))
@@ -65,9 +65,9 @@ namespace OnvifServer
 
                 // Drops tokens missing from the video-source-to-profile map, including motion
                 // reported for sources the new config no longer lists.
-                foreach (string item2 in _motionDataMap.Keys.Where((string key) => !streamCollection.TokenMapVideoSourceToProfile.ContainsKey(key)).ToList())
+                foreach (string staleToken in _motionDataMap.Keys.Where((string key) => !streamCollection.TokenMapVideoSourceToProfile.ContainsKey(key)).ToList())
                 {
-                    _motionDataMap.Remove(item2);
+                    _motionDataMap.Remove(staleToken);
                 }
             }
         }
@@ -83,33 +83,33 @@ namespace OnvifServer
                 return false;
             }
 
-            string text = TokenGenerator.GenerateVideoSourceToken(newMotionData.ChannelId, newMotionData.Stream);
-            if (string.IsNullOrEmpty(text))
+            string videoSourceToken = TokenGenerator.GenerateVideoSourceToken(newMotionData.ChannelId, newMotionData.Stream);
+            if (string.IsNullOrEmpty(videoSourceToken))
             {
                 return false;
             }
 
             lock (_sync)
             {
-                bool result = false;
+                bool changed = false;
                 // A first report for a token is always treated as a change, even if its token is
                 // not in the config.
-                if (!_motionDataMap.TryGetValue(text, out var value))
+                if (!_motionDataMap.TryGetValue(videoSourceToken, out var storedMotionData))
                 {
-                    _motionDataMap.Add(text, newMotionData);
+                    _motionDataMap.Add(videoSourceToken, newMotionData);
                     return true;
                 }
 
                 // The timestamp and the motion grid are compared too, so a report differing only in
                 // time still counts as a change.
-                if (!OnvifHelper.MotionDataEqual(value, newMotionData, compareTimestamp: true, compareMotionGrid: true))
+                if (!OnvifHelper.MotionDataEqual(storedMotionData, newMotionData, compareTimestamp: true, compareMotionGrid: true))
                 {
-                    result = true;
+                    changed = true;
                 }
 
                 // Stored even when equal, so the map always holds the latest report.
-                _motionDataMap[text] = newMotionData;
-                return result;
+                _motionDataMap[videoSourceToken] = newMotionData;
+                return changed;
             }
         }
 
@@ -119,39 +119,38 @@ namespace OnvifServer
         /// </summary>
         public List<NotificationMessage> GetNotificationMessages(bool allowEmpty)
         {
-            KeyValuePair<string, MotionData>[] array;
+            KeyValuePair<string, MotionData>[] entries;
             StreamCollection streamCollection;
             lock (_sync)
             {
-                array = ((_motionDataMap.Count != 0) ? _motionDataMap.ToArray() : Array.Empty<KeyValuePair<string, MotionData>>());
+                entries = ((_motionDataMap.Count != 0) ? _motionDataMap.ToArray() : Array.Empty<KeyValuePair<string, MotionData>>());
                 streamCollection = _streamCollection;
             }
 
-            List<NotificationMessage> list = new List<NotificationMessage>();
-            if (array.Length == 0)
+            List<NotificationMessage> messages = new List<NotificationMessage>();
+            if (entries.Length == 0)
             {
-                return list;
+                return messages;
             }
 
             // One timestamp for all messages built in this call, in OLE Automation date form.
             double now = DateTime.UtcNow.ToOADate();
-            KeyValuePair<string, MotionData>[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                KeyValuePair<string, MotionData> keyValuePair = array2[i];
-                string key = keyValuePair.Key;
-                MotionData motionData = keyValuePair.Value;
+                KeyValuePair<string, MotionData> entry = entries[i];
+                string key = entry.Key;
+                MotionData motionData = entry.Value;
                 // With allowEmpty, a source with no report yet gets a synthesized "no motion"
                 // entry, but only if its token resolves through the profile map to a stream.
                 if (motionData == null && allowEmpty && streamCollection?.TokenMapVideoSourceToProfile != null 
-                    && streamCollection.TokenMapVideoSourceToProfile.TryGetValue(key, out var value) 
-                    && value != null && streamCollection.Streams != null 
-                    && streamCollection.Streams.TryGetValue(value, out var value2) && value2 != null)
+                    && streamCollection.TokenMapVideoSourceToProfile.TryGetValue(key, out var profileToken) 
+                    && profileToken != null && streamCollection.Streams != null 
+                    && streamCollection.Streams.TryGetValue(profileToken, out var stream) && stream != null)
                 {
                     motionData = new MotionData
                     {
-                        ChannelId = value2.ChannelId,
-                        Stream = value2.StreamType,
+                        ChannelId = stream.ChannelId,
+                        Stream = stream.StreamType,
                         MotionPresent = false,
                         Timestamp = now
                     };
@@ -159,10 +158,10 @@ namespace OnvifServer
 
                 // When that lookup fails, motionData stays null and is still passed to
                 // NotificationMessage.Create.
-                list.Add(NotificationMessage.Create(motionData));
+                messages.Add(NotificationMessage.Create(motionData));
             }
 
-            return list;
+            return messages;
         }
 
         /// <summary>
@@ -241,24 +240,24 @@ namespace OnvifServer
             // value.
             if (request != null && request.InitialTerminationTime != null)
             {
-                long result = 0L;
+                long milliseconds = 0L;
                 // A duration is tried first and its result is used as milliseconds; e.g. 60000
                 // gives CurrentTime plus one minute.
-                if (!SoapHelper.DurationParser.TryParse(request.InitialTerminationTime, out result))
+                if (!SoapHelper.DurationParser.TryParse(request.InitialTerminationTime, out milliseconds))
                 {
-                    DateTime result2 = DateTime.MinValue;
+                    DateTime terminationTime = DateTime.MinValue;
                     // An absolute time is tried next; if both parses fail, a fault is thrown with
                     // the rejected text in the message.
-                    if (!DateTime.TryParse(request.InitialTerminationTime, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out result2))
+                    if (!DateTime.TryParse(request.InitialTerminationTime, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out terminationTime))
                     {
                         OnvifHelper.ThrowGenericError("UnacceptableInitialTerminationTimeFaultMessage", $"Unacceptable Initial Termination Time \"{request.InitialTerminationTime}\"");
                     }
 
-                    createPullPointSubscriptionResponse.TerminationTime = result2;
+                    createPullPointSubscriptionResponse.TerminationTime = terminationTime;
                 }
                 else
                 {
-                    createPullPointSubscriptionResponse.TerminationTime = createPullPointSubscriptionResponse.CurrentTime.AddMilliseconds((double)result);
+                    createPullPointSubscriptionResponse.TerminationTime = createPullPointSubscriptionResponse.CurrentTime.AddMilliseconds(milliseconds);
                 }
             }
 

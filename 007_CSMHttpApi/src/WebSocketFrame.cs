@@ -98,13 +98,13 @@ namespace CSM.HttpApi
 
                 if (_payloadLength > 0)
                 {
-                    var bytes2 = _payloadData.ToArray();
+                    var payload = _payloadData.ToArray();
 
                     if (_payloadLength < 127)
-                        ms.Write(bytes2, 0, bytes2.Length);
+                        ms.Write(payload, 0, payload.Length);
                     else
                     {
-                        using (var input = new MemoryStream(bytes2))
+                        using (var input = new MemoryStream(payload))
                             input.CopyTo(ms, 1024);
                     }
                 }

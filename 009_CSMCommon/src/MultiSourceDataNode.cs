@@ -63,9 +63,9 @@ namespace CSM.Common
                 node.IsNodeExpanded = true;
             }
 
-            foreach (DataNode node1 in node.Nodes)
+            foreach (DataNode childNode in node.Nodes)
             {
-                ExpandeNodes(node1, expandedItems);
+                ExpandeNodes(childNode, expandedItems);
             }
         }
 

@@ -44,16 +44,16 @@ namespace CSM.Common.Registry
                              value,
                              defaultValue,
                              new[] { typeof(string), typeof(string[]) },
-                             obj =>
+                             registryValue =>
                              {
                                  // Multi-string values come back as string[]. They are joined with
                                  // AppendLine, so {"a","b"} becomes "a\r\nb\r\n" with a trailing
                                  // line break.
-                                 if (obj is string)
-                                     return (string)obj;
-                                 var array = (string[])obj;
+                                 if (registryValue is string)
+                                     return (string)registryValue;
+                                 var lines = (string[])registryValue;
                                  var sb = new StringBuilder();
-                                 foreach (var s in array)
+                                 foreach (var s in lines)
                                      sb.AppendLine(s);
                                  return sb.ToString();
                              });

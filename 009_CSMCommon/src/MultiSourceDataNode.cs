@@ -19,11 +19,11 @@ namespace CSM.Common
             : base(multiBindingSource, nodeDefinition, data, parent, visibilityType)
         {
             _sources = new Dictionary<object, SourceInfo>();
-            foreach (NodeDefinition nodeDefinition1 in nodeDefinition.Nodes)
+            foreach (NodeDefinition childDefinition in nodeDefinition.Nodes)
             {
                 // Each child definition's getter receives this node's data. A null collection is
                 // skipped and never followed.
-                IEnumerable source = nodeDefinition1.SourceCollectionGetter(Data);
+                IEnumerable source = childDefinition.SourceCollectionGetter(Data);
                 if (source != null)
                 {
                     // Keyed by the collection, so two definitions returning the same object share
@@ -34,7 +34,7 @@ namespace CSM.Common
                         _sources.Add(source, info);
                     }
 
-                    info.NodeDefinitions.Add(nodeDefinition1);
+                    info.NodeDefinitions.Add(childDefinition);
                 }
             }
         }

@@ -40,17 +40,17 @@ ORDER BY Time DESC, Id;";
             connection.Query<VAHistoryRecord, VAHistoryAsset, VAHistoryRecord>(sqlString,
                 (record, asset) =>
                 {
-                    if (!historyMap.TryGetValue(record.Id, out var record1))
+                    if (!historyMap.TryGetValue(record.Id, out var storedRecord))
                     {
                         historyMap.Add(record.Id, record);
-                        record1 = record;
+                        storedRecord = record;
                     }
 
                     if (asset != null)
                     {
-                        record1.Assets.Add(asset);
+                        storedRecord.Assets.Add(asset);
                     }
-                    return record1;
+                    return storedRecord;
                 }, dynamicFilter, transaction, splitOn: $"{nameof(VAHistoryAsset.VAHistoryRecord_Id)}");
 
             // The order comes from the dictionary, not from the SQL ORDER BY.

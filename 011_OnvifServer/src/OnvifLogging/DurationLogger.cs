@@ -45,8 +45,7 @@ namespace OnvifLogging
             // should not throw exception as it could hide the exception if DurationLogger used inside 'using' block
             _logger.Log(_logLevel, () =>
             {
-                var message = _text(_stopwatch.Elapsed);
-                return message;
+                return _text(_stopwatch.Elapsed);
             });
         }
 

@@ -57,7 +57,7 @@ namespace PRW.Application.Classes
 
         private void Refresh()
         {
-            int? parent = _path.Count > 0 ? _path.Peek().Item1 : (int?)null;
+            int? parent = _path.Count > 0 ? _path.Peek().Item1 : null;
             CurrentNodes.Clear();
             foreach (var node in _nodes.Where(n => n.ParentNodeId == parent))
                 CurrentNodes.Add(node);

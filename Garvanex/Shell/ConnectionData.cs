@@ -87,7 +87,7 @@ namespace Garvanex.Shell.Helpers
         /// <summary>A result code, or null for success (0).</summary>
         public static int? ConvertToNullableResult(int hResult)
         {
-            return hResult == 0 ? (int?)null : hResult;
+            return hResult == 0 ? null : hResult;
         }
     }
 }

@@ -172,9 +172,7 @@ ORDER BY Time DESC, Id;";
                         $"@{nameof(DbValueRecord.Field)};";
 
             // Returns the number of rows updated; 0 means the field does not exist.
-            int result = connection.Execute(query, DbValue, transaction);
-
-            return result;
+            return connection.Execute(query, DbValue, transaction);
         }
 
         /// <summary>

@@ -219,9 +219,7 @@ namespace OnvifServer
 
     private Dictionary<string, object> GetLogScope()
     {
-      var properties = new Dictionary<string, object>();
-
-      return properties;
+      return new Dictionary<string, object>();
     }
 
     private static readonly Logger Logger;

@@ -262,7 +262,7 @@ namespace CSM.HttpApi
             {
                 if (_payloadLength < 126)
                 {
-                    return (ulong)_payloadLength;
+                    return _payloadLength;
                 }
                 else if (_payloadLength == 126)
                 {

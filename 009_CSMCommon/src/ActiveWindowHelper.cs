@@ -76,7 +76,7 @@ namespace CSM.Common
 
             // SetWindowPos places window directly behind insertAfter; the flags keep the zero
             // position and size from being applied and leave activation unchanged.
-            NativeMethods.SetWindowPos(interopHelperWindow.Handle, interopHelperInsertAfter.Handle, 0, 0, 0, 0, (uint)flags);
+            NativeMethods.SetWindowPos(interopHelperWindow.Handle, interopHelperInsertAfter.Handle, 0, 0, 0, 0, flags);
         }
     }
 }

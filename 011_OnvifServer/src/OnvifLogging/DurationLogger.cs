@@ -23,7 +23,7 @@ namespace OnvifLogging
         {
             _logger = logger;
             _logLevel = logLevel;
-            _text = text ?? (Func<TimeSpan, string>)Text;
+            _text = text ?? Text;
             // A caller-supplied stopwatch is used as is, so time already on it counts toward the
             // logged duration; otherwise timing starts here at construction.
             _stopwatch = stopwatch ?? Stopwatch.StartNew();

@@ -121,7 +121,7 @@ namespace ManagedReports.Charts
 
         public Object SeriesItemsSource
         {
-            get { return (Object)GetValue(SeriesItemsSourceProperty); }
+            get { return GetValue(SeriesItemsSourceProperty); }
             set { SetValue(SeriesItemsSourceProperty, value); }
         }
 

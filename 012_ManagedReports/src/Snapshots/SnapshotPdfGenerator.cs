@@ -37,7 +37,7 @@ namespace ManagedReports.Snapshots
 		{
 			if (_entryCount > 0)
 			{
-				_doc.AppendText(((char)DevExpress.XtraRichEdit.Characters.PageBreak).ToString());
+				_doc.AppendText(DevExpress.XtraRichEdit.Characters.PageBreak.ToString());
 			}
 
 			var paragraph = _doc.Paragraphs.Append();

@@ -43,7 +43,7 @@ namespace Garvanex.Infrastructure.Bindings
             where TSource : class, INotifyPropertyChanged where TViewModel : class
         {
             Link(source, new PropertyPath(sourceProperty), viewModel, new PropertyPath(viewModelProperty),
-                controlUpdateMode == ControlUpdateMode.Never ? (Func<object, object>)null : ConvertWith(toSource), ConvertWith(toViewModel),
+                controlUpdateMode == ControlUpdateMode.Never ? null : ConvertWith(toSource), ConvertWith(toViewModel),
                 viewModelUpdateMode == ControlUpdateMode.Never ? DataSourceUpdateMode.Never : DataSourceUpdateMode.OnPropertyChanged,
                 controlUpdateMode != ControlUpdateMode.Never);
         }

@@ -17,8 +17,8 @@ namespace CYNOTECManagedDevices.Onvif
         /// </summary>
         public static TValue GetOrAdd<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
         {
-            if (dictionary.TryGetValue(key, out TValue value1))
-                return value1;
+            if (dictionary.TryGetValue(key, out TValue existing))
+                return existing;
             dictionary.Add(key, value);
             return value;
         }

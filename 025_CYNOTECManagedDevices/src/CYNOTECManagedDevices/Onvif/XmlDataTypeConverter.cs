@@ -73,16 +73,16 @@ namespace CYNOTECManagedDevices.Onvif
 				}
 				break;
 			case XmlDataType.Integer:
-				if (long.TryParse(value, out var result3))
+				if (long.TryParse(value, out var integer))
 				{
-					return result3;
+					return integer;
 				}
 				break;
 			case XmlDataType.NonNegativeInteger:
 				// ulong rejects negative text, so "-1" yields null for this kind.
-				if (ulong.TryParse(value, out var result2))
+				if (ulong.TryParse(value, out var nonNegativeInteger))
 				{
-					return result2;
+					return nonNegativeInteger;
 				}
 				break;
 			}

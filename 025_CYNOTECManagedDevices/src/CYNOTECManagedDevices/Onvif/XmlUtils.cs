@@ -61,9 +61,9 @@ namespace CYNOTECManagedDevices.Onvif
         /// <returns>The bool value or null</returns>
         public static bool? ParseAsBool(string text)
         {
-            if (bool.TryParse(text, out var flag))
+            if (bool.TryParse(text, out var boolean))
             {
-                return flag;
+                return boolean;
             }
             // Numeric text is accepted as a flag: "0" gives false and any other integer, such as
             // "2" or "-1", gives true.
@@ -118,9 +118,9 @@ namespace CYNOTECManagedDevices.Onvif
             {
                 return true;
             }
-            if (int.TryParse(text, out var value2))
+            if (int.TryParse(text, out var number))
             {
-                value = Convert.ToBoolean(value2);
+                value = Convert.ToBoolean(number);
                 return true;
             }
             return false;

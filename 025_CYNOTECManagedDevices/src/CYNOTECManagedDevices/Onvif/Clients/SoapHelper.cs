@@ -325,42 +325,42 @@ namespace CYNOTECManagedDevices.Onvif.Clients
         /// </summary>
         internal static void FixNamespaces(XElement element, XElement source)
         {
-            Dictionary<string, string> dictionary = new Dictionary<string, string>();
-            foreach (XElement item in element.DescendantsAndSelf())
+            Dictionary<string, string> prefixNamespaces = new Dictionary<string, string>();
+            foreach (XElement descendant in element.DescendantsAndSelf())
             {
-                if (!item.HasAttributes)
+                if (!descendant.HasAttributes)
                 {
                     continue;
                 }
 
-                foreach (XAttribute item2 in item.Attributes())
+                foreach (XAttribute attribute in descendant.Attributes())
                 {
-                    if (item2.Name != "Type")
+                    if (attribute.Name != "Type")
                     {
                         continue;
                     }
 
-                    string[] array = item2.Value.Split(':');
-                    if (array.Length == 2)
+                    string[] parts = attribute.Value.Split(':');
+                    if (parts.Length == 2)
                     {
-                        string prefix = array[0];
+                        string prefix = parts[0];
                         // The dictionary keeps each prefix from being added twice, which would
                         // throw a duplicate-attribute error.
-                        if (element.GetNamespaceOfPrefix(prefix) == null && !dictionary.ContainsKey(prefix))
+                        if (element.GetNamespaceOfPrefix(prefix) == null && !prefixNamespaces.ContainsKey(prefix))
                         {
                             XNamespace namespaceOfPrefix = source.GetNamespaceOfPrefix(prefix);
                             if (namespaceOfPrefix != null)
                             {
-                                dictionary[prefix] = namespaceOfPrefix.NamespaceName;
+                                prefixNamespaces[prefix] = namespaceOfPrefix.NamespaceName;
                             }
                         }
                     }
                 }
             }
 
-            foreach (KeyValuePair<string, string> item3 in dictionary)
+            foreach (KeyValuePair<string, string> declaration in prefixNamespaces)
             {
-                element.Add(new XAttribute(XNamespace.Xmlns + item3.Key, XNamespace.Get(item3.Value)));
+                element.Add(new XAttribute(XNamespace.Xmlns + declaration.Key, XNamespace.Get(declaration.Value)));
             }
         }
 
@@ -370,27 +370,27 @@ namespace CYNOTECManagedDevices.Onvif.Clients
         /// </summary>
         internal static void RemoveUnknownNamespaces(XElement element)
         {
-            foreach (XElement item in element.DescendantsAndSelf())
+            foreach (XElement descendant in element.DescendantsAndSelf())
             {
-                if (!item.HasAttributes)
+                if (!descendant.HasAttributes)
                 {
                     continue;
                 }
 
-                foreach (XAttribute item2 in item.Attributes())
+                foreach (XAttribute attribute in descendant.Attributes())
                 {
-                    if (item2.Name != "Type")
+                    if (attribute.Name != "Type")
                     {
                         continue;
                     }
 
-                    string[] array = item2.Value.Split(':');
-                    if (array.Length == 2)
+                    string[] parts = attribute.Value.Split(':');
+                    if (parts.Length == 2)
                     {
-                        string prefix = array[0];
+                        string prefix = parts[0];
                         if (element.GetNamespaceOfPrefix(prefix) == null)
                         {
-                            item2.Value = array[1];
+                            attribute.Value = parts[1];
                         }
                     }
                 }
@@ -403,34 +403,34 @@ namespace CYNOTECManagedDevices.Onvif.Clients
         /// </summary>
         private static void FixBooleanValues(XElement element)
         {
-            foreach (XElement item in element.DescendantsAndSelf())
+            foreach (XElement descendant in element.DescendantsAndSelf())
             {
-                if (item.HasAttributes)
+                if (descendant.HasAttributes)
                 {
-                    foreach (XAttribute item2 in item.Attributes())
+                    foreach (XAttribute attribute in descendant.Attributes())
                     {
-                        if (string.Equals(item2.Value, "true", StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(attribute.Value, "true", StringComparison.OrdinalIgnoreCase))
                         {
-                            item2.Value = "true";
+                            attribute.Value = "true";
                         }
 
-                        if (string.Equals(item2.Value, "false", StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(attribute.Value, "false", StringComparison.OrdinalIgnoreCase))
                         {
-                            item2.Value = "false";
+                            attribute.Value = "false";
                         }
                     }
                 }
 
                 // Value covers all descendant text. A parent whose combined text is "TRUE" is
                 // rewritten, which replaces its children with plain text.
-                if (string.Equals(item.Value, "true", StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(descendant.Value, "true", StringComparison.OrdinalIgnoreCase))
                 {
-                    item.Value = "true";
+                    descendant.Value = "true";
                 }
 
-                if (string.Equals(item.Value, "false", StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(descendant.Value, "false", StringComparison.OrdinalIgnoreCase))
                 {
-                    item.Value = "false";
+                    descendant.Value = "false";
                 }
             }
         }
@@ -472,13 +472,13 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 
         private static void RemoveTrailingSpacesInAttributes(XElement element)
         {
-            foreach (XElement item in element.DescendantsAndSelf())
+            foreach (XElement descendant in element.DescendantsAndSelf())
             {
-                if (item.HasAttributes)
+                if (descendant.HasAttributes)
                 {
-                    foreach (XAttribute item2 in item.Attributes())
+                    foreach (XAttribute attribute in descendant.Attributes())
                     {
-                        item2.Value = item2.Value.Trim();
+                        attribute.Value = attribute.Value.Trim();
                     }
                 }
             }
@@ -613,24 +613,24 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             }
 
             // ToList takes a copy because children are removed while the loop runs.
-            foreach (HtmlNode item in node.ChildNodes.ToList())
+            foreach (HtmlNode child in node.ChildNodes.ToList())
             {
                 if (depth == 0)
                 {
-                    if (item.NodeType == HtmlNodeType.Comment)
+                    if (child.NodeType == HtmlNodeType.Comment)
                     {
-                        item.Remove();
+                        child.Remove();
                         continue;
                     }
 
-                    if (item.NodeType == HtmlNodeType.Text)
+                    if (child.NodeType == HtmlNodeType.Text)
                     {
-                        item.Remove();
+                        child.Remove();
                         continue;
                     }
                 }
 
-                Cleanup(item, depth + 1);
+                Cleanup(child, depth + 1);
             }
         }
     }

@@ -341,8 +341,8 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			if (options?.Options == null) return false;
 			if (options.Options.Length == 0) return false;
 
-			var options2 = options.Options.Where(x => x.Encoding == Wcf.MessageContracts.Onvif.AudioEncoding.G711);
-			foreach (var optionItem in options2)
+			var g711Options = options.Options.Where(x => x.Encoding == Wcf.MessageContracts.Onvif.AudioEncoding.G711);
+			foreach (var optionItem in g711Options)
 			{
 				if (!(optionItem.BitrateList?.Length > 0)) continue;
 				if (!(optionItem.SampleRateList?.Length > 0)) continue;
@@ -477,9 +477,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 
 			#region Add compatible audio output & force it
 
-			var compatibleConfigurations2 = GetCompatibleAudioOutputConfigurations(profileToken, context);
-			if (compatibleConfigurations2 != null)
-				foreach (var configuration in compatibleConfigurations2)
+			var compatibleOutputConfigurations = GetCompatibleAudioOutputConfigurations(profileToken, context);
+			if (compatibleOutputConfigurations != null)
+				foreach (var configuration in compatibleOutputConfigurations)
 				{
 					if (!AddAudioOutputConfiguration(profileToken, configuration.token, context))
 						continue;
@@ -497,9 +497,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 
 			#region Add audio output & force it
 
-			var configurations2 = GetAudioOutputConfigurations(context);
-			if (configurations2 != null)
-				foreach (var configuration in configurations2)
+			var outputConfigurations = GetAudioOutputConfigurations(context);
+			if (outputConfigurations != null)
+				foreach (var configuration in outputConfigurations)
 				{
 					if (!AddAudioOutputConfiguration(profileToken, configuration.token, context))
 						continue;

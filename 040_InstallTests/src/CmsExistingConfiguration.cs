@@ -444,9 +444,9 @@ namespace Install.Tests
             {
                 item.Value.Reset();
                 item.Value.FileName = item.Value.TemplateName;
-                var path2 = string.Format(@"{0}\Config\{1}", path, item.Value.TemplateName);
-                item.Value.Path = path2;
-                item.Value.FileExists = File.Exists(path2);
+                var configPath = string.Format(@"{0}\Config\{1}", path, item.Value.TemplateName);
+                item.Value.Path = configPath;
+                item.Value.FileExists = File.Exists(configPath);
             }
             // As in the registry lookup, only LocalConfig's presence counts as detection.
             return Databases[DbFileType.LocalConfig].FileExists;

@@ -185,7 +185,7 @@ public class SpinnerButton : Button
 
             // Static icon dims to 40% opacity within the first 15%, holds, and returns to full by
             // the end, leaving room for the overlay.
-            var animation2 = new Animation
+            var iconAnimation = new Animation
             {
                 Duration = TimeSpan.FromSeconds(2),
                 Easing = new LinearEasing(),
@@ -229,7 +229,7 @@ public class SpinnerButton : Button
             // Both run for the same two seconds; :spinning is cleared only when both complete.
             await Task.WhenAll(
                 animation.RunAsync(_spinningIcon),
-                animation2.RunAsync(_icon)
+                iconAnimation.RunAsync(_icon)
             );
         }
 

@@ -924,10 +924,10 @@ namespace CYNOTECManagedDevices.Onvif.Events
                         value = true;
                     else if (string.Equals(logicalState.Value, "inactive", StringComparison.OrdinalIgnoreCase))
                         value = false;
-                    else if (!int.TryParse(logicalState.Value, out var val))
+                    else if (!int.TryParse(logicalState.Value, out var number))
                         value = default;
                     else
-                        value = val != 0;
+                        value = number != 0;
 
                     if (value != null)
                     {

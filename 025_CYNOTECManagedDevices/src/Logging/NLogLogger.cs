@@ -89,8 +89,7 @@ namespace Logging
                     return selectedKvps.Any() ? SetScoped(selectedKvps) : NullScope.Instance;
                 }
 
-                string str = state.ToString();
-                return Push(str);
+                return Push(state.ToString());
             }
             catch
             {

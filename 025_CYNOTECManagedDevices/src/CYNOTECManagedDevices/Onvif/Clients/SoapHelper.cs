@@ -107,9 +107,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             ServicePoint servicePoint = webRequest.ServicePoint;
             // Raises the limit to at least four but never lowers a limit set higher elsewhere for
             // the same service point.
-            if (servicePoint.ConnectionLimit < 4)
+            if (servicePoint.ConnectionLimit < ConnectionLimit)
             {
-                servicePoint.ConnectionLimit = 4;
+                servicePoint.ConnectionLimit = ConnectionLimit;
             }
 
             // Without this the request would wait for a 100-Continue reply before sending the

@@ -50,17 +50,17 @@ namespace CYNOTECManagedDevices.Onvif.Clients
         public static WebRequest CreateWebRequest<TRequest>(string action, TRequest request, string servicePath, IList<AddressHeader> addressHeaders, NetworkConfig networkConfig, ClientConfig clientConfig, ServiceClient.AuthMode authMode, MessageVersion messageVersion)
         {
             Uri serviceUri = networkConfig.GetServiceUri(servicePath);
-            List<MessageHeader> list = new List<MessageHeader>();
+            List<MessageHeader> headers = new List<MessageHeader>();
             if (authMode.HasFlag(ServiceClient.AuthMode.Wss))
             {
-                list.Add(new OnvifDigestHeader(networkConfig, clientConfig));
+                headers.Add(new OnvifDigestHeader(networkConfig, clientConfig));
             }
 
             if (addressHeaders != null)
             {
                 foreach (AddressHeader addressHeader in addressHeaders)
                 {
-                    list.Add(addressHeader.ToMessageHeader());
+                    headers.Add(addressHeader.ToMessageHeader());
                 }
             }
 
@@ -88,7 +88,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             httpWebRequest.ContentType = contentType;
             // The body is written here, so the content type and credentials must be set before
             // this call opens the request stream.
-            httpWebRequest.PrepareRequest(action, request, serviceUri, messageVersion, list);
+            httpWebRequest.PrepareRequest(action, request, serviceUri, messageVersion, headers);
             return httpWebRequest;
         }
 

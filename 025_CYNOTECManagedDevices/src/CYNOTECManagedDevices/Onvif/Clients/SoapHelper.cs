@@ -253,18 +253,18 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             Logger.Default.LogDebug("Malformed XML");
             try
             {
-                if (TryParseXml(xml, out var xml2, out var exception))
+                if (TryParseXml(xml, out var repairedXml, out var exception))
                 {
                     try
                     {
-                        return DeserializeXml<T>(xml2, messageVersion);
+                        return DeserializeXml<T>(repairedXml, messageVersion);
                     }
                     catch
                     {
                     }
                     // Deserializing the repaired text failed, so the parsed tree moves on to the
                     // element-level repairs below.
-                    xElement = XElement.Parse(xml2);
+                    xElement = XElement.Parse(repairedXml);
                 }
                 else
                 {
@@ -281,20 +281,20 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             // be fixed.
             throw;
         }
-        Exception exception2 = ex;
-        // Each failing repair replaces exception2, so the next check looks at the inner exception
+        Exception lastException = ex;
+        // Each failing repair replaces lastException, so the next check looks at the inner exception
         // of the latest attempt. Every repair changes the same xElement in place, so the fixes add
         // up.
-        if (exception2.InnerException is XmlException && TryApplyFix<T>(xElement, RemoveEmptyTags, messageVersion, out var @object, out exception2))
+        if (lastException.InnerException is XmlException && TryApplyFix<T>(xElement, RemoveEmptyTags, messageVersion, out var @object, out lastException))
         {
             return @object;
         }
-        if (exception2.InnerException is InvalidOperationException && TryApplyFix<T>(xElement, FixXmlErrors, messageVersion, out @object, out exception2))
+        if (lastException.InnerException is InvalidOperationException && TryApplyFix<T>(xElement, FixXmlErrors, messageVersion, out @object, out lastException))
         {
             return @object;
         }
         // This last attempt runs whatever the exception type.
-        if (TryApplyFix(xElement, RemoveUnknownNamespaces, messageVersion, out @object, out exception2))
+        if (TryApplyFix(xElement, RemoveUnknownNamespaces, messageVersion, out @object, out lastException))
         {
             return @object;
         }

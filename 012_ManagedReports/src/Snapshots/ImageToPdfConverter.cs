@@ -12,30 +12,30 @@ namespace ManagedReports.Snapshots
         {
             using(var srv = new RichEditDocumentServer())
             {
-            var document = srv.Document;
-            RichEditHelper.InitializeDocument(document);
+                var document = srv.Document;
+                RichEditHelper.InitializeDocument(document);
 
-            var p = document.Paragraphs.Append();
-            // The image is inserted at the start of the newly appended paragraph so that
-            // paragraph's alignment applies to it.
-            var image = document.Images.Insert(p.Range.Start, DevExpress.XtraRichEdit.API.Native.DocumentImageSource.FromStream(imageStream));
-            // Passing 0.9 as maxHeightFactor caps the image height at 90% of the printable page
-            // height.
-            RichEditHelper.ScaleImage(srv, image, 0.9f);
-            var props = document.BeginUpdateParagraphs(p.Range);
-            props.Alignment = DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center;
-            document.EndUpdateParagraphs(props);
+                var p = document.Paragraphs.Append();
+                // The image is inserted at the start of the newly appended paragraph so that
+                // paragraph's alignment applies to it.
+                var image = document.Images.Insert(p.Range.Start, DevExpress.XtraRichEdit.API.Native.DocumentImageSource.FromStream(imageStream));
+                // Passing 0.9 as maxHeightFactor caps the image height at 90% of the printable page
+                // height.
+                RichEditHelper.ScaleImage(srv, image, 0.9f);
+                var props = document.BeginUpdateParagraphs(p.Range);
+                props.Alignment = DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center;
+                document.EndUpdateParagraphs(props);
             
-            using(var output = new MemoryStream())
-            { 
-                var options = new PdfExportOptions();
+                using(var output = new MemoryStream())
+                { 
+                    var options = new PdfExportOptions();
 
-                // Sets no title, only the producer string.
-                PdfOptions.Update(options, null);
+                    // Sets no title, only the producer string.
+                    PdfOptions.Update(options, null);
 
-                srv.ExportToPdf(output, options);
-                return output.ToArray();
-            }
+                    srv.ExportToPdf(output, options);
+                    return output.ToArray();
+                }
             }
         }
 

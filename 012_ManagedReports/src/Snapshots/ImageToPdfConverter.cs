@@ -15,14 +15,14 @@ namespace ManagedReports.Snapshots
                 var document = srv.Document;
                 RichEditHelper.InitializeDocument(document);
 
-                var p = document.Paragraphs.Append();
+                var paragraph = document.Paragraphs.Append();
                 // The image is inserted at the start of the newly appended paragraph so that
                 // paragraph's alignment applies to it.
-                var image = document.Images.Insert(p.Range.Start, DevExpress.XtraRichEdit.API.Native.DocumentImageSource.FromStream(imageStream));
+                var image = document.Images.Insert(paragraph.Range.Start, DevExpress.XtraRichEdit.API.Native.DocumentImageSource.FromStream(imageStream));
                 // Passing 0.9 as maxHeightFactor caps the image height at 90% of the printable page
                 // height.
                 RichEditHelper.ScaleImage(srv, image, 0.9f);
-                var props = document.BeginUpdateParagraphs(p.Range);
+                var props = document.BeginUpdateParagraphs(paragraph.Range);
                 props.Alignment = DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center;
                 document.EndUpdateParagraphs(props);
             

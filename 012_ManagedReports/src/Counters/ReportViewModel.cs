@@ -423,11 +423,11 @@ namespace ManagedReports.Counters
           time          = new DateTime( time.Year, time.Month, time.Day, 0, 0, 0 );
           // Days since the culture's first weekday, wrapped into 0..6; e.g. Sunday with Monday
           // first gives -1 + 7 = 6.
-          var days2s    = (int) time.DayOfWeek - (int) System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
-          if( days2s < 0 ) {
-            days2s      += 7;
+          var daysSinceWeekStart = (int) time.DayOfWeek - (int) System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
+          if( daysSinceWeekStart < 0 ) {
+            daysSinceWeekStart   += 7;
           }
-          return time.AddDays( -days2s );
+          return time.AddDays( -daysSinceWeekStart );
         case MeasureUnit.Month:
           return new DateTime( time.Year, time.Month, 1, 0, 0, 0 );
         default:
@@ -456,9 +456,9 @@ namespace ManagedReports.Counters
           break;
         case GroupingMode.ByTime:
           var seriesDictionary = new Dictionary<object, CounterSeries>();
-          ConstructSeriesCollection( counters, ( s, v, pv ) =>
+          ConstructSeriesCollection( counters, ( _, counterValue, _ ) =>
           {
-            var key = GetByTimeGroupingKey( v.Time );
+            var key = GetByTimeGroupingKey( counterValue.Time );
             var series = seriesDictionary.TryGetOrNull( key );
             if( series == null ) {
               series    = new CounterSeries
@@ -468,7 +468,7 @@ namespace ManagedReports.Counters
               seriesDictionary[key] = series;
             }
             // Values from all counters that fall in the same time bucket add up into one slice.
-            series.Value        += v.Value;
+            series.Value        += counterValue.Value;
           } );
           // Slices are ordered by their DateTime key.
           SeriesCollection      = seriesDictionary.Values.OrderBy( s => s.Tag ).ToList();
@@ -659,10 +659,10 @@ namespace ManagedReports.Counters
       // Calendar span in days, rounded up and scaled by the filtered day length; e.g. 2.5 days
       // with an 8-hour filter gives 3 × 1/3 = 1 day of plotted time.
       var fullLength            = ( EndTime - StartTime ).TotalDays;
-      var fullLength2           = TimeSpan.FromDays( Math.Ceiling( fullLength ) * dayLength.TotalDays );
+      var plottedLength         = TimeSpan.FromDays( Math.Ceiling( fullLength ) * dayLength.TotalDays );
       // Day-of-week filtering is dropped when each bar or point is a day or longer, or when the
       // plotted time fits in one day, so the summary and tick estimate count all seven days.
-      if( Configuration.MeasureUnit >= MeasureUnit.Day || fullLength2 <= TimeSpan.FromDays( 1 ) ) {
+      if( Configuration.MeasureUnit >= MeasureUnit.Day || plottedLength <= TimeSpan.FromDays( 1 ) ) {
           Configuration.Days    = new HashSet<DayOfWeek>( DateTimeUtils.GetWeek() );
       }
 
@@ -672,7 +672,7 @@ namespace ManagedReports.Counters
           if( !isAllDaysOfWeek ) {
             // Lines only plot the selected weekdays, so the span shrinks in proportion; e.g. 5 of
             // 7 days turns 14 days into 10.
-            fullLength2     = TimeSpan.FromDays( fullLength2.TotalDays * ( Configuration.Days.Count / 7.0 ) );
+            plottedLength   = TimeSpan.FromDays( plottedLength.TotalDays * ( Configuration.Days.Count / 7.0 ) );
           }
 
           // Picks the finest grid option not finer than the measure unit that yields at most
@@ -686,7 +686,7 @@ namespace ManagedReports.Counters
             GridSpacing     = option.Item2;
             // The i + 1 check stops the loop at the last option, so the coarsest spacing is used
             // even if it still exceeds the mark limit.
-            if( i + 1 < GridOptions.Count && fullLength2.TotalDays / ( GridMeasureUnit.GetLength().TotalDays * GridSpacing ) <= MaximalGridMarks ) {
+            if( i + 1 < GridOptions.Count && plottedLength.TotalDays / ( GridMeasureUnit.GetLength().TotalDays * GridSpacing ) <= MaximalGridMarks ) {
               break;
             }
           }

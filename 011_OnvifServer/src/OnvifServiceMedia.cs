@@ -284,9 +284,9 @@ namespace OnvifServer
         public GetProfileResponse GetProfile(GetProfileRequest request)
         {
             StreamCollection streamCollection = _streamCollection;
-            MediaStream ministra;
+            MediaStream stream;
             
-            if (!streamCollection.Streams.TryGetValue(request.ProfileToken, out ministra))
+            if (!streamCollection.Streams.TryGetValue(request.ProfileToken, out stream))
             {
                 OnvifHelper.ThrowNoProfileError();
             }
@@ -294,16 +294,16 @@ namespace OnvifServer
             VideoParameters videoParams = new VideoParameters();
             AudioParameters audioParameters = new AudioParameters();
 
-            if (streamCollection.TryGetChannelParameters(ministra.ChannelId, out ChannelParameters parameters))
+            if (streamCollection.TryGetChannelParameters(stream.ChannelId, out ChannelParameters parameters))
             {
                 // Every stream type other than MAIN takes the substream parameters.
-                videoParams = ministra.StreamType == MediaStreamType.MAIN
+                videoParams = stream.StreamType == MediaStreamType.MAIN
                     ? parameters.MainVideoParameters
                     : parameters.SubstreamVideoParameters;
                 audioParameters = parameters.AudioParameters;
             }
             
-            return new GetProfileResponse(CreateMediaProfile(ministra, request.ProfileToken, videoParams,
+            return new GetProfileResponse(CreateMediaProfile(stream, request.ProfileToken, videoParams,
                 audioParameters));
         }
         

@@ -62,9 +62,7 @@ namespace OnvifServer
                 }
             }
 
-            // The list is never null here, so ToArray always runs and the response holds an empty
-            // array, not null.
-            return new GetAudioOutputsResponse(list?.ToArray());
+            return new GetAudioOutputsResponse(list.ToArray());
         }
 
         public Task<GetAudioOutputsResponse> GetAudioOutputsAsync(GetAudioOutputsRequest request)
@@ -108,7 +106,7 @@ namespace OnvifServer
                 }
             }
 
-            return new GetAudioSourcesResponse(list?.ToArray());
+            return new GetAudioSourcesResponse(list.ToArray());
         }
 
         public Task<GetAudioSourcesResponse> GetAudioSourcesAsync(GetAudioSourcesRequest request)
@@ -135,7 +133,7 @@ namespace OnvifServer
         public GetDigitalInputsResponse GetDigitalInputs(GetDigitalInputsRequest request)
         {
             List<DigitalInput> list = new List<DigitalInput>();
-            return new GetDigitalInputsResponse(list?.ToArray());
+            return new GetDigitalInputsResponse(list.ToArray());
         }
 
         public Task<GetDigitalInputsResponse> GetDigitalInputsAsync(GetDigitalInputsRequest request)
@@ -160,7 +158,7 @@ namespace OnvifServer
         public GetRelayOutputsResponse GetRelayOutputs(GetRelayOutputsRequest request)
         {
             List<RelayOutput> list = new List<RelayOutput>();
-            return new GetRelayOutputsResponse(list?.ToArray());
+            return new GetRelayOutputsResponse(list.ToArray());
         }
 
         public Task<GetRelayOutputsResponse> GetRelayOutputsAsync(GetRelayOutputsRequest request)
@@ -311,7 +309,7 @@ namespace OnvifServer
                 }
             }
 
-            return new GetVideoSourcesResponse(list?.ToArray());
+            return new GetVideoSourcesResponse(list.ToArray());
         }
 
         public Task<GetVideoSourcesResponse> GetVideoSourcesAsync(GetVideoSourcesRequest request)

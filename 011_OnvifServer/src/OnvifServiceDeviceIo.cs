@@ -222,7 +222,6 @@ namespace OnvifServer
             {
                 foreach (KeyValuePair<string, MediaStream> stream in config.LiveStreams.Streams)
                 {
-                    _ = stream.Value;
                     capabilities.VideoSources++;
                 }
             }
@@ -302,10 +301,9 @@ namespace OnvifServer
             {
                 foreach (KeyValuePair<string, MediaStream> stream in config.LiveStreams.Streams)
                 {
-                    MediaStream value = stream.Value;
                     // The token is added as it is, even when null or empty; a null stream value
                     // throws NullReferenceException here.
-                    list.Add(value.VideoSourceToken);
+                    list.Add(stream.Value.VideoSourceToken);
                 }
             }
 

@@ -76,13 +76,11 @@ namespace OnvifServer
             {
                 _resourceId = config.ServerConfiguration.ResourceId;
 
-                var serviceEndPointParams = new ServiceEnpointParams
+                _serviceEndPointParams = new ServiceEnpointParams
                 {
                     ListeningAddressIPv4 = config.ServerConfiguration.ListeningAddressIPv4,
                     ListenPort = config.ServerConfiguration.ListenPort,
                 };
-
-                _serviceEndPointParams = serviceEndPointParams;
 
                 _auth.SetUsers(new Dictionary<string, string>
                 {
@@ -122,9 +120,7 @@ namespace OnvifServer
                 }
             }
 
-            var ret = (hostAddress: hostAddress.ToString(), port: request.LocalEndPoint.Port);
-
-            return ret;
+            return (hostAddress.ToString(), request.LocalEndPoint.Port);
         }
 
         private string GetBaseUrl(ProcessingContext context, string protocol = null, int? port = null)
@@ -962,14 +958,12 @@ namespace OnvifServer
                 }
             }
 
-            var ret = new Events.PullMessagesResponse()
+            return new Events.PullMessagesResponse()
             {
                 CurrentTime = DateTime.UtcNow,
                 TerminationTime = subscription.TerminationUtcTime,
                 NotificationMessage = notificationMessages?.ToArray(),
             };
-
-            return ret;
         }
 
         private SetSynchronizationPointResponse CreateSetSynchronizationPointResponse(ProcessingContext context)
@@ -988,9 +982,7 @@ namespace OnvifServer
 
             subscription.Reinitialize(_eventsService.GetNotificationMessages(true));
 
-            var ret = new SetSynchronizationPointResponse();
-
-            return ret;
+            return new SetSynchronizationPointResponse();
         }
 
         private Events.UnsubscribeResponse1 CreateUnsubscribeResponse(ProcessingContext context, Events.UnsubscribeRequest request)
@@ -1003,9 +995,7 @@ namespace OnvifServer
 
             _subscriptionManager?.Unsubscribe(subscriptionId);
 
-            var ret = new Events.UnsubscribeResponse1(new Events.UnsubscribeResponse());
-
-            return ret;
+            return new Events.UnsubscribeResponse1(new Events.UnsubscribeResponse());
         }
 
         private Events.RenewResponse1 CreateRenewResponse(ProcessingContext context, Events.RenewRequest request)
@@ -1046,13 +1036,11 @@ namespace OnvifServer
                 }
             }
 
-            var ret = new Events.RenewResponse1(new Events.RenewResponse()
+            return new Events.RenewResponse1(new Events.RenewResponse()
             {
                 CurrentTime = DateTime.UtcNow,
                 TerminationTime = utcTime,
             });
-
-            return ret;
         }
 
         private string GetSubscriptionId(Uri requestUri)

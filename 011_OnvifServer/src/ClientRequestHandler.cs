@@ -125,7 +125,7 @@ namespace OnvifServer
 
         private string GetBaseUrl(ProcessingContext context, string protocol = null, int? port = null)
         {
-            var ret = GetHostAddressAndPort(context?.HttpRequest);
+            var hostAddressAndPort = GetHostAddressAndPort(context?.HttpRequest);
 
             var builder = new StringBuilder();
 
@@ -139,9 +139,9 @@ namespace OnvifServer
             }
 
             builder.Append("://");
-            builder.Append(ret.HostAddress);
+            builder.Append(hostAddressAndPort.HostAddress);
             builder.Append(":");
-            builder.Append(port ?? ret.Port);
+            builder.Append(port ?? hostAddressAndPort.Port);
 
             return builder.ToString();
         }

@@ -187,10 +187,10 @@ namespace OnvifLogging
         {
             try
             {
-                var id = GetContextProperties(logEvent);
-                if (id == null)
+                var properties = GetContextProperties(logEvent);
+                if (properties == null)
                     return;
-                if (!id.TryGetValue(IdPropertyName, out object value))
+                if (!properties.TryGetValue(IdPropertyName, out object value))
                     return;
                 int resourceId;
                 // Only a boxed int ResourceId is accepted; a long or string value with the same

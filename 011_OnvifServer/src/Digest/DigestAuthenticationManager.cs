@@ -102,9 +102,9 @@ namespace OnvifServer.Digest
             List<string> outdatedKeyList = [];
             foreach (KeyValuePair<string, Session> pair in _nonces)
             {
-                Session value = pair.Value;
-                value.UpdateStale(_expirationIntervalSeconds);
-                if (value.IsStale)
+                Session session = pair.Value;
+                session.UpdateStale(_expirationIntervalSeconds);
+                if (session.IsStale)
                 {
                     outdatedKeyList.Add(pair.Key);
                 }

@@ -170,35 +170,35 @@ namespace OnvifServer
             // The context reference is read once so a concurrent UpdateConfiguration, which swaps
             // in a whole new Context, cannot give this call a mix of old and new settings.
             var context = _context;
-            var arr = new List<NetworkProtocol>();
+            var protocols = new List<NetworkProtocol>();
 
             // Each channel yields up to two RTSP entries, one per stream; a port of zero or less
             // means that stream is not offered and is skipped, so a channel with no ports adds
             // nothing and an empty channel list returns an empty array.
-            foreach (var chl in context.ServerConfig.Channels)
+            foreach (var channel in context.ServerConfig.Channels)
             {
-                if (chl.MainStreamRtspPort > 0)
+                if (channel.MainStreamRtspPort > 0)
                 {
                     var protocol = new NetworkProtocol
                     {
                         Name = NetworkProtocolType.RTSP,
                         Enabled = true,
-                        Port = new int[] { chl.MainStreamRtspPort },
+                        Port = new int[] { channel.MainStreamRtspPort },
                     };
-                    arr.Add(protocol);
+                    protocols.Add(protocol);
                 }
-                if (chl.SubStreamRtspPort > 0)
+                if (channel.SubStreamRtspPort > 0)
                 {
                     var protocol = new NetworkProtocol
                     {
                         Name = NetworkProtocolType.RTSP,
                         Enabled = true,
-                        Port = new int[] { chl.SubStreamRtspPort },
+                        Port = new int[] { channel.SubStreamRtspPort },
                     };
-                    arr.Add(protocol);
+                    protocols.Add(protocol);
                 }
             }
-            return new GetNetworkProtocolsResponse(arr.ToArray());
+            return new GetNetworkProtocolsResponse(protocols.ToArray());
         }
 
         [return: MessageParameter(Name = "Service")]

@@ -25,15 +25,15 @@ namespace CSM.Common
         /// </summary>
         public FilteredCollection(IEnumerable<TElement> collection, Func<TElement, string> stringToMatchGetter)
         {
-            var nc = collection as INotifyCollectionChanged;
-            if (collection as INotifyCollectionChanged == null)
+            var notifyCollectionChanged = collection as INotifyCollectionChanged;
+            if (notifyCollectionChanged == null)
             {
                 // We need collections' notifications to be able to update ourselves.
                 throw new ArgumentException();
             }
             WeakEventManager<INotifyCollectionChanged, NotifyCollectionChangedEventArgs>.AddHandler
             (
-                nc,
+                notifyCollectionChanged,
                 nameof(INotifyCollectionChanged.CollectionChanged),
                 OnCollectionChanged
             );

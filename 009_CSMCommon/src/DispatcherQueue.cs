@@ -30,9 +30,9 @@ namespace CSM.Common
             _dispatcher = dispatcher;
         }
 
-        public void QueueInvoke(Action a)
+        public void QueueInvoke(Action action)
         {
-            _queuedActions.Enqueue(a);
+            _queuedActions.Enqueue(action);
             // Only the first enqueue starts the chain; each run schedules the next one.
             if (_queuedActions.Count == 1)
             {

@@ -157,9 +157,9 @@ namespace PRW.Application.Classes.Steps
 
       {
 
-        bool ret = MainViewModel.ProblemsDescription.Count > 0;
+        bool hasDescriptions = MainViewModel.ProblemsDescription.Count > 0;
 
-        Description = ret
+        Description = hasDescriptions
 
           ? string.Format(Properties.Resources.STEP_DESCRIPTION_Problem_Descriptions, MainViewModel.ProblemsDescription.Count)
 
@@ -167,11 +167,11 @@ namespace PRW.Application.Classes.Steps
 
 
 
-        MainViewModel.SetStatus(ret ? StepStatus.Success : StepStatus.Pending);
+        MainViewModel.SetStatus(hasDescriptions ? StepStatus.Success : StepStatus.Pending);
 
 
 
-        return ret;
+        return hasDescriptions;
 
       }
 
@@ -359,11 +359,11 @@ namespace PRW.Application.Classes.Steps
 
         var jSurvey = JObject.Parse(jsonStr).SelectToken("Children").ToString();
 
-        var list = JsonConvert.DeserializeObject<SurveyItem[]>(jSurvey);
+        var surveyItems = JsonConvert.DeserializeObject<SurveyItem[]>(jSurvey);
 
 
 
-        Nodes = new ObservableCollection<SurveyItem>(list);
+        Nodes = new ObservableCollection<SurveyItem>(surveyItems);
 
       }
 

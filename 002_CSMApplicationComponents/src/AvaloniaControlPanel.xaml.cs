@@ -395,10 +395,10 @@ namespace CSM.Application.Components
             if (_window is IInputElement inputElement)
             {
                 var element = inputElement.InputHitTest(cursorPos);
-                var cc = element?.Cursor;
-                if (cc != null)
+                var elementCursor = element?.Cursor;
+                if (elementCursor != null)
                 {
-                    var cursorName = cc.ToString();
+                    var cursorName = elementCursor.ToString();
                     if (cursorName == StandardCursorType.Ibeam.ToString())
                         cursor = System.Windows.Input.Cursors.IBeam;
                     else if (cursorName == StandardCursorType.Wait.ToString())
@@ -464,8 +464,8 @@ namespace CSM.Application.Components
         {
             if (_loaded) return;
 
-            IWindowingPlatform? ip = AvaloniaLocator.Current.GetRequiredService<IWindowingPlatform>();
-            _windowImpl = ip.CreateWindow();
+            IWindowingPlatform? windowingPlatform = AvaloniaLocator.Current.GetRequiredService<IWindowingPlatform>();
+            _windowImpl = windowingPlatform.CreateWindow();
 
             _window = new Window(_windowImpl)
             {

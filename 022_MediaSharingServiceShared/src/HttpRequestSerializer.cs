@@ -19,8 +19,8 @@ namespace MediaSharingServiceShared
         {
             if (headerMap.ContainsKey("Content-Length"))
             {
-                var result = int.TryParse(headerMap["Content-Length"], out var contentLength);
-                if (result && contentLength > 0)
+                var parsed = int.TryParse(headerMap["Content-Length"], out var contentLength);
+                if (parsed && contentLength > 0)
                 {
                     var contentBuffer = new byte[contentLength];
                     var success = SocketHelper.ReceiveAllBytes(socket, contentBuffer, contentLength, SocketFlags.None);
@@ -40,8 +40,8 @@ namespace MediaSharingServiceShared
             {
                 return 0;
             }
-            var result = int.TryParse(headerMap["Content-Length"], out var contentLength);
-            if (result && contentLength >= 0)
+            var parsed = int.TryParse(headerMap["Content-Length"], out var contentLength);
+            if (parsed && contentLength >= 0)
             {
                 return contentLength;
             }
@@ -55,10 +55,10 @@ namespace MediaSharingServiceShared
                 .Replace("\r\n ", " ")
                 .Replace("\r\n\t", " ");
 
-            string[] strArray = msg.Split(split, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = msg.Split(split, StringSplitOptions.RemoveEmptyEntries);
 
             var headerMap = new Dictionary<string, string>();
-            int length = strArray.Length;
+            int length = lines.Length;
             if (length == 0)
             {
                 throw new Exception("Message header is empty.");
@@ -66,7 +66,7 @@ namespace MediaSharingServiceShared
 
             for (int i = 1; i < length; i++)
             {
-                var headerLine = strArray[i];
+                var headerLine = lines[i];
                 var colonIdx = headerLine.IndexOf(':');
                 if (colonIdx == -1)
                     throw new Exception("Message header line doesn't contain a colon character.");
@@ -96,15 +96,15 @@ namespace MediaSharingServiceShared
                 .Replace("\r\n ", " ")
                 .Replace("\r\n\t", " ");
 
-            string[] strArray = msg.Split(split, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = msg.Split(split, StringSplitOptions.RemoveEmptyEntries);
 
-            if (strArray.Length == 0)
+            if (lines.Length == 0)
             {
                 throw new Exception("Message header is empty.");
             }
 
             // parse status line
-            var statusLine = strArray[0];
+            var statusLine = lines[0];
             var spaceIdx = statusLine.IndexOf(' ');
             if (spaceIdx == -1)
                 throw new Exception("Failed to parse HTTP response message status line.");
@@ -146,8 +146,8 @@ namespace MediaSharingServiceShared
             // get and check content-length if any
             if (headerMap.ContainsKey("Content-Length"))
             {
-                var result = int.TryParse(headerMap["Content-Length"], out var contentLength);
-                if (result && contentLength > 0)
+                var parsed = int.TryParse(headerMap["Content-Length"], out var contentLength);
+                if (parsed && contentLength > 0)
                 {
                     if ((data.Length - offset) != contentLength)
                         throw new Exception("Failed to read HTTP request content data.");

@@ -74,8 +74,8 @@ namespace MediaSharingServiceShared
                 var name = headerLine.Substring(0, colonIdx);
                 var value = colonIdx < (headerLine.Length - 1) ? headerLine.Substring(colonIdx + 1) : string.Empty;
 
-                name = name?.Trim();
-                value = value?.Trim();
+                name = name.Trim();
+                value = value.Trim();
 
                 if (!string.IsNullOrEmpty(name))
                 {

@@ -48,10 +48,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				Logger.Default.LogInformation("No compatible audio decoders found; success");
 				return true;
 			}
-			Wcf.AudioDecoderConfiguration[] array = compatibleAudioDecoderConfigurations;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < compatibleAudioDecoderConfigurations.Length; i++)
 			{
-				Wcf.AudioDecoderConfiguration audioDecoderConfiguration = array[i];
+				Wcf.AudioDecoderConfiguration audioDecoderConfiguration = compatibleAudioDecoderConfigurations[i];
 				if (AddAudioDecoderConfiguration(profileToken, audioDecoderConfiguration.token, context))
 				{
 					return true;
@@ -66,10 +65,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				Logger.Default.LogInformation("No audio decoders found; success");
 				return true;
 			}
-			Wcf.AudioDecoderConfiguration[] array2 = audioDecoderConfigurations;
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < audioDecoderConfigurations.Length; i++)
 			{
-				Wcf.AudioDecoderConfiguration audioDecoderConfiguration2 = array2[i];
+				Wcf.AudioDecoderConfiguration audioDecoderConfiguration2 = audioDecoderConfigurations[i];
 				if (AddAudioDecoderConfiguration(profileToken, audioDecoderConfiguration2.token, context))
 				{
 					return true;
@@ -106,10 +104,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			Wcf.AudioOutputConfiguration[] compatibleAudioOutputConfigurations = GetCompatibleAudioOutputConfigurations(profileToken, context);
 			if (compatibleAudioOutputConfigurations != null)
 			{
-				Wcf.AudioOutputConfiguration[] array = compatibleAudioOutputConfigurations;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < compatibleAudioOutputConfigurations.Length; i++)
 				{
-					Wcf.AudioOutputConfiguration audioOutputConfiguration = array[i];
+					Wcf.AudioOutputConfiguration audioOutputConfiguration = compatibleAudioOutputConfigurations[i];
 					// An added output counts only if its send primacy can then be made acceptable.
 					// Otherwise the next candidate is tried.
 					if (AddAudioOutputConfiguration(profileToken, audioOutputConfiguration.token, context) && (ForceCurrentAudioOutput(profileToken, false, context) || ForceCurrentAudioOutput(profileToken, true, context)))
@@ -122,10 +119,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			Wcf.AudioOutputConfiguration[] audioOutputConfigurations = GetAudioOutputConfigurations(context);
 			if (audioOutputConfigurations != null)
 			{
-				Wcf.AudioOutputConfiguration[] array2 = audioOutputConfigurations;
-				for (int i = 0; i < array2.Length; i++)
+				for (int i = 0; i < audioOutputConfigurations.Length; i++)
 				{
-					Wcf.AudioOutputConfiguration audioOutputConfiguration2 = array2[i];
+					Wcf.AudioOutputConfiguration audioOutputConfiguration2 = audioOutputConfigurations[i];
 					if (AddAudioOutputConfiguration(profileToken, audioOutputConfiguration2.token, context) && (ForceCurrentAudioOutput(profileToken, false, context) || ForceCurrentAudioOutput(profileToken, true, context)))
 					{
 						return true;
@@ -277,10 +273,9 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 					dictionary.Add(videoSourceConfiguration.token, value);
 				}
 			}
-			Wcf.MediaProfile[] array = profiles;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < profiles.Length; i++)
 			{
-				Wcf.MediaProfile mediaProfile = array[i];
+				Wcf.MediaProfile mediaProfile = profiles[i];
 				string text = mediaProfile.Configurations?.VideoSource?.token;
 				// Profiles with no video source, or whose source is not in the list, are left out
 				// of the result.
@@ -591,14 +586,13 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				Logger.Default.LogInformation("No audio decoder options found; success");
 				return true;
 			}
-			Wcf.AudioEncoder2ConfigurationOptions[] array = audioDecoderConfigurationOptions;
-			int num = 0;
-			while (num < array.Length)
+			int index = 0;
+			while (index < audioDecoderConfigurationOptions.Length)
 			{
-				Wcf.AudioEncoder2ConfigurationOptions audioEncoder2ConfigurationOptions = array[num];
+				Wcf.AudioEncoder2ConfigurationOptions audioEncoder2ConfigurationOptions = audioDecoderConfigurationOptions[index];
 				if (!IsAudioEncoderSupported(audioEncoder2ConfigurationOptions.Encoding))
 				{
-					num++;
+					index++;
 					continue;
 				}
 				Logger.Default.LogInformation($"{audioEncoder2ConfigurationOptions.Encoding} audio decoder option found; success");

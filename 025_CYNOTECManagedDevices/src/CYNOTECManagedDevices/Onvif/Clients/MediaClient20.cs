@@ -258,28 +258,28 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			{
 				MediaVersion = Version
 			};
-			Dictionary<string, VideoSourceConfiguration> dictionary = new Dictionary<string, VideoSourceConfiguration>();
+			Dictionary<string, VideoSourceConfiguration> sourcesByToken = new Dictionary<string, VideoSourceConfiguration>();
 			foreach (Wcf.VideoSourceConfiguration videoSourceConfiguration in videoSourceConfigurations)
 			{
 				// Duplicate source configuration tokens keep only the first entry, so each profile
 				// is attached to a single source.
-				if (!dictionary.ContainsKey(videoSourceConfiguration.token))
+				if (!sourcesByToken.ContainsKey(videoSourceConfiguration.token))
 				{
-					VideoSourceConfiguration value = new VideoSourceConfiguration(videoSourceConfiguration.token, videoSourceConfiguration.SourceToken)
+					VideoSourceConfiguration sourceConfiguration = new VideoSourceConfiguration(videoSourceConfiguration.token, videoSourceConfiguration.SourceToken)
 					{
 						Name = videoSourceConfiguration.Name
 					};
-					deviceConfiguration.VideoSourceConfigurations.Add(value);
-					dictionary.Add(videoSourceConfiguration.token, value);
+					deviceConfiguration.VideoSourceConfigurations.Add(sourceConfiguration);
+					sourcesByToken.Add(videoSourceConfiguration.token, sourceConfiguration);
 				}
 			}
 			for (int i = 0; i < profiles.Length; i++)
 			{
 				Wcf.MediaProfile mediaProfile = profiles[i];
-				string text = mediaProfile.Configurations?.VideoSource?.token;
+				string sourceToken = mediaProfile.Configurations?.VideoSource?.token;
 				// Profiles with no video source, or whose source is not in the list, are left out
 				// of the result.
-				if (text != null && dictionary.TryGetValue(text, out var value2))
+				if (sourceToken != null && sourcesByToken.TryGetValue(sourceToken, out var sourceConfiguration))
 				{
 					ProfileConfiguration profileConfiguration = new ProfileConfiguration(mediaProfile.token)
 					{
@@ -299,7 +299,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 					profileConfiguration.SourceObject = mediaProfile;
 					// Normalize runs after all fields are set, so it sees the complete profile.
 					profileConfiguration.Normalize();
-					value2.ProfileConfigurations.Add(profileConfiguration);
+					sourceConfiguration.ProfileConfigurations.Add(profileConfiguration);
 				}
 			}
 			return deviceConfiguration;
@@ -625,18 +625,18 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				Logger.Default.LogInformation("Valid \"" + "send-primacy" + "\" found \"" + audioOutputConfiguration.SendPrimacy + "\"; success");
 				return true;
 			}
-			string[] array = Execute((MediaServiceClient20 c) => c.GetAudioOutputConfigurationOptions(new Wcf.Ver20.Media.GetAudioOutputConfigurationOptionsRequest(audioOutputConfiguration.token, profileToken), context.CancellationToken), false).Value?.Options?.SendPrimacyOptions;
-			string text = (auto ? "www.onvif.org/ver20/HalfDuplex/Auto" : "www.onvif.org/ver20/HalfDuplex/Client");
-			if (array != null)
+			string[] sendPrimacyOptions = Execute((MediaServiceClient20 c) => c.GetAudioOutputConfigurationOptions(new Wcf.Ver20.Media.GetAudioOutputConfigurationOptionsRequest(audioOutputConfiguration.token, profileToken), context.CancellationToken), false).Value?.Options?.SendPrimacyOptions;
+			string sendPrimacy = (auto ? "www.onvif.org/ver20/HalfDuplex/Auto" : "www.onvif.org/ver20/HalfDuplex/Client");
+			if (sendPrimacyOptions != null)
 			{
 				// A client-first option offered by the device wins over auto, and auto wins over
 				// the default chosen from the auto flag. The device's own spelling of the option
 				// is used.
-				text = array.FirstOrDefault((string x) => string.Equals(x, "www.onvif.org/ver20/HalfDuplex/Client", StringComparison.OrdinalIgnoreCase)) ?? array.FirstOrDefault((string x) => string.Equals(x, "www.onvif.org/ver20/HalfDuplex/Auto", StringComparison.OrdinalIgnoreCase)) ?? text;
+				sendPrimacy = sendPrimacyOptions.FirstOrDefault((string x) => string.Equals(x, "www.onvif.org/ver20/HalfDuplex/Client", StringComparison.OrdinalIgnoreCase)) ?? sendPrimacyOptions.FirstOrDefault((string x) => string.Equals(x, "www.onvif.org/ver20/HalfDuplex/Auto", StringComparison.OrdinalIgnoreCase)) ?? sendPrimacy;
 			}
 			// This mutates the configuration object held in the cached profile list. The profile
 			// cache is reset after a successful set.
-			audioOutputConfiguration.SendPrimacy = text;
+			audioOutputConfiguration.SendPrimacy = sendPrimacy;
 			context.CancellationToken.ThrowIfCancellationRequested();
 			// A null result is taken as a failed set. It is logged and still reported as success,
 			// so callers go on with the current output.
@@ -646,7 +646,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				return true;
 			}
 			DeviceOnvif.CacheId.ResetProfiles(context);
-			Logger.Default.LogInformation("Valid \"" + "send-primacy" + "\" of audio output has been forced to \"{0}\"; success", text);
+			Logger.Default.LogInformation("Valid \"" + "send-primacy" + "\" of audio output has been forced to \"{0}\"; success", sendPrimacy);
 			return true;
 		}
 
@@ -743,11 +743,11 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			bool encodingHasBeenChanged = encoder.Encoding != existingEncoder.Encoding;
 			// First() throws when the device offers no options for the target encoding. Choosing
 			// an encoding the device does not support therefore fails before any request is sent.
-			Wcf.VideoEncoder2ConfigurationOptions videoEncoder2ConfigurationOptions2 = videoEncoder2ConfigurationOptions.First((Wcf.VideoEncoder2ConfigurationOptions x) => x.Encoding == encoder.Encoding);
+			Wcf.VideoEncoder2ConfigurationOptions encodingOptions = videoEncoder2ConfigurationOptions.First((Wcf.VideoEncoder2ConfigurationOptions x) => x.Encoding == encoder.Encoding);
 			Serialization.Resolution resolution = configuration.Resolution ?? existingEncoder.Resolution.ToResolution();
-			List<Serialization.Resolution> source = videoEncoder2ConfigurationOptions2.ResolutionsAvailable?.Select((Wcf.VideoResolution2 x) => x.ToResolution()).ToList() ?? new List<Serialization.Resolution>();
-			List<Serialization.Resolution> list = source.ToList();
-			if (list.Contains(resolution))
+			List<Serialization.Resolution> source = encodingOptions.ResolutionsAvailable?.Select((Wcf.VideoResolution2 x) => x.ToResolution()).ToList() ?? new List<Serialization.Resolution>();
+			List<Serialization.Resolution> resolutions = source.ToList();
+			if (resolutions.Contains(resolution))
 			{
 				encoder.Resolution = resolution.ToVideoResolution2();
 			}
@@ -755,49 +755,49 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			{
 				// A resolution the device does not list is swapped for the closest listed one. An
 				// empty list leaves no candidate and throws.
-				Serialization.Resolution? resolution2 = resolution.SelectClosestResolution(list);
-				if (!resolution2.HasValue)
+				Serialization.Resolution? closestResolution = resolution.SelectClosestResolution(resolutions);
+				if (!closestResolution.HasValue)
 				{
 					throw new InvalidOperationException();
 				}
-				encoder.Resolution = resolution2.Value.ToVideoResolution2();
+				encoder.Resolution = closestResolution.Value.ToVideoResolution2();
 			}
-			string text = (configuration.Profile.HasValue ? Helpers.VideoProfileToMedia2String(configuration.Profile.Value) : existingEncoder.Profile);
-			if (videoEncoder2ConfigurationOptions2?.ProfilesSupported?.Contains(text) ?? false)
+			string profile = (configuration.Profile.HasValue ? Helpers.VideoProfileToMedia2String(configuration.Profile.Value) : existingEncoder.Profile);
+			if (encodingOptions?.ProfilesSupported?.Contains(profile) ?? false)
 			{
-				encoder.Profile = text;
+				encoder.Profile = profile;
 			}
 			else
 			{
 				// An unsupported profile falls back to the first profile the new encoding
 				// supports. When the encoding is kept, the current profile is sent as is.
-				encoder.Profile = (encodingHasBeenChanged ? videoEncoder2ConfigurationOptions2?.ProfilesSupported?.FirstOrDefault() : existingEncoder.Profile);
+				encoder.Profile = (encodingHasBeenChanged ? encodingOptions?.ProfilesSupported?.FirstOrDefault() : existingEncoder.Profile);
 			}
-			float value = (configuration.Quality ?? existingEncoder.Quality);
-			Serialization.Range<float> range = videoEncoder2ConfigurationOptions2?.QualityRange.ToRangeF();
+			float requestedQuality = (configuration.Quality ?? existingEncoder.Quality);
+			Serialization.Range<float> qualityRange = encodingOptions?.QualityRange.ToRangeF();
 			float quality = existingEncoder.Quality;
-			if (range != null)
+			if (qualityRange != null)
 			{
-				if (range.Contains(value))
+				if (qualityRange.Contains(requestedQuality))
 				{
-					quality = value;
+					quality = requestedQuality;
 				}
 				else if (encodingHasBeenChanged)
 				{
 					// An out-of-range quality after an encoding change falls back to the midpoint
 					// of the new range. For a range of 1 to 10 that is 5.5. When the encoding is
 					// kept, the existing quality stays.
-					quality = (range.Min + range.Max) / 2f;
+					quality = (qualityRange.Min + qualityRange.Max) / 2f;
 				}
 			}
 			encoder.Quality = quality;
 			// The GOV length range arrives as an array of one or two values. One value means a
 			// fixed length (for [32], 32 to 32). Any other length yields no range.
-			Serialization.Range<int> range2 = videoEncoder2ConfigurationOptions2?.GovLengthRange?.Get((int[] a) => (a.Length != 2) ? ((a.Length != 1) ? null : Serialization.Range<int>.FromValues(a[0], a[0])) : Serialization.Range<int>.FromValues(a[0], a[1]));
+			Serialization.Range<int> govLengthRange = encodingOptions?.GovLengthRange?.Get((int[] a) => (a.Length != 2) ? ((a.Length != 1) ? null : Serialization.Range<int>.FromValues(a[0], a[0])) : Serialization.Range<int>.FromValues(a[0], a[1]));
 			// A requested GOV length is used only when it lies inside the device range. Otherwise
 			// the current one is kept, but only if the encoding is unchanged; after a change the
 			// field stays unspecified.
-			if (configuration.GovLength.HasValue && range2 != null && range2.Contains((int)configuration.GovLength.Value))
+			if (configuration.GovLength.HasValue && govLengthRange != null && govLengthRange.Contains((int)configuration.GovLength.Value))
 			{
 				encoder.GovLength = (int)configuration.GovLength.Value;
 				encoder.GovLengthSpecified = true;
@@ -815,86 +815,86 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				// The bitrate comes from the caller, then from the current rate control, then from
 				// the top of the device's bitrate range. It stays null only when all three are
 				// absent.
-				float? num = configuration.BitrateLimit ?? ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
-				Serialization.Range<int> range3 = videoEncoder2ConfigurationOptions2?.BitrateRange?.ToRange();
-				if (!num.HasValue)
+				float? bitrateLimit = configuration.BitrateLimit ?? ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
+				Serialization.Range<int> bitrateRange = encodingOptions?.BitrateRange?.ToRange();
+				if (!bitrateLimit.HasValue)
 				{
-					bitrateLimitInt = range3?.Max;
-					num = ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
+					bitrateLimitInt = bitrateRange?.Max;
+					bitrateLimit = ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
 				}
 				else
 				{
-					int value2 = (int)num.Value;
+					int requestedBitrate = (int)bitrateLimit.Value;
 					// Only an explicit "not contained" replaces the value. A null range compares
 					// unequal to false, so when the device reports no range the requested bitrate
 					// is sent unchanged.
-					if (range3?.Contains(value2) == false)
+					if (bitrateRange?.Contains(requestedBitrate) == false)
 					{
 						// A new encoding may not accept the old limit, so it gets the range
 						// maximum. When the encoding is kept, the device's current limit is kept
 						// instead.
-						bitrateLimitInt = (encodingHasBeenChanged ? range3?.Max : existingEncoder.RateControl?.BitrateLimit);
-						num = ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
+						bitrateLimitInt = (encodingHasBeenChanged ? bitrateRange?.Max : existingEncoder.RateControl?.BitrateLimit);
+						bitrateLimit = ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
 					}
 				}
-				float? num2 = configuration.FrameRateLimit ?? existingEncoder.RateControl?.FrameRateLimit;
+				float? frameRateLimit = configuration.FrameRateLimit ?? existingEncoder.RateControl?.FrameRateLimit;
 				// Sort ascending so that LastOrDefault gives the highest supported rate and
 				// FindIndex below gives the nearest rate at or above the request.
-				List<float> list2 = videoEncoder2ConfigurationOptions2?.FrameRatesSupported?.OrderBy((float x) => x)?.ToList();
-				if (!num2.HasValue)
+				List<float> supportedFrameRates = encodingOptions?.FrameRatesSupported?.OrderBy((float x) => x)?.ToList();
+				if (!frameRateLimit.HasValue)
 				{
-					num2 = list2?.LastOrDefault();
+					frameRateLimit = supportedFrameRates?.LastOrDefault();
 				}
 				else
 				{
-					float value3 = num2.Value;
-					if (list2 != null)
+					float requestedFrameRate = frameRateLimit.Value;
+					if (supportedFrameRates != null)
 					{
-						if (!list2.Contains(value3))
+						if (!supportedFrameRates.Contains(requestedFrameRate))
 						{
 							// Snap to the first supported frame rate at or above the request, or
 							// to the highest one when the request exceeds them all. With rates
 							// {15, 25, 30}, a request of 20 gives 25 and 60 gives 30.
-							int num3 = list2.FindIndex((float x) => x >= value3);
-							if (num3 < 0)
+							int frameRateIndex = supportedFrameRates.FindIndex((float x) => x >= requestedFrameRate);
+							if (frameRateIndex < 0)
 							{
-								num3 = list2.Count - 1;
+								frameRateIndex = supportedFrameRates.Count - 1;
 							}
-							if (num3 >= 0)
+							if (frameRateIndex >= 0)
 							{
-								num2 = list2[num3];
+								frameRateLimit = supportedFrameRates[frameRateIndex];
 							}
 							else
 							{
-								num2 = (encodingHasBeenChanged ? null : existingEncoder.RateControl?.FrameRateLimit);
+								frameRateLimit = (encodingHasBeenChanged ? null : existingEncoder.RateControl?.FrameRateLimit);
 							}
 						}
 					}
 					else
 					{
-						num2 = (encodingHasBeenChanged ? null : existingEncoder.RateControl?.FrameRateLimit);
+						frameRateLimit = (encodingHasBeenChanged ? null : existingEncoder.RateControl?.FrameRateLimit);
 					}
 				}
 				// Constant bitrate is honoured only when the device both sets the Specified flag
 				// and reports support. Otherwise the mode is left unspecified rather than sent as
 				// false.
-				bool flag = videoEncoder2ConfigurationOptions2?.ConstantBitRateSupported == true && (videoEncoder2ConfigurationOptions2?.ConstantBitRateSupportedSpecified ?? false);
+				bool constantBitRateSupported = encodingOptions?.ConstantBitRateSupported == true && (encodingOptions?.ConstantBitRateSupportedSpecified ?? false);
 				Serialization.BitrateMode? bitrateMode = configuration.BitrateMode;
-				bool? flag2 = ((!bitrateMode.HasValue) ? ((bool?)null) : ((bool?)(bitrateMode.GetValueOrDefault() == Serialization.BitrateMode.ConstantBitrate)));
-				if (!flag)
+				bool? constantBitRate = ((!bitrateMode.HasValue) ? ((bool?)null) : ((bool?)(bitrateMode.GetValueOrDefault() == Serialization.BitrateMode.ConstantBitrate)));
+				if (!constantBitRateSupported)
 				{
-					flag2 = null;
+					constantBitRate = null;
 				}
 				// Rate control is replaced only when both a bitrate and a frame rate were
 				// resolved. If either is missing, the encoder is sent with no RateControl element.
-				if (num.HasValue && num2.HasValue)
+				if (bitrateLimit.HasValue && frameRateLimit.HasValue)
 				{
 					encoder.RateControl = new Wcf.VideoRateControl2
 					{
-						BitrateLimit = (int)num.Value,
-						FrameRateLimit = num2.Value,
-						ConstantBitRate = flag2.GetValueOrDefault(),
-						ConstantBitRateSpecified = flag2.HasValue
+						BitrateLimit = (int)bitrateLimit.Value,
+						FrameRateLimit = frameRateLimit.Value,
+						ConstantBitRate = constantBitRate.GetValueOrDefault(),
+						ConstantBitRateSpecified = constantBitRate.HasValue
 					};
 				}
 			}

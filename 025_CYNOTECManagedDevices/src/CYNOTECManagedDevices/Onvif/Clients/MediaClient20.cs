@@ -745,8 +745,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 			// an encoding the device does not support therefore fails before any request is sent.
 			Wcf.VideoEncoder2ConfigurationOptions encodingOptions = videoEncoder2ConfigurationOptions.First((Wcf.VideoEncoder2ConfigurationOptions x) => x.Encoding == encoder.Encoding);
 			Serialization.Resolution resolution = configuration.Resolution ?? existingEncoder.Resolution.ToResolution();
-			List<Serialization.Resolution> source = encodingOptions.ResolutionsAvailable?.Select((Wcf.VideoResolution2 x) => x.ToResolution()).ToList() ?? new List<Serialization.Resolution>();
-			List<Serialization.Resolution> resolutions = source.ToList();
+			List<Serialization.Resolution> resolutions = encodingOptions.ResolutionsAvailable?.Select((Wcf.VideoResolution2 x) => x.ToResolution()).ToList() ?? new List<Serialization.Resolution>();
 			if (resolutions.Contains(resolution))
 			{
 				encoder.Resolution = resolution.ToVideoResolution2();
@@ -815,12 +814,12 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				// The bitrate comes from the caller, then from the current rate control, then from
 				// the top of the device's bitrate range. It stays null only when all three are
 				// absent.
-				float? bitrateLimit = configuration.BitrateLimit ?? ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
+				float? bitrateLimit = configuration.BitrateLimit ?? bitrateLimitInt;
 				Serialization.Range<int> bitrateRange = encodingOptions?.BitrateRange?.ToRange();
 				if (!bitrateLimit.HasValue)
 				{
 					bitrateLimitInt = bitrateRange?.Max;
-					bitrateLimit = ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
+					bitrateLimit = bitrateLimitInt;
 				}
 				else
 				{
@@ -834,7 +833,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 						// maximum. When the encoding is kept, the device's current limit is kept
 						// instead.
 						bitrateLimitInt = (encodingHasBeenChanged ? bitrateRange?.Max : existingEncoder.RateControl?.BitrateLimit);
-						bitrateLimit = ((!bitrateLimitInt.HasValue) ? ((float?)null) : ((float?)bitrateLimitInt.GetValueOrDefault()));
+						bitrateLimit = bitrateLimitInt;
 					}
 				}
 				float? frameRateLimit = configuration.FrameRateLimit ?? existingEncoder.RateControl?.FrameRateLimit;
@@ -880,7 +879,7 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				// false.
 				bool constantBitRateSupported = encodingOptions?.ConstantBitRateSupported == true && (encodingOptions?.ConstantBitRateSupportedSpecified ?? false);
 				Serialization.BitrateMode? bitrateMode = configuration.BitrateMode;
-				bool? constantBitRate = ((!bitrateMode.HasValue) ? ((bool?)null) : ((bool?)(bitrateMode.GetValueOrDefault() == Serialization.BitrateMode.ConstantBitrate)));
+				bool? constantBitRate = ((!bitrateMode.HasValue) ? null : (bitrateMode.GetValueOrDefault() == Serialization.BitrateMode.ConstantBitrate));
 				if (!constantBitRateSupported)
 				{
 					constantBitRate = null;
@@ -912,8 +911,8 @@ namespace CYNOTECManagedDevices.Onvif.Clients
 				Encoding = Helpers.VideoEncodingFromMedia2String(videoEncoder.Encoding),
 				Resolution = videoEncoder.Resolution?.ToResolution(),
 				Quality = videoEncoder.Quality,
-				GovLength = (videoEncoder.GovLengthSpecified ? new float?(videoEncoder.GovLength) : ((float?)null)),
-				BitrateMode = ((videoEncoder.RateControl == null) ? ((Serialization.BitrateMode?)null) : (new Serialization.BitrateMode?((!videoEncoder.RateControl.ConstantBitRateSpecified || !videoEncoder.RateControl.ConstantBitRate) ? Serialization.BitrateMode.Vbr : Serialization.BitrateMode.ConstantBitrate))),
+				GovLength = (videoEncoder.GovLengthSpecified ? videoEncoder.GovLength : null),
+				BitrateMode = ((videoEncoder.RateControl == null) ? null : ((!videoEncoder.RateControl.ConstantBitRateSpecified || !videoEncoder.RateControl.ConstantBitRate) ? Serialization.BitrateMode.Vbr : Serialization.BitrateMode.ConstantBitrate)),
 				BitrateLimit = videoEncoder.RateControl?.BitrateLimit,
 				FrameRateLimit = videoEncoder.RateControl?.FrameRateLimit
 			};

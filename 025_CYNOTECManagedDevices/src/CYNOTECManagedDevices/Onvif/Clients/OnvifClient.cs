@@ -170,22 +170,22 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             // null, not when it returns an empty array.
             if (!_onvifClientOptions.PreferVersion1Services)
             {
-                var array = deviceIOClient?.GetAudioOutputs(context);
-                if (array == null)
+                var outputTokens = deviceIOClient?.GetAudioOutputs(context);
+                if (outputTokens == null)
                 {
                     var audioOutputs = mediaClient?.GetAudioOutputs(context);
                     return audioOutputs?.Select(x => x.token).ToArray();
                 }
-                return array;
+                return outputTokens;
             }
             else
             {
-                var array = mediaClient?.GetAudioOutputs(context)?.Select(x => x.token).ToArray();
-                if (array == null)
+                var outputTokens = mediaClient?.GetAudioOutputs(context)?.Select(x => x.token).ToArray();
+                if (outputTokens == null)
                 {
                     return deviceIOClient?.GetAudioOutputs(context);
                 }
-                return array;
+                return outputTokens;
             }
         }
 
@@ -202,22 +202,22 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             // the fallback.
             if (!_onvifClientOptions.PreferVersion1Services)
             {
-                var array = deviceIOClient?.GetAudioSources(context);
-                if (array == null)
+                var sourceTokens = deviceIOClient?.GetAudioSources(context);
+                if (sourceTokens == null)
                 {
                     var audioSources = mediaClient?.GetAudioSources(context);
                     return audioSources?.Select(x => x.token).ToArray();
                 }
-                return array;
+                return sourceTokens;
             }
             else
             {
-                var array = mediaClient?.GetAudioSources(context)?.Select(x => x.token).ToArray();
-                if (array == null)
+                var sourceTokens = mediaClient?.GetAudioSources(context)?.Select(x => x.token).ToArray();
+                if (sourceTokens == null)
                 {
                     return deviceIOClient?.GetAudioSources(context);
                 }
-                return array;
+                return sourceTokens;
             }
         }
 
@@ -563,23 +563,23 @@ namespace CYNOTECManagedDevices.Onvif.Clients
                 var delayTime = XmlUtils.GetXmlDuration(TimeSpan.FromSeconds(output.PulseTime));
                 // IdleState true maps to an open relay at rest, and false to closed.
                 var idleState = output.IdleState ? RelayIdleState.open : RelayIdleState.closed;
-                bool flag = false;
+                bool settingsChanged = false;
                 if (relayOutput.Properties.Mode != mode)
                 {
                     relayOutput.Properties.Mode = mode;
-                    flag = true;
+                    settingsChanged = true;
                 }
                 if (!string.Equals(relayOutput.Properties.DelayTime, delayTime, StringComparison.OrdinalIgnoreCase))
                 {
                     relayOutput.Properties.DelayTime = delayTime;
-                    flag = true;
+                    settingsChanged = true;
                 }
                 if (relayOutput.Properties.IdleState != idleState)
                 {
                     relayOutput.Properties.IdleState = idleState;
-                    flag = true;
+                    settingsChanged = true;
                 }
-                if (flag)
+                if (settingsChanged)
                     deviceIOClientPart.SetRelayOutputSettings(relayOutput, context);
             }
         }
@@ -1002,15 +1002,15 @@ namespace CYNOTECManagedDevices.Onvif.Clients
                 var supportedRules = ruleEngineClient.GetSupportedRules(video_configuration.token, context);
                 if (video_configuration.RuleEngineConfiguration?.Rule != null)
                 {
-                    foreach (var config2 in video_configuration.RuleEngineConfiguration.Rule)
+                    foreach (var ruleConfig in video_configuration.RuleEngineConfiguration.Rule)
                     {
                         // A rule type the engine does not describe still becomes a Rule, with a
                         // null description.
-                        var description = supportedRules?.RuleDescription?.FirstOrDefault(x => x.Name == config2.Type);
-                        var rule = new Rule(config2, description);
+                        var description = supportedRules?.RuleDescription?.FirstOrDefault(x => x.Name == ruleConfig.Type);
+                        var rule = new Rule(ruleConfig, description);
                         // Rules are keyed by name, so a later rule with the same name replaces an
                         // earlier one.
-                        config.Rules[config2.Name] = rule;
+                        config.Rules[ruleConfig.Name] = rule;
                     }
                 }
                 configuration.AnalyticsRuleConfiguration.VideoAnalyticsConfigs[config.VideoAnalyticsConfiguration.token] = config;

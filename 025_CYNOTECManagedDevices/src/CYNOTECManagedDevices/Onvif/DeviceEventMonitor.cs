@@ -635,8 +635,8 @@ namespace CYNOTECManagedDevices.Onvif
 		protected override string GetThreadName()
 		{
 			// Counts starts so each restart gets a distinct thread name.
-			var num = Interlocked.Increment(ref _startCount);
-			return $"EventMonitorThread [DeviceId={_device.DeviceId}, Start={num}]";
+			var startCount = Interlocked.Increment(ref _startCount);
+			return $"EventMonitorThread [DeviceId={_device.DeviceId}, Start={startCount}]";
 		}
 
 
@@ -1107,7 +1107,7 @@ namespace CYNOTECManagedDevices.Onvif
 			foreach (var item in dataItems)
 			{
 				var name = item.Name;
-				var text = item.Value;
+				var value = item.Value;
 
 				// Only the first message description that has item descriptions is searched; items
 				// it does not describe are skipped.
@@ -1128,7 +1128,7 @@ namespace CYNOTECManagedDevices.Onvif
 
 				// Convert.ToBoolean turns numeric values true when nonzero and throws for
 				// non-boolean text, aborting the rest of this message.
-				var triggered = Convert.ToBoolean(XmlDataTypeConverter.Default.Parse(text, xmlType));
+				var triggered = Convert.ToBoolean(XmlDataTypeConverter.Default.Parse(value, xmlType));
 				Logger.Default.LogDebug("Triggered = {3}. VideoSourceConfigurationToken={0} VideoRuleConfigurationToken={1} Rule={2}", videoSourceToken,
 					configurationToken, ruleName, triggered);
 
@@ -1164,8 +1164,8 @@ namespace CYNOTECManagedDevices.Onvif
 				return;
 			// Events without a known video source go to channel -1, which also collects all plain
 			// device motion.
-			var channelIndex = deviceEvent.VideoSourceToken != null && channels.TryGetValue(deviceEvent.VideoSourceToken, out var num)
-				? num
+			var channelIndex = deviceEvent.VideoSourceToken != null && channels.TryGetValue(deviceEvent.VideoSourceToken, out var videoSourceIndex)
+				? videoSourceIndex
 				: -1;
 
 			switch (deviceEvent.EventType)

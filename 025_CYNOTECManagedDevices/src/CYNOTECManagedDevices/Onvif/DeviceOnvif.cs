@@ -1404,10 +1404,10 @@ namespace CYNOTECManagedDevices.Onvif
 
             var log = OnvifLogger.GetLog(_deviceId, request);
 
-            string text = CYNOTECManagedDevices.Serialization.Helpers.Compress(Serializer.Default.Serialize(log));
+            string compressedLog = CYNOTECManagedDevices.Serialization.Helpers.Compress(Serializer.Default.Serialize(log));
             isCompressed = true;
 
-            return text;
+            return compressedLog;
         }
 
         public void UpdateDeviceStatus(int channelId, DeviceStatus status)

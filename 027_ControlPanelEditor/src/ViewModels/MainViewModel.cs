@@ -837,7 +837,7 @@ namespace ControlPanelEditor.ViewModels
 
                 // Without settings there is no grid to restore, so the panel starts in text mode
                 // with a 5 by 3 grid.
-                PropertiesVM.Initialize(ControlPanelModeType.Text, _currentEditorVM.ViewItems, 5, 3);
+                PropertiesVM.Initialize(ControlPanelModeType.Text, _currentEditorVM.ViewItems, Parameters.DefaultGridWidth, Parameters.DefaultGridHeight);
             }
 
             // After a load, the first mode switch must rebuild the target view from the current

@@ -36,9 +36,9 @@ namespace ControlPanelEditor.ViewModels
 
         private readonly IMainViewModelCallback _mainViewModelCallback;
 
-        private int _gridWidth = 5;
+        private int _gridWidth = Parameters.DefaultGridWidth;
 
-        private int _gridHeight = 3;
+        private int _gridHeight = Parameters.DefaultGridHeight;
 
         private double _canvasWidth = 1;
 
@@ -404,11 +404,11 @@ namespace ControlPanelEditor.ViewModels
                 if ((counter++) % 2 == 0)
                 {
                     // Increase grid width first
-                    if (newGridWidth < 20)
+                    if (newGridWidth < Parameters.MaxTilesGridWidth)
                     {
                         newGridWidth++;
                     }
-                    else if (newGridHeight < 20)
+                    else if (newGridHeight < Parameters.MaxTilesGridHeight)
                     {
                         // If grid width is maximum, increase grid height
                         newGridHeight++;
@@ -422,11 +422,11 @@ namespace ControlPanelEditor.ViewModels
                 else
                 {
                     // Increase grid height first
-                    if (newGridHeight < 20)
+                    if (newGridHeight < Parameters.MaxTilesGridHeight)
                     {
                         newGridHeight++;
                     }
-                    else if (newGridWidth < 20)
+                    else if (newGridWidth < Parameters.MaxTilesGridWidth)
                     {
                         // If grid height is maximum, increase grid width
                         newGridWidth++;
@@ -438,7 +438,7 @@ namespace ControlPanelEditor.ViewModels
                     }
                 }
 
-                if (newGridWidth > 20 && newGridHeight > 20)
+                if (newGridWidth > Parameters.MaxTilesGridWidth && newGridHeight > Parameters.MaxTilesGridHeight)
                 {
                     break;
                 }

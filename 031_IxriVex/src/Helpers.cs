@@ -199,9 +199,9 @@ namespace IxriVex
                         {
                             continue;
                         }
-                        if ((masterProperties.GetValueOrDefault(field.Alias) ?? masterProperties.GetValueOrDefault(field.Id)) is JToken value2)
+                        if ((masterProperties.GetValueOrDefault(field.Alias) ?? masterProperties.GetValueOrDefault(field.Id)) is JToken masterFieldValue)
                         {
-                            object converted = Read(value2, field.DataType);
+                            object converted = Read(masterFieldValue, field.DataType);
                             // Null JSON values are left out of Fields.
                             if (converted != null)
                             {
@@ -248,9 +248,9 @@ namespace IxriVex
                         {
                             continue;
                         }
-                        if ((detailProperties.GetValueOrDefault(field.Alias) ?? detailProperties.GetValueOrDefault(field.Id)) is JToken value2)
+                        if ((detailProperties.GetValueOrDefault(field.Alias) ?? detailProperties.GetValueOrDefault(field.Id)) is JToken detailFieldValue)
                         {
-                            object converted = Read(value2, field.DataType);
+                            object converted = Read(detailFieldValue, field.DataType);
                             if (converted != null)
                             {
                                 detailRecord.Fields.Add(field.Id, converted);

@@ -180,8 +180,7 @@ namespace IxriVex
                         {
                             if ((masterProperties.GetValueOrDefault(field.Alias) ?? masterProperties.GetValueOrDefault(field.Id)) is JToken masterStartTimeValue)
                             {
-                                DateTime? value = masterStartTimeValue.ToObject<DateTime?>();
-                                masterRecord.StartTime = value;
+                                masterRecord.StartTime = masterStartTimeValue.ToObject<DateTime?>();
                             }
                             continue;
                         }
@@ -189,8 +188,7 @@ namespace IxriVex
                         {
                             if ((masterProperties.GetValueOrDefault(field.Alias) ?? masterProperties.GetValueOrDefault(field.Id)) is JToken masterEndTimeValue)
                             {
-                                DateTime? value = masterEndTimeValue.ToObject<DateTime?>();
-                                masterRecord.EndTime = value;
+                                masterRecord.EndTime = masterEndTimeValue.ToObject<DateTime?>();
                             }
                             continue;
                         }
@@ -239,8 +237,7 @@ namespace IxriVex
                             {
                                 // The non-nullable read fails on a null time token; a missing time
                                 // leaves the default DateTime.
-                                DateTime value = detailTimeValue.ToObject<DateTime>();
-                                detailRecord.Time = value;
+                                detailRecord.Time = detailTimeValue.ToObject<DateTime>();
                             }
                             continue;
                         }

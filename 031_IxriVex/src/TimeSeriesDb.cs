@@ -269,15 +269,15 @@ namespace IxriVex
                 {
                     // Counts are read from a private copy of the dictionary captured under the
                     // lock.
-                    var recordCountsConcurrentDictionary = new Dictionary<string, long>(recordCounts);
-                    if (recordCountsConcurrentDictionary.TryGetValue("Record", out var value))
+                    var recordCountsCopy = new Dictionary<string, long>(recordCounts);
+                    if (recordCountsCopy.TryGetValue("Record", out var fileRecordCount))
                     {
-                        recordCount += value;
+                        recordCount += fileRecordCount;
                     }
 
-                    if (recordCountsConcurrentDictionary.TryGetValue("RecordDetail", out var value2))
+                    if (recordCountsCopy.TryGetValue("RecordDetail", out var fileRecordDetailCount))
                     {
-                        recordDetailCount += value2;
+                        recordDetailCount += fileRecordDetailCount;
                     }
                 }
             }
@@ -445,7 +445,7 @@ namespace IxriVex
 
                     // Flattens rows into (file, row) pairs so each row keeps its source file for
                     // the tie-break sort and the per-file grouping.
-                    var intervalRows2 = intervalRows.SelectMany(x => x.rows, (tuple, objects) => (tuple.Item1, objects));
+                    var fileRows = intervalRows.SelectMany(x => x.rows, (tuple, objects) => (tuple.Item1, objects));
                     IOrderedEnumerable<(DbFile, object[])> combinedRows;
 
                     if (request.QueryRequest.TimeSortOrder == SortOrder.Ascending)
@@ -456,14 +456,14 @@ namespace IxriVex
                         // must contain both.
                         if (rowIdIndex < 0)
                         {
-                            combinedRows = intervalRows2
+                            combinedRows = fileRows
                                 .OrderBy(x => x.Item2[rowStartTimeIndex])
                                 .ThenBy(x => x.Item1.StartTime)
                                 .ThenBy(x => x.Item2[rowMasterIdIndex]);
                         }
                         else
                         {
-                            combinedRows = intervalRows2
+                            combinedRows = fileRows
                                 .OrderBy(x => x.Item2[rowStartTimeIndex])
                                 .ThenBy(x => x.Item2[rowTimeIndex])
                                 .ThenBy(x => x.Item1.StartTime)
@@ -475,14 +475,14 @@ namespace IxriVex
                     {
                         if (rowIdIndex < 0)
                         {
-                            combinedRows = intervalRows2
+                            combinedRows = fileRows
                                 .OrderByDescending(x => x.Item2[rowStartTimeIndex])
                                 .ThenByDescending(x => x.Item1.StartTime)
                                 .ThenByDescending(x => x.Item2[rowMasterIdIndex]);
                         }
                         else
                         {
-                            combinedRows = intervalRows2
+                            combinedRows = fileRows
                                 .OrderByDescending(x => x.Item2[rowStartTimeIndex])
                                 .ThenByDescending(x => x.Item2[rowTimeIndex])
                                 .ThenByDescending(x => x.Item1.StartTime)

@@ -355,9 +355,8 @@ namespace IxriVex
                 DbInterval[] intervals;
                 if (string.IsNullOrEmpty(request.QueryRequest.DatabaseFileId))
                 {
-                    var intervals2 = await _fileManager.GetIntervalsAsync(request.MinTime, request.MaxTime, cancellationToken);
                     // A null result from the file manager is treated as no intervals.
-                    intervals = intervals2 ?? Array.Empty<DbInterval>();
+                    intervals = await _fileManager.GetIntervalsAsync(request.MinTime, request.MaxTime, cancellationToken) ?? Array.Empty<DbInterval>();
                 }
                 else
                 {

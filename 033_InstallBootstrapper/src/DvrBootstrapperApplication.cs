@@ -1262,10 +1262,10 @@ namespace Install.Bootstrapper
 			// We will pass exactly what we determined as the "Desired" state in the detect
 			var package = _packages.Single(x => x.Id == e.PackageId);
 
-			var feature1 = package.Features.Single(x => x.Id == e.FeatureId);
+			var feature = package.Features.Single(x => x.Id == e.FeatureId);
 			// The engine's proposed state is replaced with the state computed during detect, or
 			// with the state the UI set on the feature since then.
-			e.State = feature1.PlannedState;
+			e.State = feature.PlannedState;
 
 			Log(string.Format("PackageId={0} FeatureId={1} State={2}", e.PackageId, e.FeatureId, e.State));
 		}

@@ -34,9 +34,8 @@ namespace Garvanex.ArchiveBackupWizard
 
         private void TrackPreSelectionPageView_ViewModelBinding(object sender, EventArgs e)
         {
-            // The cast goes through object so any static type of ViewModel compiles; a view model
-            // of another type throws InvalidCastException here.
-            ArchiveBackupViewModel viewModel = (ArchiveBackupViewModel)(object)ViewModel;
+            // A view model of another type throws InvalidCastException here.
+            ArchiveBackupViewModel viewModel = (ArchiveBackupViewModel)ViewModel;
 
             // bind commands
             ControlBindings.AddCommandBinding(_previous, ArchiveBackupViewModel, x => x.PreviousCommand, BindingOptions.AllowNull, BindingOptions.CanEnforceNull);

@@ -518,14 +518,14 @@ namespace CYNOTECManagedDevices.Onvif.Clients
             var imagingClient = GetImagingClient(context);
             if (imagingClient == null)
                 return;
-            var value = autoFocus ? AutoFocusMode.AUTO : AutoFocusMode.MANUAL;
+            var requestedMode = autoFocus ? AutoFocusMode.AUTO : AutoFocusMode.MANUAL;
             var autoFocusMode = imagingClient.GetAutoFocusMode(sourceToken, context);
-            if (value == autoFocusMode)
+            if (requestedMode == autoFocusMode)
                 return;
             var rangeF = GetContinuousFocusSpeed(sourceToken, context);
             if (rangeF == null)
                 return;
-            imagingClient.SetAutoFocusMode(sourceToken, value, context);
+            imagingClient.SetAutoFocusMode(sourceToken, requestedMode, context);
         }
 
         public bool SetCompatibleAudioEncoderConfiguration(string profileToken, Context context)

@@ -1050,7 +1050,7 @@ namespace Install.Bootstrapper
 
 		private void Bootstrapper_ExecuteFilesInUse(object sender, ExecuteFilesInUseEventArgs e)
 		{
-			var text = new List<string>();
+			var fileDescriptions = new List<string>();
 			// The file list comes in pairs: a process id followed by a description. The loop steps
 			// by two and reads both entries of each pair.
 			for (int i = 0; i < e.Files.Count; i += 2)
@@ -1058,11 +1058,11 @@ namespace Install.Bootstrapper
 				if (string.IsNullOrWhiteSpace(e.Files[i])) continue;
 				// The id is appended only when the description does not already contain it, so it
 				// is not shown twice.
-				text.Add((!e.Files[i + 1].Contains(e.Files[i]))
+				fileDescriptions.Add((!e.Files[i + 1].Contains(e.Files[i]))
 					? $"{e.Files[i + 1]} (Process Id: {e.Files[i]})"
 					: e.Files[i + 1]);
 			}
-			Log(string.Format("PackageId={0} Files={1}", e.PackageId, (e.Files != null) ? string.Join(Environment.NewLine, text) : string.Empty));
+			Log(string.Format("PackageId={0} Files={1}", e.PackageId, (e.Files != null) ? string.Join(Environment.NewLine, fileDescriptions) : string.Empty));
 		}
 
 		private void Bootstrapper_PlanPackageBegin(object sender, PlanPackageBeginEventArgs e)

@@ -131,15 +131,13 @@ namespace IxriVex.DuckDb
 
                     // A statement that fails to prepare is disposed and not cached, so a later call
                     // with the same SQL prepares it again.
-                    if (!statement.IsSucceeded())
-                        using (statement)
-                            throw new DuckDbException(statement.GetError());
-
-                    _statements[sql] = statement;
+                    if (statement.IsSucceeded())
+                        _statements[sql] = statement;
                 }
 
                 if (!statement.IsSucceeded())
-                    throw new DuckDbException(statement.GetError());
+                    using (statement)
+                        throw new DuckDbException(statement.GetError());
 
                 var resultSet = statement.Execute(parameters);
 

@@ -221,10 +221,10 @@ namespace Garvanex.ArchiveBackupWizard
                             if (file.IsSelected)
                             {
                                 SelectedFilesCount++;
-                            }
-                            if (file.IsSelected && file.IsCompleted)
-                            {
-                                CompletedFilesCount++;
+                                if (file.IsCompleted)
+                                {
+                                    CompletedFilesCount++;
+                                }
                             }
                         }
 

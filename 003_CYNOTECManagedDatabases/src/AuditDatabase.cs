@@ -91,7 +91,7 @@ namespace CYNOTECManagedDatabases
 
                 var recordsToInsert = new List<ExternalAuditRecord>();
 
-                // Seeds below any real time, so an empty batch stores time -1 and ref id 0.
+                // Seeds below any real time; an empty batch leaves the stored position as it is.
                 var lastSyncTime = -1.0;
 
                 var lastSyncRefId = 0L;
@@ -120,12 +120,15 @@ namespace CYNOTECManagedDatabases
                 {
                     session.Services.GetRequiredService<IInserter<ExternalAuditRecord>>().Insert(recordsToInsert, session.Connection, transaction);
 
-                    session.Factory.GetAuditRepository().UpdateDbSyncInfo(new DbSyncInfo
+                    if (recordsToInsert.Count > 0)
                     {
-                        SystemId = session.Configuration.SystemId,
-                        RefId = lastSyncRefId,
-                        Time = lastSyncTime
-                    }, session.Connection, transaction);
+                        session.Factory.GetAuditRepository().UpdateDbSyncInfo(new DbSyncInfo
+                        {
+                            SystemId = session.Configuration.SystemId,
+                            RefId = lastSyncRefId,
+                            Time = lastSyncTime
+                        }, session.Connection, transaction);
+                    }
 
                     transaction.Commit();
                 }

@@ -108,6 +108,8 @@ namespace Tests.ManagedDatabases
                 // Ids need not rise with time: the sync position takes each maximum on its own.
                 database.InsertRecords(new List<AuditRecord> { Record(12, 1), Record(11, 0.5), Record(10, 0.1) });
                 database.InsertRecords(new List<AuditRecord> { Record(14, 0.2), Record(13, 0.3) });
+                // An empty batch keeps the stored position.
+                database.InsertRecords(new List<AuditRecord>());
 
                 var sync = database.GetLastSyncInfo();
                 Assert.Equal(14, sync.RefId);

@@ -34,8 +34,9 @@ namespace OnvifServer
 
         public bool Authenticate(EAccessClass accessClass, HttpListenerContext httpListenerContext, Security envelopeSecurity, MessageVersion messageVersion)
         {
-            // ReadMedia requests pass with no credential check at all.
-            if (accessClass == EAccessClass.ReadMedia)
+            // PRE_AUTH requests (service addresses, capabilities, device clock) pass with no
+            // credential check, as ONVIF allows; every other access class needs credentials.
+            if (accessClass == EAccessClass.PRE_AUTH)
                 return true;
 
             var request = httpListenerContext.Request;

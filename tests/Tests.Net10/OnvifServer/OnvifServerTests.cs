@@ -198,6 +198,15 @@ namespace Tests.OnvifServer
 
             Assert.Equal(HttpStatusCode.OK, _host.Call(Device, action, body, user: null, securityHeader: OnvifHost.UsernameToken("admin", "secret")).Status);
         }
+
+        [Fact]
+        public void MediaNeedsCredentialsWhileTheClockIsOpenToAll()
+        {
+            Assert.Equal(HttpStatusCode.Unauthorized, _host.Call("/onvif/media_service", "http://www.onvif.org/ver10/media/wsdl/GetProfiles",
+                @"<GetProfiles xmlns=""http://www.onvif.org/ver10/media/wsdl""/>", user: null).Status);
+            Assert.Equal(HttpStatusCode.OK, _host.Call(Device, "http://www.onvif.org/ver10/device/wsdl/GetSystemDateAndTime",
+                @"<GetSystemDateAndTime xmlns=""http://www.onvif.org/ver10/device/wsdl""/>", user: null).Status);
+        }
     }
 
     public class OnvifServerConfigurationTests

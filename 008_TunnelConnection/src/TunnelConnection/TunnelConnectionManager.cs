@@ -47,8 +47,10 @@ namespace TunnelConnection
         public void Terminate()
         {
             // Cancelling signals the token's wait handle, which the worker treats as the stop
-            // request.
+            // request. The source is disposed only after the worker has ended, since the worker
+            // waits on that handle again when it finishes an update.
             _cancellationTokenSource.Cancel();
+            _thread.Join();
             _cancellationTokenSource.Dispose();
         }
 

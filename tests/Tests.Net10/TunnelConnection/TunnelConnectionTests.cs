@@ -89,5 +89,35 @@ namespace Tests.TunnelConnection
             System.Threading.Thread.Sleep(300);
             Assert.Equal(1, host.Service.HandshakeCount);
         }
+
+        [Fact]
+        public void TerminateWhileTheWorkerAppliesAnUpdateClosesTheTunnel()
+        {
+            using var host = new TunnelHost();
+            var entered = new System.Threading.ManualResetEventSlim();
+            var release = new System.Threading.ManualResetEventSlim();
+            var handler = new BlockingHandler { Entered = entered, Release = release };
+            var manager = new TunnelConnectionManager(handler);
+            manager.UpdateConfiguration(host.Configuration());
+            Assert.True(entered.Wait(20000));
+            // The connector holds its lock while the host handles the status, so this update keeps the worker busy.
+            manager.UpdateConfiguration(host.Configuration());
+            System.Threading.Thread.Sleep(200);
+            var terminate = System.Threading.Tasks.Task.Run(manager.Terminate);
+            System.Threading.Thread.Sleep(200);
+            release.Set();
+            Assert.True(terminate.Wait(20000));
+            TunnelHost.WaitFor(() => host.Service.ConnectedTunnelCount == 0);
+        }
+
+        private class BlockingHandler : ITunnelConnectionManagerEventHandler
+        {
+            public System.Threading.ManualResetEventSlim Entered, Release;
+            public void OnStatusUpdated(TunnelConnectionErrorInfo error)
+            {
+                Entered.Set();
+                Release.Wait();
+            }
+        }
     }
 }

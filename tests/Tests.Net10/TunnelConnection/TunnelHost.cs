@@ -54,7 +54,12 @@ namespace Tests.TunnelConnection
 
         public void Configure(string apiKey = "api-key")
         {
-            Manager.UpdateConfiguration(new TunnelConnectionConfiguration
+            Manager.UpdateConfiguration(Configuration(apiKey));
+        }
+
+        public TunnelConnectionConfiguration Configuration(string apiKey = "api-key")
+        {
+            return new TunnelConnectionConfiguration
             {
                 IsEnabled = true,
                 ServerId = Guid.NewGuid(),
@@ -72,7 +77,7 @@ namespace Tests.TunnelConnection
                         },
                     },
                 },
-            });
+            };
         }
 
         public static void WaitFor(Func<bool> condition, int seconds = 20)

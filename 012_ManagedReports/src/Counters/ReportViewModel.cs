@@ -651,8 +651,8 @@ namespace ManagedReports.Counters
           }
           break;
       }
-      // Any unit coarser than a minute drops the time filter after the axis setup above.
-      if( Configuration.MeasureUnit > MeasureUnit.Minute ) {
+      // Any unit coarser than an hour drops the time filter after the axis setup above.
+      if( Configuration.MeasureUnit > MeasureUnit.Hour ) {
         Configuration.TimeInterval  = null;
       }
 

@@ -101,6 +101,17 @@ namespace Tests.Net48.ManagedReports
         }
 
         [Fact]
+        public void HourlyReports_KeepTheirHourFilter()
+        {
+            var filter = Tuple.Create(TimeSpan.FromHours(8), TimeSpan.FromHours(18));
+            var lines = Report(new ReportConfiguration { ReportType = ReportType.Lines, TimeInterval = filter }, HourlyCounter("In", 3, 7));
+            var bars = Report(new ReportConfiguration { ReportType = ReportType.Bars, TimeInterval = filter }, HourlyCounter("In", 3, 7));
+
+            Assert.Equal(Tuple.Create(TimeSpan.FromHours(9), TimeSpan.FromHours(19)), lines.Configuration.TimeInterval);
+            Assert.Equal(filter, bars.Configuration.TimeInterval);
+        }
+
+        [Fact]
         public void PieByTime_IsExportedWithOneRowPerHour()
         {
             var vm = Report(new ReportConfiguration { ReportType = ReportType.Pie, GroupingMode = GroupingMode.ByTime },

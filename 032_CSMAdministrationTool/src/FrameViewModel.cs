@@ -43,7 +43,7 @@ namespace CSM.AdministrationTool
             PageList.ToList().ForEach(vm => (vm as Interfaces.INotifyChangeTracking).SettingsChanged += FrameViewModel_SettingsChanged);
 
             Active = PageList.First();
-            // Stays UpdatesChecked unless Save runs, so closing without saving reports that
+            // Stays UpdatesChecked unless a Save succeeds, so closing without saving reports that
             // nothing was applied.
             ExitCode = ApplicationExitCode.UpdatesChecked;
         }
@@ -90,6 +90,7 @@ namespace CSM.AdministrationTool
             catch (Exception e)
             {
                 Controls.MessageBox.Show(this, e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
             }
             IsChanged = false;
             ExitCode = ApplicationExitCode.ChangesApplied;

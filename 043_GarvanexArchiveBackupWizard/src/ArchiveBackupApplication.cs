@@ -91,12 +91,12 @@ namespace Garvanex.ArchiveBackupWizard
                 {
                     // A resumed backup must use its own connection, replacing whatever was passed
                     // in or restored above.
-                    viewModel = savedTask.ConnectionData;
                     if (!ConnectionData.IsSameTarget(savedTask.ConnectionData, viewModel))
                     {
                         pass = null;
 	                    twoFactorAuthToken = null;
                     }
+                    viewModel = savedTask.ConnectionData;
                 }
 
                 // Login fields stay editable for a new backup, or when a resumed one lacks the

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Garvanex.ArchiveBackupWizard;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Serialization;
+using Garvanex.Shell;
 using Xunit;
 using LoginViewModel = Garvanex.Shell.Views.Common.Login.LoginViewModel;
 
@@ -67,6 +69,24 @@ namespace Tests.Net48.ArchiveBackupWizard
             }
         }
 
+        [Fact]
+        public void ResumingTheBackupOfAnotherUserAsksForItsLoginInsteadOfUsingThePassedPassword()
+        {
+            using (var world = new ArchiveBackupWorld())
+            {
+                var saved = new ArchiveBackupTask { ExportFolder = world.BackupLocation, ConnectionData = new ConnectionData { Host = "localhost", User = "admin" } };
+                var shown = Run(world, (form, view) =>
+                {
+                    if (view == null && form.Text == "Question")
+                        BackupTests.AllControls(form).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes).PerformClick();
+                    else
+                        form.Close();
+                }, saved, "viewer", "viewer");
+
+                Assert.Equal(new[] { "Question", "LoginView" }, shown);
+            }
+        }
+
         private static void SignIn(LoginViewModel login, string user, string password)
         {
             login.Server = "localhost";
@@ -77,9 +97,11 @@ namespace Tests.Net48.ArchiveBackupWizard
         }
 
         /// <summary>Starts the program's application context; each dialog it shows is named and handed to the answer once shown.</summary>
-        private static List<string> Run(ArchiveBackupWorld world, Action<Form, IView> answer)
+        private static List<string> Run(ArchiveBackupWorld world, Action<Form, IView> answer, ArchiveBackupTask saved = null, string user = null, string password = null)
         {
             ArchiveBackupSession.RemoveTask();
+            if (saved != null)
+                System.IO.File.WriteAllText(ArchiveBackupWorld.TaskFile, saved.SerializeXml());
             var shown = new List<string>();
             EventHandler<DialogUtils.DialogShowingEventArgs> handler = (s, e) => e.Form.Shown += (x, y) =>
             {
@@ -91,7 +113,7 @@ namespace Tests.Net48.ArchiveBackupWizard
             DialogUtils.DialogShowing += handler;
             try
             {
-                Application.Run(new ArchiveBackupApplicationContext(null, null, null, null, null, null));
+                Application.Run(new ArchiveBackupApplicationContext(null, user == null ? null : "localhost", user, password, null, null));
             }
             finally
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Views.Wizards;
 using Garvanex.ArchiveBackupWizard.Properties;
@@ -23,6 +24,7 @@ namespace Garvanex.ArchiveBackupWizard
         public DownloadProgressViewModel DownloadProgress { get; private set; }
         public FinishOptionViewModel FinishOptions { get; private set; }
         public CompletedViewModel Completed { get; private set; }
+        public ICommand RestartCommand { get; private set; }
 
         [NotifyPropertyChanged(false)]
         public ArchiveBackupFlowKind FlowKind
@@ -172,6 +174,9 @@ namespace Garvanex.ArchiveBackupWizard
             StepError += ArchiveBackupViewModel_StepError;
             // Navigation commands are created once here for every button any step can use.
             CreateNavigationCommands(WizardViewModelBase.Commands.Next | WizardViewModelBase.Commands.Previous | WizardViewModelBase.Commands.Cancel | WizardViewModelBase.Commands.Exit);
+            // Restart on the failed page runs the flow that failed again from its first page; a
+            // wizard that failed before it had a session has nothing to restart.
+            RegisterCommand(RestartCommand = new HardCommand(() => SetFlow(FlowKind), () => Session != null));
         }
 
         private void ArchiveBackupViewModel_StepError(object sender, StepErrorEventArgs e)

@@ -64,6 +64,7 @@ namespace Garvanex.ArchiveBackupWizard
             this.ControlBindings.AddCommandBinding(_next, this.ArchiveBackupViewModel, x => x.NextCommand, BindingOptions.WhenCanExecuteChanges, BindingOptions.EnableValidation);
             this.ControlBindings.AddCommandBinding(_cancel, this.ArchiveBackupViewModel, x => x.CancelCommand, BindingOptions.WhenCanExecuteChanges, BindingOptions.EnableValidation);
             this.ControlBindings.AddCommandBinding(_finish, this.ArchiveBackupViewModel, x => x.ExitCommand, BindingOptions.WhenCanExecuteChanges, BindingOptions.EnableValidation);
+            this.ControlBindings.AddCommandBinding(_restart, this.ArchiveBackupViewModel, x => x.RestartCommand, BindingOptions.WhenCanExecuteChanges, BindingOptions.EnableValidation);
 
             this.ControlBindings.AddOneWayBinding(_result, x => x.Text, this.ArchiveBackupViewModel, x => x.ErrorCode, x => (object)string.Format(Properties.Resources.BackupFailedViewl_Backup_failed_format, x.FormatWith(UiGlobals.FormaterCollection.HexFormatter, null)));
             this.ControlBindings.AddOneWayBinding(_description, x => x.Text, this.ArchiveBackupViewModel, x => x.ErrorMessage, null);

@@ -65,6 +65,30 @@ namespace Tests.Net48.ArchiveBackupWizard
         }
 
         [Fact]
+        public void RestartOnTheFailedPageRunsTheBackupAgainFromTheChannels()
+        {
+            using (var world = new ArchiveBackupWorld())
+            using (var form = new Form())
+            {
+                var wizard = world.CreateWizard();
+                ArchiveBackupWorld.RunStatistics(wizard, "Lobby");
+                wizard.TrackSelection.BackupLocation = world.BackupLocation;
+                wizard.TrackSelection.BackupFolderName = "lobby";
+                world.SetOnline(false);
+                wizard.NextCommand.Execute();
+                ArchiveBackupWorld.PumpUntil(() => ArchiveBackupWorld.Is(wizard, ArchiveBackupStepKind.Failed));
+                world.SetOnline(true);
+
+                form.Controls.Add(new FailedPageView { ViewModel = wizard });
+                form.Show();
+                AllControls(form).OfType<Button>().Single(b => b.Name == "_restart").PerformClick();
+                form.Close();
+
+                Assert.True(ArchiveBackupWorld.Is(wizard, ArchiveBackupStepKind.ChannelSelection));
+            }
+        }
+
+        [Fact]
         public void AStoppedBackupIsSavedAndResumesWhereItStopped()
         {
             string folder;

@@ -218,13 +218,21 @@ namespace IxriVex.DuckDb
             Logger.Trace(() => "Parameters: " + string.Join(", ", parameters ?? Enumerable.Empty<object>()));
 
             // This bypasses the statement cache. The statement is prepared and disposed on every
-            // call, and its success is never checked here.
+            // call; a failure to prepare or to run it throws, as in Execute.
             using (var statement = _nativeConnection.Prepare(sql))
-            using (var resultSet = statement.Execute(parameters))
             {
-                // Only one row is read. The rest of the result is dropped when the result set is
-                // disposed.
-                resultSet.ReadRow();
+                if (!statement.IsSucceeded())
+                    throw new DuckDbException(statement.GetError());
+
+                using (var resultSet = statement.Execute(parameters))
+                {
+                    if (!resultSet.IsSucceeded())
+                        throw new DuckDbException(resultSet.GetError(), sql);
+
+                    // Only one row is read. The rest of the result is dropped when the result set is
+                    // disposed.
+                    resultSet.ReadRow();
+                }
             }
         }
 

@@ -75,6 +75,19 @@ namespace Tests.IxriVex
         }
 
         [Fact]
+        public void ExecuteSimpleThrowsWhenTheSqlFailsToPrepareOrToRun()
+        {
+            using var database = new DuckDbDatabase(_path);
+            using var connection = database.CreateConnection();
+
+            connection.ExecuteSimple("CREATE TABLE u (Id BIGINT PRIMARY KEY)");
+            connection.ExecuteSimple("INSERT INTO u VALUES (?1)", new object[] { 1L });
+            Assert.Contains("syntax error", Assert.Throws<DuckDbException>(() => connection.ExecuteSimple("SELEC 1")).Message);
+            Assert.Equal("INSERT INTO u VALUES (1)", Assert.Throws<DuckDbException>(() => connection.ExecuteSimple("INSERT INTO u VALUES (1)")).Sql);
+            Assert.Equal(1L, connection.ExecuteScalar<long>("SELECT count(*) FROM u"));
+        }
+
+        [Fact]
         public void StatementOnATableMadeLaterRunsOnceTheTableExists()
         {
             using var database = new DuckDbDatabase(_path);
